@@ -1,0 +1,45 @@
+    using UnityEngine;
+
+    [System.Serializable]
+    [ExecuteInEditMode]
+    public class FPS : MonoBehaviour
+    {
+        public float updateInterval = 0.5f;
+         
+        /// <summary>
+        /// Sums per-frame rates, not times; the mean rate is accum divided by frames.
+        /// </summary>
+        private float accum; // FPS accumulated over the interval   
+        private int frames; // Frames drawn over the interval       
+        private float timeleft; // Left time for current interval
+         
+        public void Start(){    
+            // Turns itself off without a GUIText, since Update writes to guiText.text.
+            if (!guiText)    {    
+                print("FramesPerSecond needs a GUIText component!");        
+                enabled = false;        
+                return;    
+            }                    
+            timeleft = updateInterval;    
+        }
+         
+        public void Update() {    
+            timeleft -= Time.deltaTime;    
+            // Scaled by timeScale, so a paused game reads as 0 and a zero deltaTime gives
+            // infinity.
+            accum += Time.timeScale/Time.deltaTime;    
+
+            ++frames;
+             
+            // Interval ended - update GUI text and start new interval    
+            if( timeleft <= 0.0f ) {            
+                // display two fractional digits (f2 format)        
+                guiText.text = "" + (accum/frames).ToString("f2");
+                // Reset after display so each reading covers a fresh interval of about
+                // updateInterval seconds.
+                timeleft = updateInterval;        
+                accum = 0.0f;        
+                frames = 0;    
+            }
+         }
+    }

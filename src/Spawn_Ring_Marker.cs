@@ -1,0 +1,43 @@
+using System;
+
+[Serializable]
+public class Spawn_Ring_Marker : UnityEngine.MonoBehaviour
+{
+    private float timeout = 3.0f;
+    private UnityEngine.Transform markerTransform;
+
+    public virtual void OnEnable()
+    {
+        // Restarts the lifetime on every enable, so a marker reused through Entity_Manager gets a
+        // fresh 3 seconds.
+        timeout = UnityEngine.Time.time + 3.0f;
+        markerTransform = transform;
+        var _scale = 1.0f;
+        var _localScale_local = markerTransform.localScale;
+        float _x;
+        _localScale_local.x = _x = _scale;
+        UnityEngine.Vector3 _localScale;
+        markerTransform.localScale = _localScale = _localScale_local;
+    }
+
+    public virtual void Update()
+    {
+        if (UnityEngine.Time.time <= timeout)
+        {
+            // Only x shrinks, by 10% per frame, so the rate depends on frame rate; after 30 frames
+            // x is about 0.04.
+            var _scale = markerTransform.localScale.x * 0.9f;
+            var _localScale_local = markerTransform.localScale;
+            float _x;
+            _localScale_local.x = _x = _scale;
+            UnityEngine.Vector3 _localScale;
+            markerTransform.localScale = _localScale = _localScale_local;
+        }
+        else
+        {
+            // Handed back to Entity_Manager instead of destroyed, which is why OnEnable resets
+            // scale and timeout.
+            Entity_Manager.GetInstance().Despawn(gameObject);
+        }
+    }
+}

@@ -1,0 +1,90 @@
+    // UI_Death_Icons.cs
+    using UnityEngine;
+
+    [System.Serializable]
+    public class UI_Death_Icons : MonoBehaviour
+    {
+        private float offset_x;
+        private float offset_y;
+        public Texture tex_1;
+        public Texture tex_2;
+        public Texture tex_3;
+        private int counter = 0;
+        /// <summary>
+        /// Growth per frame is scale_speed * deltaTime, e.g. about 1.7 percent at 60 frames a
+        /// second.
+        /// </summary>
+        private float scale_speed = 1.0125f;
+        private float timeout = 1f;
+        [HideInInspector]
+        public Transform iconTransform;   
+
+        public void Awake () {
+            iconTransform = transform;
+            ShowIcon();
+            // Awake turns the one second into an absolute deadline.
+            timeout = Time.time + timeout;
+        }
+
+        public void Update () {
+
+            if (Time.timeScale > 0) {
+
+                counter += 1;
+                // Every fifth frame brings the icon to z 0; the other four it grows and is hidden
+                // at z -100.
+                if (counter >= 5){ 
+                    counter = 0; 
+                    var newPos = 0f;
+                    var tmpPos = iconTransform.position;
+                    tmpPos.z = newPos;
+                    iconTransform.position = tmpPos;
+                                   
+                } else {   
+                    iconTransform.transform.localScale *= scale_speed * Time.deltaTime + 1f;
+                    var newPos = -100f;
+                    var tmpPos = iconTransform.position;
+                    tmpPos.z = newPos;
+                    iconTransform.position = tmpPos;
+                }
+            }
+              
+            if (Time.time < timeout) return;
+
+            Destroy(gameObject);
+        }
+
+        public void ShowIcon (){
+            // Int Range excludes the max, so values are 1 to 99 and the last quadrant gets 24 of
+            // them, not 25.
+            int _rnd = Random.Range(1, 100);
+
+            if (_rnd <= 25){
+                offset_x = 0;
+                offset_y = 0;
+            } 
+            if (_rnd >= 26 && _rnd <= 50){
+                offset_x = 0;
+                offset_y = 0.5f;
+            } 
+            if (_rnd >= 51 && _rnd <= 75){
+                offset_x = 0.5f;
+                offset_y = 0;
+            } 
+            if (_rnd >= 76){
+                offset_x = 0.5f;
+                offset_y = 0.5f;          
+            }
+
+            // Also 1 to 99, so tex_1 and tex_2 get 33 each and tex_3 gets 33.
+            int tmp_rnd = Random.Range(1,100);
+            Texture tmp_tex = null;
+            if (tmp_rnd <= 33) tmp_tex = tex_1;
+            if (tmp_rnd >= 34 && tmp_rnd <= 66) tmp_tex = tex_2;
+            if (tmp_rnd >= 67) tmp_tex = tex_3;
+
+            renderer.material.mainTexture = tmp_tex;
+            // Offsets of 0 or 0.5 choose one quadrant of a 2x2 sheet.
+            renderer.material.mainTextureOffset = new Vector2(offset_x, offset_y);
+        }
+    }
