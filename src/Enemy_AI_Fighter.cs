@@ -99,7 +99,7 @@ public class Enemy_AI_Fighter : MonoBehaviour
             Ship_Controller.instance.Shield_Hit();
             GameEngine.instance.TrackPlayerHit();
             GameEngine.instance.TrackPlayerKill();
-            GameEngine.instance.DestroyEnemyShip(unchecked((int)points), enemyTransform);
+            GameEngine.instance.DestroyEnemyFighter(unchecked((int)points), enemyTransform);
             Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
             Instantiate(Blast_Radius, enemyTransform.position, Quaternion.identity);
             Hypnotic.trance.RaveHit_Red();

@@ -142,7 +142,7 @@ public class Enemy_AI_Tracer : MonoBehaviour
 			newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, (enemyTransform.position + new Vector3(0,-1,0)), Quaternion.identity);
 				
 			// Respawn Tracer 
-			if(gameObject.name == "Enemy_Tracer_X")
+			if(gameObject.name == "Enemy_Tracer_X(Clone)")
 			{
 				GameEngine.instance.RespawnTracer("X",GameEngine.last_tracer_origin);
 			}

@@ -413,7 +413,9 @@ public class GameEngine : MonoBehaviour
 	
 	public static int	physics_update;
 	
-	public static int 	vfx_level;
+	// Nothing else sets the effects level. At 2 and up hits show the data core's health bar; at 3
+	// rams on the core's gates flash their colour.
+	public static int 	vfx_level = 3;
 	
 	public GameObject 	HL_initializing,
 						HL_rewind;
@@ -783,7 +785,7 @@ public class GameEngine : MonoBehaviour
 		
 		KillEverything(); 
 		
-		controller_type = PlayerPrefs.GetInt("controller_mode");
+		controller_type = Mathf.Max(1, PlayerPrefs.GetInt("controller_mode"));
 		
 		if(Player_Profile.instance)
 		{
@@ -1100,7 +1102,7 @@ public class GameEngine : MonoBehaviour
 		
 		Entity_Manager.GetInstance().ResetManager();
 		
-		if(Desktop_Controller_Arcade.output) 
+		if(Desktop_Controller_Arcade.output || Desktop_Controller_DS.output) 
 		{
 		switch (controller_type)
 		{
@@ -2343,7 +2345,7 @@ public class GameEngine : MonoBehaviour
 		
 			lives -= 1;
 			
-			if(Desktop_Controller_Arcade.output) 
+			if(Desktop_Controller_Arcade.output || Desktop_Controller_DS.output) 
 			{
 				switch (controller_type)
 				{
@@ -2356,7 +2358,7 @@ public class GameEngine : MonoBehaviour
 					case 2:
 						Desktop_Controller_DS.output.SetPlayerLives();
 						
-						Desktop_Controller_Arcade.output_rotation_angle = 0;
+						Desktop_Controller_DS.output_rotation_angle = 0;
 					break;
 			
 					case 3:
@@ -2755,7 +2757,7 @@ public class GameEngine : MonoBehaviour
 					
 					newSpawn = Entity_Manager.GetInstance().Spawn(Enemy_Fighter_1, 
 														new Vector3
-														(shipTransform.position.z, 
+														(shipTransform.position.x, 
 																 level_min + 5, 0), 
 																 Quaternion.identity);
 					
@@ -2810,7 +2812,7 @@ public class GameEngine : MonoBehaviour
 			// enemies. The bands are 25-30, 31-40 and 41-55.
 			if(ship_velocity <= 10) spawn_dist = Mathf.Abs(UnityEngine.Random.Range(25f, 30f));
 			
-			if(ship_velocity > 11 && ship_velocity < 30) spawn_dist = Mathf.Abs(UnityEngine.Random.Range(31f, 40f));
+			if(ship_velocity > 10 && ship_velocity < 30) spawn_dist = Mathf.Abs(UnityEngine.Random.Range(31f, 40f));
 			
 			if(ship_velocity >= 30) spawn_dist = Mathf.Abs(UnityEngine.Random.Range(41f, 55f));
 			
@@ -2856,7 +2858,7 @@ public class GameEngine : MonoBehaviour
 		{
 			Debug.Log("---------> COMPUTER AI IS ATTEMPTING TO SPAWN RAPE <---------");
 			
-			temp_corner = UnityEngine.Random.Range(1,4);
+			temp_corner = UnityEngine.Random.Range(1,5);
 			
 			switch (temp_corner)
 			{
@@ -2883,11 +2885,11 @@ public class GameEngine : MonoBehaviour
 		// Points at or beyond the ±100 arena edge are pulled back inside before use.
 		if(spawn_enemy_x <= level_min) spawn_enemy_x = level_min + (10 + UnityEngine.Random.Range(0, 10));  
 		
-		if(spawn_enemy_x >= level_max) spawn_enemy_x = level_max - (10 - UnityEngine.Random.Range(0, 10));
+		if(spawn_enemy_x >= level_max) spawn_enemy_x = level_max - (10 + UnityEngine.Random.Range(0, 10));
 		
 		if(spawn_enemy_y <= level_min) spawn_enemy_y = level_min + (10 + UnityEngine.Random.Range(0, 10));
 		
-		if(spawn_enemy_y >= level_max) spawn_enemy_y = level_max - (10 - UnityEngine.Random.Range(0, 10));
+		if(spawn_enemy_y >= level_max) spawn_enemy_y = level_max - (10 + UnityEngine.Random.Range(0, 10));
 				
 		enemy_spawn_location	= new Vector3 (spawn_enemy_x, spawn_enemy_y, 0);
 		

@@ -344,10 +344,10 @@ public class Ship_Controller : MonoBehaviour {
 				// was due during the last frame. At 0.1 s per shot and a 0.25 s frame, three shots
 				// go out, so the rate holds even when frames are slow.
 				nextFireTime = Time.time - Time.deltaTime;
-				while( nextFireTime < Time.time ) {
-					Fire();
-					nextFireTime += rate_of_fire;
-				}
+			}
+			while( nextFireTime < Time.time ) {
+				Fire();
+				nextFireTime += rate_of_fire;
 			}
 		}
 		if(Time.time > muzzle_flash_delay)
@@ -512,12 +512,11 @@ public class Ship_Controller : MonoBehaviour {
 			
 		// Set fire rate so bullets are launched at a consistent rate even if framerate drops
 		if(input_fire == 1) {
-			if (Time.time - rate_of_fire > nextFireTime ) {
+			if (Time.time - rate_of_fire > nextFireTime )
 				nextFireTime = Time.time - Time.deltaTime;
-				while( nextFireTime < Time.time ) {
-					Fire();
-					nextFireTime += rate_of_fire;
-				}
+			while( nextFireTime < Time.time ) {
+				Fire();
+				nextFireTime += rate_of_fire;
 			}
 		}
 

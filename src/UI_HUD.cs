@@ -155,7 +155,7 @@ public virtual      void             Start                                      
             player_name             =               Player_Profile.player_name;
             // These profile values are strings; int.Parse throws on an empty or non-numeric value,
             // which would stop Start before the scan timers are set.
-            player_skill            =               int.Parse(Player_Profile.player_skill);
+            player_skill            =               Player_Profile.player_skill;
             player_highscore        =               Player_Profile.player_highscore;
             player_xp               =               int.Parse(Player_Profile.player_xp);	
             player_games            =               int.Parse(Player_Profile.player_games);
@@ -342,9 +342,9 @@ public virtual void Replay                                  ()          {
      
      // == Reset The Game State ==
      
-     GameEngine.instance.NewGame();                                                                             //fresh numbers, new game
      // Music is stopped before the camera restart so the level change starts clean.
      AudioController.instance.StopMusic( );                                                                     //stop music so the level can change properly
+     GameEngine.instance.NewGame();                                                                             //fresh numbers, new game
      AudioController.instance.InitHeartbeat( );                                                                 //peculiar to game over screen, re-init heart (once removed this only needs init once)
 
 
@@ -373,7 +373,7 @@ public virtual      void    ExitGame                               () 			{
        // The profile object is destroyed and its loaded flag cleared before the menu scene loads,
        // so a fresh profile is built there.
        if(Player_Profile.profile_loaded==1)	{    Player_Profile.profile_loaded=0;   GameObject __Player_Profile = GameObject.Find("__Player_Profile");        Destroy( __Player_Profile );      }
-       
+       gameover_screen      =      1;
        Application.LoadLevel("Load_Main_Menu");
  
 	}

@@ -13,8 +13,8 @@ public class UI_Menus : MonoBehaviour
     private int frames;
     private float timeleft;
     /// <summary>
-    /// The menu starts on the name entry screen. Other classes move the UI between screens by
-    /// assigning this string.
+    /// Awake starts every load of the menu at select_audio, which leads to the profile check. Other
+    /// classes move the UI between screens by assigning this string.
     /// </summary>
     public static string HUD_state = "account_creation";
     public static string network_state = "";
@@ -153,6 +153,7 @@ public class UI_Menus : MonoBehaviour
 
         if (!instance)
             instance = (UI_Menus) FindObjectOfType(typeof(UI_Menus));
+        HUD_state = "select_audio";
 
         // Rect in GUI space, 64..416 by 0..320. CheckTriggerArea can test touches against it.
         double_tap_area = new Rect(64, 0, 352, 320);
@@ -226,10 +227,12 @@ public class UI_Menus : MonoBehaviour
                 prev_mouse_x = Input.mousePosition.x;
             }
 
-            // On release, the target moves exactly one panel in the drag direction, however far
-            // the finger went. The target is clamped to 0..num_drag_panels-1, so swiping past
-            // either end snaps back to the end panel.
+            // On release after a drag of 20 px or more, the target moves exactly one panel in the
+            // drag direction, however far the finger went; a shorter press (a click) keeps the
+            // panel. The target is clamped to 0..num_drag_panels-1, so swiping past either end
+            // snaps back to the end panel.
             if (Input.GetMouseButtonUp(0) && dragging == 1 && animating == 0) {
+                if (Mathf.Abs(drag_x_dist) < 20) drag_dir = 0;
                 if (drag_dir == 1) {
                     if (current_panel_ID > 0) {
                         closest_target_ID--;
@@ -622,7 +625,8 @@ public class UI_Menus : MonoBehaviour
                     j = 0;
                     Debug.Log(("start_score " + start_score));
                     Debug.Log(("end_score " + end_score));
-                    for (int i = start_score; i <= end_score; i++) {
+                    // A short last page (or a reply with fewer pairs than num_rows) stops early.
+                    for (int i = start_score; i <= end_score && i <= leaderboard_names.Count && i <= leaderboard_scores.Count; i++) {
                         Debug.Log(("ROW NUM " + i));
                         int get_y;
                         get_y = start_y + (j * show_y);
@@ -959,7 +963,7 @@ public class UI_Menus : MonoBehaviour
                         // This screen also clears the typed name. error_2 and error_3 keep it.
                         player_name = "";
                         player_name_string = "";
-                        HUD_state = "enter_player_name";
+                        HUD_state = "account_creation";
                     }
 
                 }
@@ -978,7 +982,7 @@ public class UI_Menus : MonoBehaviour
                 if (Input.GetTouch(0).tapCount == 2) {
                     player_named_entered = 0;
                     player_name_string = "";
-                    HUD_state = "enter_player_name";
+                    HUD_state = "account_creation";
                 }
 
             }
@@ -995,7 +999,7 @@ public class UI_Menus : MonoBehaviour
                 if (Input.GetTouch(0).tapCount == 2) {
                     player_named_entered = 0;
                     player_name_string = "";
-                    HUD_state = "enter_player_name";
+                    HUD_state = "account_creation";
                 }
 
             }
@@ -1209,10 +1213,8 @@ public class UI_Menus : MonoBehaviour
                 Debug.Log(((("Key: " + temp_key) + ", Value: ") + temp_value));
                 if (temp_key == "num_rows") {
                     num_rows = UnityScript.Lang.UnityBuiltins.parseInt(temp_value);
-                    // num_rows / 7 is integer division, so the fraction is dropped before Round
-                    // sees it. For example, 20 rows gives 2 pages and 21 rows gives 3. A partial
-                    // last page only adds a page when rows reach the next multiple of 7.
-                    num_pages = (int) Mathf.Round(num_rows / 7);
+                    // A partial last page counts: 20 rows give 3 pages, and so do 21.
+                    num_pages = (num_rows + 6) / 7;
                 }
 
                 if (temp_key == "player_name") {

@@ -156,7 +156,7 @@ public class UI_Pause : MonoBehaviour {
 		if (saved == 0) {
 			// A controller_type outside 1..3 spawns nothing and saves nothing, yet still marks the
 			// settings as saved.
-			switch (controller_type) {
+			switch (GameEngine.controller_type) {
 				case 1: //Accelerometer = default
 					newController=(GameObject) Instantiate(Game_Controller_1, Vector3.zero, Quaternion.identity);
 					

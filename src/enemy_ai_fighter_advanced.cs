@@ -117,7 +117,7 @@ public class Enemy_AI_Fighter_Advanced : MonoBehaviour {
 			GameObject newEffect = (GameObject)Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
 			newEffect = (GameObject)Instantiate(Blast_Radius, enemyTransform.position, Quaternion.identity);
 			
-			GameEngine.instance.DestroyEnemyShip( points, enemyTransform );
+			GameEngine.instance.DestroyEnemyFighter( points, enemyTransform );
 			
 			Hypnotic.trance.RaveHit_Yellow();
 			

@@ -49,7 +49,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (var go in objects.ToArray()) go.destroyed = true;
+			foreach (var go in objects.ToArray()) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
 			objects.Clear(); built.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear();
 			Drawn.Clear(); lastScreen = ""; fixedAccum = 0; RealTime = 0;
 			Time.Reset(); UnityEngine.Input.Reset(); GUI.Reset(); Physics.Reset(); AudioSource.Reset();

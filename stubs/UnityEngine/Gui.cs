@@ -186,7 +186,10 @@ namespace UnityEngine
 		public static bool Button(Rect r, string text, GUIStyle style)
 		{
 			r = Record(r, text, style);
-			return current is { kind: Input.Ev.MouseUp, button: 0 } e && r.Contains(GuiMouse(e.pos));
+			bool hit = current is { kind: Input.Ev.MouseUp, button: 0 } e && r.Contains(GuiMouse(e.pos));
+			// As in the engine, a button that takes the release uses the event: later controls of the pass do not see it.
+			if (hit) current = null;
+			return hit;
 		}
 
 		public static string TextField(Rect r, string text, int maxLength)
