@@ -112,13 +112,11 @@ public class AudioController : MonoBehaviour
 			instance = (AudioController) UnityEngine.Object.FindObjectOfType(typeof(AudioController));
 		}
 		UnityEngine.MonoBehaviour.print(RuntimeServices.op_Addition("init", ((UnityEngine.Object) this).name));
-		// Sample clips and the beat-timed intro are set up only when iPod music is off; otherwise
-		// the heartbeat keeps the default interval.
+		// Sample clips are set up only when iPod music is off.
 		if (Player_Profile.ipod_music_enabled == 0)
 		{
 			this.InitSamples();
 		}
-		this.InitHeartbeat();
 	}
 	
 	public void OnApplicationQuit()
@@ -161,7 +159,7 @@ public class AudioController : MonoBehaviour
 			num++;
 		}
 		this.death_1 = Audio_Samples.clips.death_1;
-		this.death_2 = Audio_Samples.clips.death_1;
+		this.death_2 = Audio_Samples.clips.death_2;
 		this.countdown_1 = Audio_Samples.clips.countdown_1;
 		this.countdown_2 = Audio_Samples.clips.countdown_2;
 		this.transition_1 = Audio_Samples.clips.transition_1;
@@ -706,6 +704,7 @@ public class AudioController : MonoBehaviour
 		this.StopCoroutine("CountdownSequence");
 		this.StopCoroutine("TransitionSequence");
 		this.StopCoroutine("BreakSequence");
+		this.StopCoroutine("ShieldSequence");
 		this.StopCoroutine("AudioDeath");
 	}
 	

@@ -47,6 +47,7 @@ public class Audio_Ship_Nav : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator VoiceOver (object clip_name) {
 		if (playing == 0) {
+			playing = 1;
 			switch (clip_name as string) {
 				case "voice_over_1":
 					GetComponent<AudioSource>().clip = voice_over_1;
@@ -107,9 +108,6 @@ public class Audio_Ship_Nav : MonoBehaviour {
 			}
 			GetComponent<AudioSource>().loop = false;
 			GetComponent<AudioSource>().Play();
-			// Set only once Play is called, so two requests in the same frame before this point
-			// can both get through.
-			playing = 1;
 			// Waits the clip length in scaled time, while Update ties pitch to game_speed, so the
 			// lock and the audio can end at different moments when game_speed is not 1.
 			yield return new WaitForSeconds(GetComponent<AudioSource>().clip.length);

@@ -81,6 +81,7 @@ public class GameTests
 			Assert.Equal(bullets, GameObject.FindGameObjectsWithTag("bullet").Length);
 		}
 		Assert.Equal("10000", Hud("highscore"));
+		Assert.Equal("lives_3", GameObject.Find("Player_Lives").guiTexture.texture.name);
 		Assert.Equal("" + GameEngine.score, Hud("score"));
 		Assert.NotEqual("", Hud("fps"));
 		Hold("Space", 0.2f);
@@ -148,6 +149,7 @@ public class GameTests
 		Assert.InRange(GameEngine.stats_player_total_shots - shots, 20, 21);
 	}
 
+	// Mode 0 (none chosen yet) plays arcade; the resume comes before the pause menu's 15-frame settings load.
 	[Theory]
 	[InlineData(0, "Player_Ship_BASIC", typeof(Desktop_Controller_Arcade))]
 	[InlineData(2, "Player_Ship_DS", typeof(Desktop_Controller_DS))]

@@ -1,34 +1,12 @@
 // Issue 4 through the real scripts and the server stand-in on a free loopback port: the account
 // check, the online leaderboard screen, the game-over leaderboard page, and the server-down path.
-using System;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
 static class Menu
 {
-	public static int FreePort()
-	{
-		var l = new TcpListener(IPAddress.Loopback, 0);
-		l.Start();
-		int port = ((IPEndPoint)l.LocalEndpoint).Port;
-		l.Stop();
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + port);
-		return port;
-	}
-
-	// The server stand-in on that port with these accounts: device id, name, high score.
-	public static GameServer Server(int port, params (string udid, string name, int score)[] accounts)
-	{
-		string data = Path.GetTempFileName();
-		foreach (var a in accounts) File.AppendAllText(data, $"{a.udid}\t{a.name}\t{a.score}\t4\t2\t10\t5\t1\t1\t{a.score}\t60\n");
-		var server = new GameServer(port, data);
-		new Thread(server.Serve) { IsBackground = true }.Start();
-		return server;
-	}
+	// A line of the server stand-in's data file: a player with this device id, name and high score.
+	public static string Account(string udid, string name, int score) => $"{udid}\t{name}\t{score}\t4\t2\t10\t5\t1\t1\t{score}\t60";
 
 	// A restart of the game on the same prefs, up to the end of the account check.
 	public static void Open() { Engine.Reset(); Engine.Load("Main_Menu"); Engine.Run(0.3f); }
@@ -63,7 +41,7 @@ public class OnlineTests
 	[Fact]
 	public void NewNameIsRefusedInUseOrNotAllowedThenCreatedAndNotAskedAgain()
 	{
-		var server = Menu.Server(Menu.FreePort(), ("other", "bob", 0));
+		var server = Play.Server(Menu.Account("other", "bob", 0));
 		Play.Start("Main_Menu");
 		Engine.Run(0.3f);
 		Assert.True(Play.Shows("/new_user"));
@@ -87,7 +65,7 @@ public class OnlineTests
 	[Fact]
 	public void LostProfileIsRecoveredFromTheDevicesAccount()
 	{
-		var server = Menu.Server(Menu.FreePort(), ("dev1", "ann", 500));
+		var server = Play.Server(Menu.Account("dev1", "ann", 500));
 		Play.Start("Main_Menu");
 		PlayerPrefs.SetString("player_UDID", "dev1");
 		Menu.Open();
@@ -103,11 +81,11 @@ public class OnlineTests
 	[Fact]
 	public void ServerDownShowsNetworkErrorAndRetryTriesAgain()
 	{
-		int port = Menu.FreePort();
+		Play.Server().Stop();
 		Play.Start("Main_Menu");
 		Engine.Run(0.3f);
 		Assert.Equal("network_error", UI_Menus.HUD_state);
-		var server = Menu.Server(port);
+		var server = Play.Server();
 		Menu.Click(168, 400);
 		Assert.True(Play.Shows("/new_user"));
 		server.Stop();
@@ -116,9 +94,9 @@ public class OnlineTests
 	[Fact]
 	public void LeaderboardScreenShowsDetailsAndPagesOfSevenRows()
 	{
-		var accounts = new (string, string, int)[9];
-		for (int i = 0; i < 9; i++) accounts[i] = ("u" + (i + 1), "p" + (i + 1), (i + 1) * 100);
-		var server = Menu.Server(Menu.FreePort(), accounts);
+		var accounts = new string[9];
+		for (int i = 0; i < 9; i++) accounts[i] = Menu.Account("u" + (i + 1), "p" + (i + 1), (i + 1) * 100);
+		var server = Play.Server(accounts);
 		Play.Start("Main_Menu");
 		PlayerPrefs.SetString("player_UDID", "u1");
 		PlayerPrefs.SetString("player_name", "p1");
@@ -136,7 +114,7 @@ public class OnlineTests
 	[Fact]
 	public void GameOverPageShowsLeaderRankingAndScoreToBeatAfterStatsAreSent()
 	{
-		var server = Menu.Server(Menu.FreePort(), ("ace", "ace", 100000), ("dev1", "me", 0));
+		var server = Play.Server(Menu.Account("ace", "ace", 100000), Menu.Account("dev1", "me", 0));
 		Play.Start("Main_Menu");
 		PlayerPrefs.SetString("player_UDID", "dev1");
 		PlayerPrefs.SetString("player_name", "me");

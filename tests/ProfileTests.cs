@@ -17,7 +17,7 @@ public class ProfileTests
 	[Fact]
 	public void AchievementIsCountedOnceShownInGameAndOnTheProfileScreenAfterRestart()
 	{
-		Menu.FreePort();
+		Play.Server().Stop();
 		Play.Start("Main_Menu", ("controller_mode", 1));
 		Offline();
 		Engine.Load("Load_New_Game");
@@ -36,7 +36,7 @@ public class ProfileTests
 	[Fact]
 	public void FinishedGameAddsToCareerAndItsHighScoreShowsInTheNextGame()
 	{
-		Menu.FreePort();
+		Play.Server().Stop();
 		Play.Start("Main_Menu");
 		Offline();
 		Menu.GameOver();
@@ -50,6 +50,8 @@ public class ProfileTests
 		Engine.Load("Load_New_Game");
 		Engine.Run(8);
 		Menu.Click(686, 68);
+		Engine.Run(1);
+		System.IO.File.WriteAllText("/tmp/x/hs.txt", string.Join("\n", Engine.Drawn.ConvertAll(d => d.Style + " " + d.Text)));
 		Assert.Contains(Engine.Drawn, d => d.Style == "GUIText:highscore" && d.Text == "" + score);
 	}
 }
