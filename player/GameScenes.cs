@@ -119,7 +119,7 @@ public static partial class Scenes
 		Add<AudioController>(music, "", a =>
 		{
 			(a._AudioSource, a.enabled) = (source, false);
-			a.intro = AudioClip.Create("intro", (int)(44100 * 7.112f), 1, 44100, false, false);
+			a.intro = AudioClip.Create("intro", 44100 * 8, 1, 44100, false, false); // outlasts IntroSequence's 7.112 s wait
 		});
 		var nav = Obj("Audio_Ship_Nav");
 		Add<AudioSource>(nav);
@@ -216,7 +216,8 @@ public static partial class Scenes
 
 	// An enemy: its script, a solid sphere for bullets and rams (none for tracers) and a larger
 	// trigger for near passes and shield rams; the tags that chain explosions get ExplodeInvoker.
-	static GameObject Enemy<T>(string name, string tag, string fields, Action<T> set = null, float solid = 1.5f, float near = 3, bool body = false) where T : Component
+	// A bullet moves 4.8 a physics step, so a sphere of 2.5 or more cannot be stepped over.
+	static GameObject Enemy<T>(string name, string tag, string fields, Action<T> set = null, float solid = 2.5f, float near = 4, bool body = false) where T : Component
 	{
 		var go = Lit(Template(name, tag));
 		if (solid > 0) Ball(go, solid);
@@ -229,22 +230,26 @@ public static partial class Scenes
 
 	static void Enemies(GameEngine g)
 	{
-		const string chase = "enemy_explosion enemy_explosion_2 Blast_Radius Enemy_Pickup";
+		Ball(Fx<Enemy_AI_Debris>("Enemy_Debris", "Enemy_Debris", "enemy_explosion"), 1).tag = "debris";
+		g.Spawn_Ring_Marker = Fx<Spawn_Ring_Marker>("Spawn_Ring_Marker", "Spawn_Ring_Marker");
+		const string chase = "enemy_explosion enemy_explosion_2 Blast_Radius Enemy_Debris Enemy_Pickup";
 		string[] kinds = { "diamond", "cross", "tri" };
 		var drones = kinds.Select((k, i) => Enemy<Enemy_AI_Chase>("Enemy_Drone_" + (i + 1), "enemy", chase + " Spawn_Marker", e => e.enemy_type = k)).ToArray();
 		(g.Enemy_Drone_1, g.Enemy_Drone_2, g.Enemy_Drone_3) = (drones[0], drones[1], drones[2]);
 		g.Enemy_Special_1 = Enemy<Enemy_AI_Trapazoid>("Enemy_Special_1", "enemy", chase + " Spawn_Marker", e => e.Child = drones[2], body: true);
 		g.Enemy_Special_2 = Enemy<Enemy_AI_Square>("Enemy_Special_2", "enemy", chase);
-		g.Enemy_Special_3 = Enemy<Enemy_AI_Hypercube>("Enemy_Special_3", "enemy", "enemy_hit enemy_explosion Blast_Radius Enemy_Pickup Spawn_Marker");
-		g.Enemy_Asteroid = Enemy<Enemy_AI_Asteroid>("Enemy_Asteroid", "enemy", chase, body: true);
+		g.Enemy_Special_3 = Enemy<Enemy_AI_Hypercube>("Enemy_Special_3", "enemy", "enemy_hit enemy_explosion Blast_Radius Enemy_Debris Enemy_Pickup Spawn_Marker");
+		// Only the asteroid with 3 children drifts at drift_speed_A; its children split no further.
+		var rock = Enemy<Enemy_AI_Asteroid>("Enemy_Asteroid_Child", "enemy", chase, null, 1.5f, 3, true);
+		g.Enemy_Asteroid = Enemy<Enemy_AI_Asteroid>("Enemy_Asteroid", "enemy", chase, e => (e.num_children, e.Child) = (3, rock), body: true);
 		g.Enemy_Fighter_1 = Enemy<Enemy_AI_Fighter>("Enemy_Fighter_1", "enemy_fighter", chase);
 		g.Enemy_Fighter_2 = Enemy<Enemy_AI_Fighter_Advanced>("Enemy_Fighter_2", "enemy_fighter", chase);
 		g.Enemy_Swarm_1 = Enemy<Enemy_AI_Swarm>("Enemy_Swarm_1", "enemy_swarm", "enemy_explosion Enemy_Pickup");
 		g.Enemy_Swarm_2 = Enemy<Enemy_AI_Swarm>("Enemy_Swarm_2", "enemy_swarm", "enemy_explosion Enemy_Pickup");
 		// Tracers are triggers only; Enemy_AI_Tracer tells X from Y by the object's name.
-		g.Enemy_Tracer_1X = Enemy<Enemy_AI_Tracer>("Enemy_Tracer_X", "tracer", "enemy_explosion Enemy_Pickup", e => e.trace_direction = "x", 0, 1.5f);
-		g.Enemy_Tracer_1Y = Enemy<Enemy_AI_Tracer>("Enemy_Tracer_Y", "tracer", "enemy_explosion Enemy_Pickup", e => e.trace_direction = "y", 0, 1.5f);
-		g.Enemy_Tracer_2 = Enemy<Enemy_AI_Smart_Tracer>("Enemy_Tracer_2", "tracer", "enemy_explosion Enemy_Pickup", null, 0, 1.5f);
+		g.Enemy_Tracer_1X = Enemy<Enemy_AI_Tracer>("Enemy_Tracer_X", "tracer", "enemy_explosion Enemy_Pickup", e => e.trace_direction = "x", 0, 2.5f);
+		g.Enemy_Tracer_1Y = Enemy<Enemy_AI_Tracer>("Enemy_Tracer_Y", "tracer", "enemy_explosion Enemy_Pickup", e => e.trace_direction = "y", 0, 2.5f);
+		g.Enemy_Tracer_2 = Enemy<Enemy_AI_Smart_Tracer>("Enemy_Tracer_2", "tracer", "enemy_explosion Enemy_Pickup", null, 0, 2.5f);
 	}
 
 	// The level: shield generators on a pivot, the core's shield with its orb ring, the core under a
@@ -255,7 +260,9 @@ public static partial class Scenes
 		{
 			var pivot = Template("Shield_Generator_" + i, "shield_generator");
 			var arrow = Lit(Obj("Waypoint_Indicator", pivot, "waypoint_indicator", 40));
-			var gen = Ball(Ball(Lit(Obj("Shield_Generator", pivot, null, 40)), 4), 15, true);
+			// An enemy (its Start skips itself among the enemies; a ram costs the ship); blasts find its ExplodeInvoker.
+			var gen = Ball(Ball(Lit(Obj("Shield_Generator", pivot, "enemy", 40)), 4), 15, true);
+			Add<ExplodeInvoker>(gen);
 			Add<Shield_Generator>(gen, "enemy_hit enemy_explosion Blast_Radius", s => s.Waypoint_Indicator = arrow);
 			return pivot;
 		}).ToArray();
@@ -265,7 +272,8 @@ public static partial class Scenes
 		var shield = Ball(Lit(Obj("Data_Shield", g.Data_Core_Shield, null, 0, 0, 150)), 10);
 		Add<Enemy_AI_Data_Shield>(shield, "Blast_Radius", s => s._parent = g.Data_Core_Shield);
 		var ring = Obj("Gravity_Orb_Radius", g.Data_Core_Shield, null, 0, 0, 150);
-		Add<Gravity_Orb_Radius>(ring);
+		// The orbs set themselves to z -100 when enabled; the ring's hover depth brings them back to the play plane.
+		Add<Gravity_Orb_Radius>(ring, "", r => r.hover_depth = 100);
 		for (int i = 0; i < 4; i++)
 			Add<Enemy_AI_Gravity_Orb>(Ball(Lit(Obj("Gravity_Orb", ring, "gravity_orb", 14 * Mathf.Cos(i * Mathf.PI / 2), 14 * Mathf.Sin(i * Mathf.PI / 2))), 2),
 				"enemy_hit enemy_explosion grow_explosion");

@@ -63,9 +63,10 @@ public static partial class Scenes
 		Art(splash.AddComponent<UI_Splash_Screens>());
 	}
 
-	// From the camera at (0, 0, -4) looking along +z (fov 60, 800 x 600), the buttons are at the
-	// screen points button_1 (400, 456), button_2 (192, 300), button_3 (608, 300), button_4 (400, 144),
-	// each towards its camera station; the back button is at (100, 500) seen from the online station.
+	// Seen from the camera at rest, (0, 0, -4) looking along +z (fov 60, 800 x 600), the buttons are at
+	// the screen points button_1 (400, 456), button_2 (192, 300), button_3 (608, 300), button_4
+	// (400, 144), each on the side of its station; the back button is at (100, 500) seen from the
+	// online station.
 	static void MainMenu()
 	{
 		var menus = Art(new GameObject("UI_Menus").AddComponent<UI_Menus>());
@@ -102,10 +103,7 @@ public static partial class Scenes
 		menu_music._AudioSource = music.AddComponent<AudioSource>();
 		menu_music.bars = new GameObject[6];
 		for (int i = 0; i < 6; i++)
-		{
 			menu_music.bars[i] = new GameObject("bar_" + (i + 1));
-			menu_music.bars[i].transform.position = new Vector3(i * 0.5f - 1.25f, -2.2f, 0);
-		}
 
 		new GameObject("__Player_Profile").AddComponent<Player_Profile>();
 	}

@@ -2371,7 +2371,7 @@ public class GameEngine : MonoBehaviour
 		Destroy(newShip);
 		
 			// With lives left, Update respawns the ship once respawn_time (1 s) has passed. At
-			// zero lives the game ends instead.
+			// zero lives the game ends instead, once: a second hit in the same frame finds it over.
 			if(lives >= 1) 
 			{
 				start_time 				= Time.time;
@@ -2380,7 +2380,7 @@ public class GameEngine : MonoBehaviour
 			
 				respawn_waiting 		= 1;
 			}
-			else
+			else if(game_over == 0)
 			{
 				game_time = Time.time - start_game_time;
 				

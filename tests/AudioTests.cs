@@ -37,7 +37,7 @@ public class AudioTests
 		Assert.True(s.IndexOf("play intro") > s.IndexOf("\".1 /\""));
 		Assert.Equal("intro", Music.clip.name);
 		Engine.Run(7.2f);
-		Assert.Equal(1, Heard("AudioController play track_1"));
+		Assert.Equal((1, 1), (Heard("AudioController play intro"), Heard("AudioController play track_1")));
 		Assert.Equal(("track_1", true, true), (Music.clip.name, Music.loop, Music.isPlaying));
 	}
 

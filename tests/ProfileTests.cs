@@ -11,7 +11,7 @@ public class ProfileTests
 		Engine.Run(0.3f);
 		Assert.Equal("network_error", UI_Menus.HUD_state);
 		Menu.Click(313, 400);
-		Assert.Equal(1, Player_Profile.profile_loaded);
+		Assert.Equal("", UI_Menus.HUD_state);
 	}
 
 	[Fact]
@@ -51,7 +51,6 @@ public class ProfileTests
 		Engine.Run(8);
 		Menu.Click(686, 68);
 		Engine.Run(1);
-		System.IO.File.WriteAllText("/tmp/x/hs.txt", string.Join("\n", Engine.Drawn.ConvertAll(d => d.Style + " " + d.Text)));
 		Assert.Contains(Engine.Drawn, d => d.Style == "GUIText:highscore" && d.Text == "" + score);
 	}
 }

@@ -34,7 +34,8 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
+		AudioClip _clip;
+		public AudioClip clip { get => _clip; set { if (value != _clip) time = 0; _clip = value; } } // a new clip starts at its beginning
 		public bool loop, isPlaying;
 		public float pitch = 1, volume = 1, time;
 		bool paused;

@@ -1,0 +1,230 @@
+// The fight of a played level (issue 7): waves, the enemy kinds that the code spawns, scoring,
+// pickups, the shield's bullet time and achievements, through the real scripts of Load_New_Game.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class FightTests
+{
+	// A new game (arcade controls, skill 2 without a profile) run until the ship is live and steerable.
+	static GameEngine Live(bool profile = false)
+	{
+		Play.Start("Load_New_Game", ("controller_mode", 1), ("show_tutorial", 0), ("player_skill", 2));
+		if (profile) new GameObject("__Player_Profile").AddComponent<Player_Profile>();
+		GameEngine.player_ship_alive = GameEngine.slow_motion = GameEngine.shield_activated = GameEngine.ship_cloaked = GameEngine.display_achievement = 0;
+		(GameEngine.game_speed, AudioController.next_heartbeat) = (1, 0);
+		for (int i = 0; i < 3000 && GameEngine.player_ship_alive == 0; i++) Engine.Step();
+		Engine.Run(1.5f);
+		GameEngine.msg_state = 0;
+		return GameEngine.instance;
+	}
+
+	static Vector3 Ship => GameEngine.shipTransform.position;
+	static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
+
+	static GameObject Ahead(GameObject e, float d)
+	{
+		e.transform.position = new Vector3(Ship.x, Ship.y + d, e.transform.position.z);
+		return e;
+	}
+
+	// A drone spawned by the code (the spawn timer kept out by the cap), then put ahead of the ship.
+	static GameObject Drone(int type, float ahead)
+	{
+		GameEngine.max_enemies = GameEngine.total_enemies + 1;
+		GameEngine.instance.SpawnEnemyDrone(type);
+		GameEngine.max_enemies = 0;
+		return Ahead(GameObject.Find("Enemy_Drone_" + type + "(Clone)"), ahead);
+	}
+
+	static void FireUntil(Func<bool> done)
+	{
+		Engine.Input("key LeftControl down");
+		for (int i = 0; i < 600 && !done(); i++) Engine.Step();
+		Engine.Input("key LeftControl up");
+		Engine.Step();
+	}
+
+	static void Press(string key)
+	{
+		Engine.Input($"key {key} down");
+		Engine.Step();
+		Engine.Input($"key {key} up");
+		Engine.Run(0.2f);
+	}
+
+	[Fact]
+	public void DronesComeOnARingRoundTheShipAndTheGapShrinksEvery10Seconds()
+	{
+		var g = Live();
+		GameEngine.shipTransform.position = new Vector3(0, -40, 0);
+		var gap = typeof(GameEngine).GetField("enemy_interval", BindingFlags.NonPublic | BindingFlags.Instance);
+		Assert.Equal(3.5f, (float)gap.GetValue(g));
+		var seen = new HashSet<GameObject>();
+		for (int i = 0; i < 60 * 9; i++)
+		{
+			Engine.Step();
+			foreach (var e in Tagged("enemy").Where(e => e.name.StartsWith("Enemy_Drone") && seen.Add(e)))
+				Assert.InRange(((Vector2)(e.transform.position - Ship)).magnitude, 8, 32);
+		}
+		Assert.NotEmpty(seen);
+		Assert.Equal(3.15f, (float)gap.GetValue(g), 3);
+	}
+
+	[Theory]
+	[InlineData("Enemy_Drone_1")]
+	[InlineData("Enemy_Special_2")]
+	[InlineData("Enemy_Special_3")]
+	public void EachSpawnedKindExplodesScoresAndDropsAPickupWhenShot(string kind)
+	{
+		var g = Live();
+		GameEngine.max_enemies = 1;
+		if (kind == "Enemy_Drone_1") g.SpawnEnemyDrone(1);
+		else g.StartCoroutine(g.SpawnSpecialWave(kind == "Enemy_Special_2" ? 1 : 2));
+		GameEngine.max_enemies = 0;
+		AudioController.next_heartbeat = 1e6f; // no beat: the square does not wander off
+		var e = Ahead(GameObject.Find(kind + "(Clone)"), 20);
+		FireUntil(() => !e.active);
+		Assert.False(e.active);
+		Assert.True(GameEngine.score > 0);
+		Assert.NotNull(GameObject.Find("Blast_Radius(Clone)"));
+		Assert.NotNull(GameObject.Find("Enemy_Pickup(Clone)"));
+	}
+
+	[Fact]
+	public void ARamCostsShieldAndAShotDroneSetsOffItsNeighbourForACombo()
+	{
+		Live();
+		Drone(1, 3);
+		Engine.Run(1.5f);
+		Assert.Equal(3, Ship_Controller.hit_points);
+		Assert.Equal(20, GameEngine.score);
+		Engine.Run(1);
+		GameObject a = Drone(2, 20), b = Drone(3, 23);
+		FireUntil(() => !a.active && !b.active);
+		Assert.Equal(20 + 20 * 1 + 20 * 2, GameEngine.score);
+		Assert.True(Play.Shows("2X COMBO"));
+	}
+
+	[Fact]
+	public void TheFighterPairComesAtTheShipAndFightersCanComeAgainOnceBothDie()
+	{
+		var g = Live();
+		GameEngine.max_enemies = 0;
+		GameEngine.shipTransform.position = new Vector3(30, -40, 0);
+		g.TracePlayerShip(1, Vector3.zero);
+		var f = Tagged("enemy_fighter");
+		Assert.Equal(new[] { 30f, 30f }, f.Select(x => x.transform.position.x));
+		FireUntil(() => f.All(x => !x.active));
+		Assert.True(Ship_Controller.hit_points < 4);
+		Assert.Equal(0, GameEngine.total_fighters);
+		Assert.Equal(0, GameEngine.trace_started);
+	}
+
+	[Fact]
+	public void ShotTracersComeBackOnTheirOwnAxis()
+	{
+		var g = Live();
+		GameEngine.max_enemies = 0;
+		g.TracePlayerShip(0, Ship + new Vector3(0, 30, 0));
+		FireUntil(() => GameEngine.stats_player_total_kills == 2);
+		for (int i = 0; i < 600 && Tagged("tracer").Length < 2; i++) Engine.Step();
+		Assert.Equal(new[] { "Enemy_Tracer_X(Clone)", "Enemy_Tracer_Y(Clone)" }, Tagged("tracer").Select(t => t.name).OrderBy(n => n));
+	}
+
+	[Fact]
+	public void PointsRaiseTheMultiplierUpTo8ChangingTheWeaponAndGiveExtraLives()
+	{
+		var g = Live();
+		g.AwardPoints(600);
+		Assert.Equal(2, GameEngine.bonus);
+		FireUntil(() => GameObject.Find("Bullet_2(Clone)"));
+		Assert.True(Play.Shows("2X MULTIPLIER / PLASMA GUN"));
+		for (int i = 0; i < 20; i++) g.AwardPoints(100000);
+		Assert.Equal(8, GameEngine.bonus);
+		Assert.Equal(3 + 7, GameEngine.lives);
+	}
+
+	[Fact]
+	public void KillsWithinHalfASecondMakeACombo()
+	{
+		var g = Live();
+		g.AwardCombo();
+		Engine.Run(0.4f);
+		g.AwardCombo();
+		Assert.Equal(2 * 20, g.AwardPoints(20));
+		Engine.Run(0.6f);
+		g.AwardCombo();
+		Assert.Equal(20, g.AwardPoints(20));
+	}
+
+	[Fact]
+	public void APickupRechargesTheShield()
+	{
+		Live();
+		Ship_Controller.hit_points = 3;
+		var d = Drone(1, 12);
+		FireUntil(() => !d.active);
+		var p = GameObject.Find("Enemy_Pickup(Clone)");
+		Engine.Input("key UpArrow down");
+		for (int i = 0; i < 300 && p.active; i++) Engine.Step();
+		Assert.False(p.active);
+		Assert.Equal(3.5f, Ship_Controller.hit_points);
+	}
+
+	[Fact]
+	public void SpaceTogglesBulletTimeWhoseShieldCountsDownOnTheHud()
+	{
+		Live();
+		Press("Space");
+		Engine.Run(1);
+		Assert.Equal(1, GameEngine.shield_activated);
+		Assert.True(Time.timeScale < 1);
+		float left = GameEngine.bullet_time_remaining, at = Time.time;
+		Assert.True(Play.Shows(" _ " + left.ToString("f2")));
+		Engine.Run(0.5f);
+		Assert.Equal(left - (Time.time - at), GameEngine.bullet_time_remaining, 3);
+		Press("Space");
+		Assert.Equal(0, GameEngine.shield_activated);
+		Assert.Equal(1, Time.timeScale);
+		Press("Space");
+		Engine.Run(3);
+		Assert.Equal(0, GameEngine.shield_activated);
+		Assert.Equal(1, Ship_Controller.hit_points);
+	}
+
+	[Fact]
+	public void AKillInBulletTimeUnlocksItsAchievementOnceWithABanner()
+	{
+		Live(profile: true);
+		Press("Space");
+		GameObject a = Drone(2, 20), b = Drone(3, 23);
+		FireUntil(() => !a.active && !b.active);
+		Assert.Equal(1, PlayerPrefs.GetInt("achievement_8"));
+		Assert.Equal(1, GameEngine.stats_achievements_unlocked);
+		Assert.True(Play.Shows("achievement_unlocked /") && Play.Shows("#8 of 30"));
+	}
+
+	[Fact]
+	public void SpawnPositionsStayInsideTheArena()
+	{
+		var g = Live();
+		foreach (var corner in new[] { new Vector3(95, 95, 0), new Vector3(-95, -95, 0) })
+		{
+			GameEngine.shipTransform.position = corner;
+			for (int i = 0; i < 100; i++)
+			{
+				var p = g.EnemySpawnPosition();
+				Assert.True(Mathf.Abs(p.x) < 100 && Mathf.Abs(p.y) < 100);
+			}
+		}
+		GameEngine.shipTransform.position = Vector3.zero;
+		GameEngine.ship_velocity = 10.5f;
+		Assert.InRange(g.EnemySpawnPosition().magnitude, 29.5f, 41);
+		GameEngine.player_ship_alive = 0;
+		Assert.Equal(4, Enumerable.Range(0, 100).Select(_ => g.EnemySpawnPosition()).Distinct().Count());
+	}
+}
