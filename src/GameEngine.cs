@@ -1095,6 +1095,9 @@ public class GameEngine : MonoBehaviour
 		
 		game_over = 1;
 		
+		// A last life lost during the countdown must not let it run out into a second game over.
+		countdown_active = 0;
+		
 		game_speed = 1;
 		Time.timeScale = game_speed;				
 	

@@ -200,7 +200,7 @@ public class Ship_Controller : MonoBehaviour {
 		shipRB = rigidbody;
 		shipModel = GameObject.Find("Player_Ship_Model");
 		shipModelTransform = shipModel.transform;
-		camp_time = 0;
+		camp_time = camping = 0;
 
 		if(GameEngine.player_skill == 1)
 			spawn_time = Time.time + (spawn_interval*2);

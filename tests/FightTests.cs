@@ -13,9 +13,11 @@ public class FightTests
 	static GameEngine Live(bool profile = false)
 	{
 		Play.Start("Load_New_Game", ("controller_mode", 1), ("show_tutorial", 0), ("player_skill", 2));
+		PlayerPrefs.SetString("player_UDID", "fight"); // an old player: no tutorials
 		if (profile) new GameObject("__Player_Profile").AddComponent<Player_Profile>();
+		UI_Tutorials.HUD_state = "";
 		GameEngine.player_ship_alive = GameEngine.slow_motion = GameEngine.shield_activated = GameEngine.ship_cloaked = GameEngine.display_achievement = 0;
-		(GameEngine.game_speed, AudioController.next_heartbeat) = (1, 0);
+		(GameEngine.game_speed, GameEngine.next_update_time, AudioController.next_heartbeat) = (1, 1e6f, 0);
 		for (int i = 0; i < 3000 && GameEngine.player_ship_alive == 0; i++) Engine.Step();
 		Engine.Run(1.5f);
 		GameEngine.msg_state = 0;

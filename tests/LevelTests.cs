@@ -25,7 +25,14 @@ public class LevelTests
 		UnityEngine.Random.InitState(8);
 		held.Clear();
 		(UI_HUD.gameover_screen, GameEngine.player_ship_alive) = (1, 0);
+		Live();
+	}
+
+	// Until the ship is live and has started.
+	static void Live()
+	{
 		Until(() => GameEngine.player_ship_alive == 1);
+		Engine.Step();
 	}
 
 	static void Until(Func<bool> done, float seconds = 30)
@@ -64,6 +71,7 @@ public class LevelTests
 	{
 		Game(null);
 		Assert.True(GameEngine.instance.Waypoint_Indicators[0].active);
+		Assert.All(GameObject.FindGameObjectsWithTag("gravity_orb"), orb => Assert.Equal(0, orb.transform.position.z, 1));
 		FlyTo(40, -40); FlyTo(40, 40); FlyTo(14, 40);
 		Assert.Equal(1, GameEngine.show_objective);
 		Assert.Equal(1, GameEngine.trace_started);
@@ -147,7 +155,7 @@ public class LevelTests
 		Assert.Equal("lives_2", GameObject.Find("Player_Lives").guiTexture.texture.name);
 		Engine.Run(1.1f);
 		Assert.InRange(GameObject.Find("Player_Ship_Ghost_Model").transform.position.x, icon.x - 1, icon.x + 1);
-		Until(() => GameEngine.player_ship_alive == 1, 5);
+		Live();
 		Assert.Equal(1, GameEngine.player_ship_alive);
 	}
 
@@ -163,12 +171,14 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void LastLifeEndsTheGameStatsReachTheProfileThenReplayAndCancel()
+	public void LastLifeEndsTheGameOnceStatsReachTheProfileThenReplayAndCancel()
 	{
 		Game("player");
 		(GameEngine.level, GameEngine.lives, GameEngine.score) = (4, 1, 1234);
+		GameEngine.instance.StartCoroutine(GameEngine.instance.DestroyShieldGenerator());
 		Ship_Controller.instance.Explode();
-		Until(() => Play.Shows("/hard.core"), 3);
+		Engine.Run(30);
+		Assert.True(Play.Shows("/hard.core"));
 		Assert.Equal("level_2_unlocked", UI_HUD.HUD_state);
 		Assert.Equal(2, PlayerPrefs.GetInt("player_max_skill"));
 		Assert.Equal((1, 1234, 4, 1), (PlayerPrefs.GetInt("player_games"), PlayerPrefs.GetInt("player_highscore"), PlayerPrefs.GetInt("player_levels"), PlayerPrefs.GetInt("player_deaths")));
@@ -181,8 +191,7 @@ public class LevelTests
 		Assert.True(Play.Shows("world_leader"));
 		Click(Confirm);
 		Assert.Equal((3, 1, 0, 0f), (GameEngine.lives, GameEngine.level, GameEngine.game_over, GameEngine.score));
-		Until(() => GameEngine.player_ship_alive == 1, 10);
-
+		Live();
 		GameEngine.lives = 1;
 		Ship_Controller.instance.Explode();
 		Until(() => Play.Shows("/game_over"), 3);

@@ -1,6 +1,10 @@
 // Test helper: starts a run the way the player does (scenes registered, own prefs file, output captured).
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -8,8 +12,17 @@ using UnityEngine;
 
 static class Play
 {
+	// The game's statics as a fresh process has them: each run starts from these, as a new player would.
+	static readonly List<(FieldInfo field, object value)> statics = typeof(GameEngine).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.Select(t => { RuntimeHelpers.RunClassConstructor(t.TypeHandle); return t; })
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly)
+		.Select(f => (f, f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null))).ToList();
+
 	public static StringWriter Start(string scene, params (string key, int value)[] prefs)
 	{
+		foreach (var (field, value) in statics) field.SetValue(null, value is Array a ? a.Clone() : value);
 		Engine.Out = new StringWriter();
 		Engine.PrefsPath = Path.GetTempFileName();
 		Engine.Fps = 60;
