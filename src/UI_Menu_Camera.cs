@@ -108,25 +108,11 @@ public class UI_Menu_Camera : MonoBehaviour {
 					UI_MouseOrbit.lock_to_target = 1;
 					tracking_touch = 1;
 				}
-				
-				if (current_menu == "new_game_menu") UI_Menus.HUD_state = "new_game";
-				if (current_menu == "hgonline_menu" && high_scores_loaded == 0) UI_Menus.HUD_state = "hgonline_menu";
-				
-				if (current_menu == "profile_menu"){
-					UI_Menus.profile_screen = 1;
-					UI_Menus.HUD_state = "profile_menu";
-				}
-				
-				if (current_menu == "credits_menu"){
-					UI_Menus.credits_screen = 1;
-					UI_Menus.HUD_state = "credits_menu";
-				}
-
 			}
 			
-			// Submenus switch their HUD state early, within 0.5 units, and keep setting it every
-			// frame until arrival; the main menu waits for full arrival.
-			if (distToTarget <= 0.5f && next_menu != "main_menu"){
+			// Submenus switch their HUD state once, early, within 0.5 units, so a screen the menu has
+			// moved on to (after Confirm) is kept; the main menu has no HUD state.
+			if (distToTarget <= 0.5f && next_menu != "main_menu" && UI_Menus.HUD_state == ""){
 				
 				current_menu = next_menu;
 				if (current_menu == "new_game_menu") UI_Menus.HUD_state = "new_game";

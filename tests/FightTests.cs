@@ -65,14 +65,20 @@ public class FightTests
 		GameEngine.shipTransform.position = new Vector3(0, -40, 0);
 		var gap = typeof(GameEngine).GetField("enemy_interval", BindingFlags.NonPublic | BindingFlags.Instance);
 		Assert.Equal(3.5f, (float)gap.GetValue(g));
-		var seen = new HashSet<GameObject>();
+		var placed = new Dictionary<GameObject, Vector3>();
+		Engine.Input("key LeftControl down");
 		for (int i = 0; i < 60 * 9; i++)
 		{
 			Engine.Step();
-			foreach (var e in Tagged("enemy").Where(e => e.name.StartsWith("Enemy_Drone") && seen.Add(e)))
+			// Each new drone (parked below the play plane) is on the ring, then put in the line of fire.
+			foreach (var e in Tagged("enemy").Where(e => e.transform.position.z == -50 && !(placed.TryGetValue(e, out var p) && p == e.transform.position)))
+			{
 				Assert.InRange(((Vector2)(e.transform.position - Ship)).magnitude, 8, 32);
+				placed[e] = Ahead(e, 20).transform.position;
+			}
 		}
-		Assert.NotEmpty(seen);
+		Assert.True(placed.Count >= 2);
+		Assert.Equal(4, Ship_Controller.hit_points);
 		Assert.Equal(3.15f, (float)gap.GetValue(g), 3);
 	}
 
@@ -203,8 +209,10 @@ public class FightTests
 	{
 		Live(profile: true);
 		Press("Space");
-		GameObject a = Drone(2, 20), b = Drone(3, 23);
-		FireUntil(() => !a.active && !b.active);
+		Drone(2, 3);
+		Drone(3, 3);
+		Engine.Run(1.5f); // both ram the cloaked ship in slow motion
+		Assert.Equal(2, GameEngine.stats_player_total_kills);
 		Assert.Equal(1, PlayerPrefs.GetInt("achievement_8"));
 		Assert.Equal(1, GameEngine.stats_achievements_unlocked);
 		Assert.True(Play.Shows("achievement_unlocked /") && Play.Shows("#8 of 30"));

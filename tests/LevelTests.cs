@@ -24,7 +24,7 @@ public class LevelTests
 		}
 		UnityEngine.Random.InitState(8);
 		held.Clear();
-		(UI_HUD.gameover_screen, GameEngine.player_ship_alive) = (1, 0);
+		(UI_HUD.gameover_screen, UI_Tutorials.HUD_state, GameEngine.player_ship_alive) = (1, "", 0);
 		Live();
 	}
 

@@ -1,7 +1,6 @@
-// The front end (issue 5) through the real scripts and scenes: start-up, the account screens, the
-// main menu and its submenus, and the rules they rest on. Screen points are from the bottom-left:
-// button_1..4 at (400, 456), (192, 300), (608, 300), (400, 144); Confirm (686, 68).
-using System;
+// The front end (issue 5) through the real scripts and scenes: start-up, the main menu and its
+// submenus, and the rules they rest on (the account screens are in OnlineTests). Screen points are
+// from the bottom-left: button_1..4 at (400, 456), (192, 300), (608, 300), (400, 144); Confirm (686, 68).
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -9,16 +8,15 @@ using Xunit;
 
 public class MenuTests
 {
-	// A scene with the server out of reach (a closed loopback port) and no profile loaded yet.
+	// A scene with the server down.
 	static StringWriter Start(string scene, params (string, int)[] prefs)
 	{
-		Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:1");
-		Player_Profile.profile_loaded = 0;
+		Play.Server().Stop();
 		return Play.Start(scene, prefs);
 	}
 
 	// The main menu played offline from the network error screen: its buttons are live.
-	static StringWriter Menu(params (string, int)[] prefs)
+	static StringWriter Offline(params (string, int)[] prefs)
 	{
 		var run = Start("Main_Menu", prefs);
 		Engine.Run(0.5f);
@@ -38,20 +36,6 @@ public class MenuTests
 		Engine.Run(1);
 	}
 
-	static void Tap()
-	{
-		Engine.Input("tap 400 300 2");
-		Engine.Run(0.5f);
-	}
-
-	static void EnterName(string name)
-	{
-		for (int i = 0; i < 15; i++) Engine.Input("key Backspace down");
-		Engine.Input("type " + name);
-		Engine.Run(0.2f);
-		Click(686, 68, 0.5f);
-	}
-
 	[Fact]
 	public void StartUpGoesFromSplashThroughShellToMenu()
 	{
@@ -63,58 +47,8 @@ public class MenuTests
 		Click(313, 400, 0.5f);
 		Assert.False(UI_Shell.instance || GameObject.Find("Splash_Screen"));
 		Assert.Equal(1, Player_Profile.profile_loaded);
-		Assert.Contains("scene (additive): Main_Menu", run.ToString());
-	}
-
-	[Fact]
-	public void NewPlayerIsAskedForAFreeAllowedName()
-	{
-		var server = Play.Server("other\tTaken\t500\t1\t1\t1\t1\t1\t1\t500\t60");
-		Player_Profile.profile_loaded = 0;
-		Play.Start("Main_Menu");
-		Engine.Run(0.5f);
-		EnterName("Bad Name!");
-		Assert.True(Play.Shows("Player name not allowed"));
-		Tap();
-		EnterName("Taken");
-		Assert.True(Play.Shows("Player name Taken already in use"));
-		Tap();
-		EnterName("Ace");
-		Assert.True(Play.Shows("profile Ace created."));
-		Tap();
-		Assert.Equal(1, Player_Profile.profile_loaded);
-		Assert.Equal("Ace", PlayerPrefs.GetString("player_name"));
-		server.Stop();
-	}
-
-	[Fact]
-	public void KnownDeviceRecoversItsAccount()
-	{
-		var server = Play.Server("dev1\tAce\t4200\t30\t10\t100\t50\t3\t5\t9000\t600");
-		Player_Profile.profile_loaded = 0;
-		Play.Start("Load_Main_Menu");
-		PlayerPrefs.SetString("player_UDID", "dev1");
-		Engine.Run(1.5f);
-		Assert.True(Play.Shows("ACCOUNT RECOVERY"));
-		Tap();
-		Assert.True(Play.Shows("Local profile Ace has been synced"));
-		Tap();
-		Assert.Equal(1, Player_Profile.profile_loaded);
-		Assert.Equal(4200, Player_Profile.player_highscore);
-		server.Stop();
-	}
-
-	[Fact]
-	public void NetworkErrorRetriesThenPlaysOffline()
-	{
-		var run = Start("Main_Menu");
-		Engine.Run(0.5f);
-		Click(168, 400, 0.5f);
-		Assert.True(Play.Shows("RETRY"));
-		Assert.Equal(2, run.ToString().Split("error reaching the server").Length - 1);
-		Click(313, 400, 0.5f);
 		Assert.Equal(1, PlayerPrefs.GetInt("mode_selected"));
-		Assert.Equal(1, Player_Profile.profile_loaded);
+		Assert.Contains("scene (additive): Main_Menu", run.ToString());
 	}
 
 	[Theory]
@@ -124,7 +58,7 @@ public class MenuTests
 	[InlineData(400, 144, "credits_menu", 686)]
 	public void ButtonFliesToItsMenuAndCancelReturns(float x, float y, string menu, float cancel)
 	{
-		var run = Menu();
+		var run = Offline();
 		Click(x, y);
 		Assert.Equal(menu, UI_Menus.HUD_state);
 		Assert.Contains("one-shot secondary_button_sfx", run.ToString());
@@ -136,7 +70,7 @@ public class MenuTests
 	[Fact]
 	public void BackButtonReturnsAndTheButtonsWorkAgain()
 	{
-		var run = Menu();
+		var run = Offline();
 		Click(608, 300);
 		Click(100, 500);
 		Assert.Contains("Click: Back", run.ToString());
@@ -147,7 +81,7 @@ public class MenuTests
 	[Fact]
 	public void MusicPlaysAndBarsFollowItsSpectrum()
 	{
-		var run = Menu();
+		var run = Offline();
 		Assert.Contains("audio: AudioController_Menu play mp3_track", run.ToString());
 		var music = AudioController_Menu.instance;
 		var tone = AudioClip.Create("tone", 44100, 1, 44100, false, false);
@@ -162,8 +96,9 @@ public class MenuTests
 	[Fact]
 	public void NewGameSetupWritesSkillAndControllerThenLoadsTheGame()
 	{
-		var run = Menu();
-		Click(400, 456);
+		var run = Offline();
+		Click(400, 456, 1.5f);
+		// Confirm as soon as the panels settle, while the camera is still landing.
 		Click(686, 68, 1);
 		Swipe();
 		Click(686, 68, 1);
@@ -181,7 +116,7 @@ public class MenuTests
 	[InlineData(3, 2, true)]
 	public void LockedTiersRefuseConfirm(int maxSkill, int panel, bool accepted)
 	{
-		Menu(("player_max_skill", maxSkill));
+		Offline(("player_max_skill", maxSkill));
 		Click(400, 456);
 		for (int i = 0; i < panel; i++) Swipe();
 		Click(686, 68, 1);
@@ -192,7 +127,7 @@ public class MenuTests
 	[Fact]
 	public void ClickKeepsThePanelAndSwipeMovesOne()
 	{
-		Menu();
+		Offline();
 		Click(400, 456);
 		Click(400, 300, 1);
 		Assert.True(Play.Shows("[ DRAG ] // 1") && Play.Shows("Button_Confirm"));
@@ -203,7 +138,7 @@ public class MenuTests
 	[Fact]
 	public void ProfileShowsNameRankAchievementsAndStats()
 	{
-		Menu(("player_highscore", 4200), ("player_kills", 30), ("player_deaths", 10), ("achievement_5", 1), ("achievement_9", 1));
+		Offline(("player_highscore", 4200), ("player_kills", 30), ("player_deaths", 10), ("achievement_5", 1), ("achievement_9", 1));
 		PlayerPrefs.SetString("player_name", "Ace");
 		Player_Profile.instance.LoadProfile();
 		Click(192, 300);
@@ -214,7 +149,7 @@ public class MenuTests
 	[Fact]
 	public void CreditsShowTheirThreePanels()
 	{
-		Menu();
+		Offline();
 		Click(400, 144);
 		foreach (var headline in new[] { "/game_dev", "/music", "/game_engine" })
 		{
@@ -226,8 +161,9 @@ public class MenuTests
 	[Fact]
 	public void MenuWorksAgainAfterAGame()
 	{
-		Menu();
+		Offline();
 		var old = Player_Profile.instance;
+		// Left as a game leaves them: the last menu state, and the profile destroyed as ExitGame does.
 		UI_Menus.HUD_state = "controller_map";
 		Player_Profile.profile_loaded = 0;
 		UnityEngine.Object.Destroy(old.gameObject);

@@ -22,7 +22,8 @@ static class Menu
 		Click(722, 64);
 	}
 
-	// Plays a game from the loaded profile to its game-over screen; one life, so the first death ends it.
+	// Plays a game from the loaded profile to its game-over screen: 100 points, then one life, so the
+	// first death ends it.
 	public static void GameOver()
 	{
 		PlayerPrefs.SetInt("controller_mode", 1);
@@ -31,6 +32,7 @@ static class Menu
 		Engine.Run(8);
 		Click(686, 68);
 		Engine.Run(4.5f);
+		GameEngine.instance.AwardPoints(100);
 		GameEngine.lives = 1;
 		for (int i = 0; i < 300 && !Play.Shows("/game_over"); i++) Engine.Run(1);
 	}

@@ -188,7 +188,7 @@ namespace UnityEngine
 			r = Record(r, text, style);
 			bool hit = current is { kind: Input.Ev.MouseUp, button: 0 } e && r.Contains(GuiMouse(e.pos));
 			// As in the engine, a button that takes the release uses the event: later controls of the pass do not see it.
-			//TMP if (hit) current = null;
+			if (hit) current = null;
 			return hit;
 		}
 
