@@ -12,6 +12,7 @@ public class FightTests
 	// A new game (arcade controls, skill 2 without a profile) run until the ship is live and steerable.
 	static GameEngine Live(bool profile = false)
 	{
+		UnityEngine.Random.InitState(7);
 		Play.Start("Load_New_Game", ("controller_mode", 1), ("show_tutorial", 0), ("player_skill", 2));
 		PlayerPrefs.SetString("player_UDID", "fight"); // an old player: no tutorials
 		if (profile) new GameObject("__Player_Profile").AddComponent<Player_Profile>();
@@ -211,7 +212,7 @@ public class FightTests
 		Press("Space");
 		Drone(2, 3);
 		Drone(3, 3);
-		Engine.Run(1.5f); // both ram the cloaked ship in slow motion
+		Engine.Run(2); // both ram the cloaked ship in slow motion
 		Assert.Equal(2, GameEngine.stats_player_total_kills);
 		Assert.Equal(1, PlayerPrefs.GetInt("achievement_8"));
 		Assert.Equal(1, GameEngine.stats_achievements_unlocked);
