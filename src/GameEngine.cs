@@ -2408,9 +2408,9 @@ public class GameEngine : MonoBehaviour
 		{
 			start_bullet_time = Time.time;
 
-			// The end time is set one second short of hit_points so the countdown in Update
-			// reaches 1 exactly at expiry. For example, hit_points 6 gives 5 seconds of shield.
-			end_bullet_time = Time.time + Ship_Controller.hit_points - 1;
+			// The end time is hit_points ahead, so the countdown in Update starts at hit_points and
+			// stops at 1. For example, hit_points 6 gives 5 seconds of shield.
+			end_bullet_time = Time.time + Ship_Controller.hit_points;
 					
 			Ship_Controller.instance.Deactivate();
 			
@@ -2914,7 +2914,7 @@ public class GameEngine : MonoBehaviour
 		
 		total_enemies 	-= 1;
 		
-		total_enemies 	= Mathf.Abs (total_enemies);			
+		total_enemies 	= Mathf.Max (0, total_enemies);			
 		
 		AwardCombo();
 		

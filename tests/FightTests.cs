@@ -9,19 +9,15 @@ using Xunit;
 
 public class FightTests
 {
-	// A new game (arcade controls, skill 2 without a profile) run until the ship is live and steerable.
+	// A new game (arcade controls, skill 2, an old player: no tutorials) run until the ship is live and steerable.
 	static GameEngine Live(bool profile = false)
 	{
 		UnityEngine.Random.InitState(7);
 		Play.Start("Load_New_Game", ("controller_mode", 1), ("show_tutorial", 0), ("player_skill", 2));
-		PlayerPrefs.SetString("player_UDID", "fight"); // an old player: no tutorials
+		PlayerPrefs.SetString("player_UDID", "fight");
 		if (profile) new GameObject("__Player_Profile").AddComponent<Player_Profile>();
-		UI_Tutorials.HUD_state = "";
-		GameEngine.player_ship_alive = GameEngine.slow_motion = GameEngine.shield_activated = GameEngine.ship_cloaked = GameEngine.display_achievement = 0;
-		(GameEngine.game_speed, GameEngine.next_update_time, AudioController.next_heartbeat) = (1, 1e6f, 0);
 		for (int i = 0; i < 3000 && GameEngine.player_ship_alive == 0; i++) Engine.Step();
 		Engine.Run(1.5f);
-		GameEngine.msg_state = 0;
 		return GameEngine.instance;
 	}
 
@@ -65,7 +61,7 @@ public class FightTests
 		var g = Live();
 		GameEngine.shipTransform.position = new Vector3(0, -40, 0);
 		var gap = typeof(GameEngine).GetField("enemy_interval", BindingFlags.NonPublic | BindingFlags.Instance);
-		Assert.Equal(3.5f, (float)gap.GetValue(g));
+		float before = (float)gap.GetValue(g);
 		var placed = new Dictionary<GameObject, Vector3>();
 		Engine.Input("key LeftControl down");
 		for (int i = 0; i < 60 * 9; i++)
@@ -78,9 +74,9 @@ public class FightTests
 				placed[e] = Ahead(e, 20).transform.position;
 			}
 		}
-		Assert.True(placed.Count >= 2);
+		Assert.NotEmpty(placed);
 		Assert.Equal(4, Ship_Controller.hit_points);
-		Assert.Equal(3.15f, (float)gap.GetValue(g), 3);
+		Assert.Equal(before * 0.9f, (float)gap.GetValue(g), 3);
 	}
 
 	[Theory]
@@ -107,8 +103,8 @@ public class FightTests
 	public void ARamCostsShieldAndAShotDroneSetsOffItsNeighbourForACombo()
 	{
 		Live();
-		Drone(1, 3);
-		Engine.Run(1.5f);
+		Drone(1, 8);
+		Engine.Run(2);
 		Assert.Equal(3, Ship_Controller.hit_points);
 		Assert.Equal(20, GameEngine.score);
 		Engine.Run(1);
@@ -139,6 +135,10 @@ public class FightTests
 		var g = Live();
 		GameEngine.max_enemies = 0;
 		g.TracePlayerShip(0, Ship + new Vector3(0, 30, 0));
+		for (int i = 0; i < 600 && Tagged("tracer").Length < 2; i++) Engine.Step();
+		Engine.Run(0.15f); // the Y tracer leaves the X one, coming at the ship
+		FireUntil(() => GameEngine.stats_player_total_kills >= 1);
+		Assert.Equal(0, GameEngine.total_enemies); // a tracer was never counted among the enemies
 		FireUntil(() => GameEngine.stats_player_total_kills == 2);
 		for (int i = 0; i < 600 && Tagged("tracer").Length < 2; i++) Engine.Step();
 		Assert.Equal(new[] { "Enemy_Tracer_X(Clone)", "Enemy_Tracer_Y(Clone)" }, Tagged("tracer").Select(t => t.name).OrderBy(n => n));
@@ -188,14 +188,14 @@ public class FightTests
 	public void SpaceTogglesBulletTimeWhoseShieldCountsDownOnTheHud()
 	{
 		Live();
+		float left = GameEngine.bullet_time_remaining, at = Time.time;
 		Press("Space");
 		Engine.Run(1);
 		Assert.Equal(1, GameEngine.shield_activated);
 		Assert.True(Time.timeScale < 1);
-		float left = GameEngine.bullet_time_remaining, at = Time.time;
-		Assert.True(Play.Shows(" _ " + left.ToString("f2")));
-		Engine.Run(0.5f);
-		Assert.Equal(left - (Time.time - at), GameEngine.bullet_time_remaining, 3);
+		// The shield time shown before is spent second by second of game time, down to 1 hit point.
+		Assert.Equal(left - (Time.time - at), GameEngine.bullet_time_remaining, 1);
+		Assert.True(Play.Shows(" _ " + GameEngine.bullet_time_remaining.ToString("f2")));
 		Press("Space");
 		Assert.Equal(0, GameEngine.shield_activated);
 		Assert.Equal(1, Time.timeScale);

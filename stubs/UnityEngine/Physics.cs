@@ -125,6 +125,8 @@ namespace UnityEngine
 
 		static void Contact(Collider a, Collider b, string phase)
 		{
+			// An object deactivated by an earlier message of this step has left the physics scene.
+			if (!a.gameObject.active || !b.gameObject.active) return;
 			if (a.isTrigger || b.isTrigger) { Tell(a, "OnTrigger" + phase, b); Tell(b, "OnTrigger" + phase, a); return; }
 			var point = new ContactPoint { point = (a.Center + b.Center) / 2, normal = (a.Center - b.Center).normalized };
 			Vector3 va = a.attachedRigidbody?.velocity ?? Vector3.zero, vb = b.attachedRigidbody?.velocity ?? Vector3.zero;
