@@ -128,7 +128,7 @@ namespace UnityEngine
 			var made = new List<GameObject>();
 			GameObject Copy(GameObject g, Transform parent)
 			{
-				var n = new GameObject(g.name) { tag = g.tag, layer = g.layer, _active = g._active };
+				var n = new GameObject(g.name) { tag = g.tag, _active = g._active };
 				made.Add(n);
 				map[g] = n; map[g.transform] = n.transform;
 				if (parent != null) n.transform.parent = parent;

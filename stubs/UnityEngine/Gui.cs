@@ -38,7 +38,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Light : Behaviour { public float intensity = 1; public Color color = Color.white; }
+	public class Light : Behaviour { }
 
 	public class ParticleEmitter : Component
 	{
@@ -61,7 +61,6 @@ namespace UnityEngine
 	{
 		public Texture texture;
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Rect pixelInset;
 	}
 
 	public struct Ray
@@ -130,7 +129,6 @@ namespace UnityEngine
 	{
 		public static GUISkin skin;
 		public static Matrix4x4 matrix = Matrix4x4.identity;
-		public static Color color = Color.white;
 		internal static List<Engine.Item> drawn = new List<Engine.Item>();
 		static List<Engine.Item> drawing = new List<Engine.Item>();
 		static (Input.Ev kind, int button, KeyCode key, string text, Vector3 pos)? current;

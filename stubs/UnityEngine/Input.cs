@@ -30,7 +30,7 @@ namespace UnityEngine
 		internal enum Ev { MouseDown, MouseUp, KeyDown, Type }
 		internal static readonly List<(Ev kind, int button, KeyCode key, string text, Vector3 pos)> events = new List<(Ev, int, KeyCode, string, Vector3)>();
 		static readonly List<(int frame, Action act)> queue = new List<(int, Action)>();
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		static readonly bool[] button = new bool[3], buttonDown = new bool[3], buttonUp = new bool[3];
 		static Vector3 mouse, lastMouse;
 		static List<Touch> touchList = new List<Touch>();
@@ -45,7 +45,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			events.Clear(); queue.Clear(); held.Clear(); down.Clear(); up.Clear(); touchList.Clear();
+			events.Clear(); queue.Clear(); held.Clear(); down.Clear(); touchList.Clear();
 			Array.Clear(button); Array.Clear(buttonDown); Array.Clear(buttonUp);
 			mouse = lastMouse = Vector3.zero; hover = pressed = null;
 		}
@@ -70,7 +70,6 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-		public static bool GetKeyUp(KeyCode k) => up.Contains(k);
 		public static bool GetKey(string k) => GetKey(Key(k));
 		public static bool GetKeyDown(string k) => GetKeyDown(Key(k));
 		public static bool GetMouseButton(int b) => button[b];
@@ -113,7 +112,7 @@ namespace UnityEngine
 				case "key":
 					var k = Key(string.Join(" ", a.Skip(1).Take(a.Length - 2)));
 					if (a[^1] == "down") At(0, () => { held.Add(k); down.Add(k); events.Add((Ev.KeyDown, 0, k, null, mouse)); });
-					else At(0, () => { held.Remove(k); up.Add(k); });
+					else At(0, () => held.Remove(k));
 					break;
 				case "mouse": At(0, () => mouse = new Vector3(F(1), F(2))); break;
 				case "press": At(0, () => Press(int.Parse(a[1]))); break;
@@ -148,7 +147,7 @@ namespace UnityEngine
 
 		internal static void BeginFrame()
 		{
-			down.Clear(); up.Clear(); events.Clear();
+			down.Clear(); events.Clear();
 			Array.Clear(buttonDown); Array.Clear(buttonUp);
 			lastMouse = mouse;
 			for (int i = 0; i < touchList.Count; i++)

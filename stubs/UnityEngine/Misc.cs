@@ -23,7 +23,7 @@ namespace UnityEngine
 		public static int width = 800, height = 600;
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer }
+	public enum RuntimePlatform { OSXEditor, WindowsPlayer }
 
 	public static class Application
 	{
@@ -64,7 +64,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) => Set(key, value.ToString(inv));
 		public static void SetFloat(string key, float value) => Set(key, value.ToString("R", inv));
 		public static void SetString(string key, string value) => Set(key, value);
-		public static bool HasKey(string key) => values.ContainsKey(key);
 	}
 
 	public class WWW

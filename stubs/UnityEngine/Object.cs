@@ -58,7 +58,6 @@ namespace UnityEngine
 		internal bool template, _active = true;
 		internal int order = Engine.nextOrder++;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; }
 
 		public GameObject() : this("New Game Object") { }
@@ -193,7 +192,6 @@ namespace UnityEngine
 		{
 			foreach (var co in Engine.coroutines) if (co.owner == this && co.methodName == methodName) co.done = true;
 		}
-		public void StopAllCoroutines() => Engine.StopCoroutines(this);
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.b == this && i.m == methodName);
 		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.b == this);
@@ -222,7 +220,6 @@ namespace UnityEngine
 			}
 		}
 		public Transform root => _parent == null ? this : _parent.root;
-		public int childCount => children.Count;
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 		public Transform Find(string name)
 		{
@@ -247,7 +244,6 @@ namespace UnityEngine
 			set => localRotation = _parent == null ? value : _parent.rotation.inverse * value;
 		}
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;

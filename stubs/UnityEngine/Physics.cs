@@ -50,13 +50,12 @@ namespace UnityEngine
 		}
 	}
 
-	public struct ContactPoint { public Vector3 point, normal; }
+	public struct ContactPoint { public Vector3 point; }
 
 	public class Collision
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
 		public Rigidbody rigidbody => collider.attachedRigidbody;
@@ -128,10 +127,9 @@ namespace UnityEngine
 			// An object deactivated by an earlier message of this step has left the physics scene.
 			if (!a.gameObject.active || !b.gameObject.active) return;
 			if (a.isTrigger || b.isTrigger) { Tell(a, "OnTrigger" + phase, b); Tell(b, "OnTrigger" + phase, a); return; }
-			var point = new ContactPoint { point = (a.Center + b.Center) / 2, normal = (a.Center - b.Center).normalized };
-			Vector3 va = a.attachedRigidbody?.velocity ?? Vector3.zero, vb = b.attachedRigidbody?.velocity ?? Vector3.zero;
-			Tell(a, "OnCollision" + phase, new Collision { collider = b, contacts = new[] { point }, relativeVelocity = va - vb });
-			Tell(b, "OnCollision" + phase, new Collision { collider = a, contacts = new[] { point }, relativeVelocity = vb - va });
+			var point = new ContactPoint { point = (a.Center + b.Center) / 2 };
+			Tell(a, "OnCollision" + phase, new Collision { collider = b, contacts = new[] { point } });
+			Tell(b, "OnCollision" + phase, new Collision { collider = a, contacts = new[] { point } });
 		}
 
 		static void Tell(Collider c, string message, object arg)
