@@ -23,6 +23,8 @@ static class Play
 	public static StringWriter Start(string scene, params (string key, int value)[] prefs)
 	{
 		foreach (var (field, value) in statics) field.SetValue(null, value is Array a ? a.Clone() : value);
+		// No test reaches the hosts that the scripts name: without a server stand-in they get a closed loopback port.
+		if (Environment.GetEnvironmentVariable("GAME_SERVER") == null) Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
 		Engine.Out = new StringWriter();
 		Engine.PrefsPath = Path.GetTempFileName();
 		Engine.Fps = 60;
