@@ -20,14 +20,8 @@ public class MenuTests
 	{
 		var run = Start("Main_Menu", prefs);
 		Engine.Run(0.5f);
-		Click(313, 400);
+		Menu.Click(313, 400, 3);
 		return run;
-	}
-
-	static void Click(float x, float y, float seconds = 3)
-	{
-		Engine.Input($"click {x} {y}");
-		Engine.Run(seconds);
 	}
 
 	static void Swipe()
@@ -40,11 +34,11 @@ public class MenuTests
 	public void StartUpGoesFromSplashThroughShellToMenu()
 	{
 		var run = Start("Splash");
-		Click(400, 300, 0.5f);
+		Menu.Click(400, 300, 0.5f);
 		Assert.Equal("Shell", Application.loadedLevelName);
 		Engine.Run(4.5f);
 		Assert.True(Play.Shows("OFFLINE") && UI_Shell.instance);
-		Click(313, 400, 0.5f);
+		Menu.Click(313, 400, 0.5f);
 		Assert.False(UI_Shell.instance || GameObject.Find("Splash_Screen"));
 		Assert.Equal(1, Player_Profile.profile_loaded);
 		Assert.Equal(1, PlayerPrefs.GetInt("mode_selected"));
@@ -59,10 +53,10 @@ public class MenuTests
 	public void ButtonFliesToItsMenuAndCancelReturns(float x, float y, string menu, float cancel)
 	{
 		var run = Offline();
-		Click(x, y);
+		Menu.Click(x, y, 3);
 		Assert.Equal(menu, UI_Menus.HUD_state);
 		Assert.Contains("one-shot secondary_button_sfx", run.ToString());
-		Click(cancel, menu == "hgonline_menu" ? 112 : 68, 4);
+		Menu.Click(cancel, menu == "hgonline_menu" ? 112 : 68, 4);
 		Assert.Equal("", UI_Menus.HUD_state);
 		Assert.Equal(4, Camera.main.transform.position.magnitude, 3);
 	}
@@ -71,10 +65,10 @@ public class MenuTests
 	public void BackButtonReturnsAndTheButtonsWorkAgain()
 	{
 		var run = Offline();
-		Click(608, 300);
-		Click(100, 500);
+		Menu.Click(608, 300, 3);
+		Menu.Click(100, 500, 3);
 		Assert.Contains("Click: Back", run.ToString());
-		Click(400, 144);
+		Menu.Click(400, 144, 3);
 		Assert.Equal("credits_menu", UI_Menus.HUD_state);
 	}
 
@@ -97,13 +91,13 @@ public class MenuTests
 	public void NewGameSetupWritesSkillAndControllerThenLoadsTheGame()
 	{
 		var run = Offline();
-		Click(400, 456, 1.5f);
+		Menu.Click(400, 456, 1.5f);
 		// Confirm as soon as the panels settle, while the camera is still landing.
-		Click(686, 68, 1);
+		Menu.Click(686, 68, 1);
 		Swipe();
-		Click(686, 68, 1);
+		Menu.Click(686, 68, 1);
 		Assert.True(Play.Shows("[controller_map_2_1]"));
-		Click(686, 68, 0.1f);
+		Menu.Click(686, 68, 0.1f);
 		Assert.Equal(1, PlayerPrefs.GetInt("player_skill"));
 		Assert.Equal(2, PlayerPrefs.GetInt("controller_mode"));
 		Assert.Contains("scene: Load_New_Game", run.ToString());
@@ -117,9 +111,9 @@ public class MenuTests
 	public void LockedTiersRefuseConfirm(int maxSkill, int panel, bool accepted)
 	{
 		Offline(("player_max_skill", maxSkill));
-		Click(400, 456);
+		Menu.Click(400, 456, 3);
 		for (int i = 0; i < panel; i++) Swipe();
-		Click(686, 68, 1);
+		Menu.Click(686, 68, 1);
 		Assert.Equal(accepted ? panel + 1 : 0, PlayerPrefs.GetInt("player_skill"));
 		Assert.Equal(accepted ? "controller_select" : "new_game", UI_Menus.HUD_state);
 	}
@@ -128,8 +122,8 @@ public class MenuTests
 	public void ClickKeepsThePanelAndSwipeMovesOne()
 	{
 		Offline();
-		Click(400, 456);
-		Click(400, 300, 1);
+		Menu.Click(400, 456, 3);
+		Menu.Click(400, 300, 1);
 		Assert.True(Play.Shows("[ DRAG ] // 1") && Play.Shows("Button_Confirm"));
 		Swipe();
 		Assert.True(Play.Shows("[ DRAG ] // 2"));
@@ -141,7 +135,7 @@ public class MenuTests
 		Offline(("player_highscore", 4200), ("player_kills", 30), ("player_deaths", 10), ("achievement_5", 1), ("achievement_9", 1));
 		PlayerPrefs.SetString("player_name", "Ace");
 		Player_Profile.instance.LoadProfile();
-		Click(192, 300);
+		Menu.Click(192, 300, 3);
 		Assert.True(Play.Shows("/Ace") && Play.Shows("[rank_icon_1]") && Play.Shows("achievements/ 2 of 30"));
 		Assert.True(Play.Shows("4200") && Play.Shows("3.00:1"));
 	}
@@ -150,7 +144,7 @@ public class MenuTests
 	public void CreditsShowTheirThreePanels()
 	{
 		Offline();
-		Click(400, 144);
+		Menu.Click(400, 144, 3);
 		foreach (var headline in new[] { "/game_dev", "/music", "/game_engine" })
 		{
 			Assert.Equal(0, Engine.Drawn.First(i => i.Text == headline).Rect.x);
@@ -169,9 +163,9 @@ public class MenuTests
 		UnityEngine.Object.Destroy(old.gameObject);
 		Application.LoadLevel("Load_Main_Menu");
 		Engine.Run(1.5f);
-		Click(313, 400);
+		Menu.Click(313, 400, 3);
 		Assert.True(Player_Profile.instance && Player_Profile.instance != old);
-		Click(400, 144);
+		Menu.Click(400, 144, 3);
 		Assert.Equal("credits_menu", UI_Menus.HUD_state);
 	}
 }

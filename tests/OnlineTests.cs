@@ -10,7 +10,7 @@ static class Menu
 
 	// A restart of the game on the same prefs, up to the end of the account check.
 	public static void Open() { Engine.Reset(); Engine.Load("Main_Menu"); Engine.Run(0.3f); }
-	public static void Click(int x, int y) { Engine.Input($"click {x} {y}"); Engine.Run(0.3f); }
+	public static void Click(float x, float y, float seconds = 0.3f) { Engine.Input($"click {x} {y}"); Engine.Run(seconds); }
 	public static void DoubleTap() { Engine.Input("tap 400 300 2"); Engine.Run(0.3f); }
 
 	// Clears the name field, types the name and confirms.

@@ -41,7 +41,6 @@ namespace UnityEngine
 		bool paused;
 		readonly List<(AudioClip clip, float time, float volume)> shots = new List<(AudioClip, float, float)>();
 
-		internal static void Reset() { }
 		void Say(string what, AudioClip c) => Engine.Print($"audio: {name} {what} {(c ? c.name : "(no clip)")}");
 
 		public void Play() { Say("play", clip); isPlaying = clip; paused = false; }

@@ -52,7 +52,7 @@ namespace UnityEngine
 			foreach (var go in objects.ToArray()) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
 			objects.Clear(); built.Clear(); destroyQueue.Clear(); coroutines.Clear(); invokes.Clear(); loads.Clear();
 			Drawn.Clear(); lastScreen = ""; fixedAccum = 0; RealTime = 0;
-			Time.Reset(); UnityEngine.Input.Reset(); GUI.Reset(); Physics.Reset(); AudioSource.Reset();
+			Time.Reset(); UnityEngine.Input.Reset(); GUI.Reset(); Physics.Reset();
 			Application.loadedLevelName = "";
 			PlayerPrefs.Load();
 		}
@@ -156,16 +156,17 @@ namespace UnityEngine
 
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
-			bool script = from is MonoBehaviour;
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
+			{
+				// A script's fields are copied as the engine serializes them; the stand-in's own components whole.
+				bool script = from is MonoBehaviour && t.Namespace != "UnityEngine";
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) continue;
-					if (script && t.Namespace != "UnityEngine" && !(f.IsPublic || f.IsDefined(typeof(SerializeField))) ) continue;
-					object v = f.GetValue(from);
-					if (script && t.Namespace != "UnityEngine" && !Serializable(f.FieldType)) continue;
-					f.SetValue(to, Remap(v, map));
+					if (script && !((f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType))) continue;
+					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
+			}
 		}
 
 		static bool Serializable(Type t)
