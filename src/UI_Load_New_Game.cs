@@ -181,9 +181,8 @@ HUD_state = "select";
 			load_game_start = 1;
 
 			} else {
-				// start_time is still 0 before any loading starts, so this measures from the start
-				// of play, not from Start.
-				auto_timeout_remaining = Mathf.Round(3 - ( Time.time - start_time));
+				// Counts down to the auto-start, three seconds after Start.
+				auto_timeout_remaining = Mathf.Round(auto_timeout - Time.time);
 				}
 				}
 			}

@@ -172,6 +172,7 @@ public class GameTests
 		Ship_Controller.instance.Explode();
 		Engine.Step();
 		Assert.Equal("lives_2", GameObject.Find("Player_Lives").guiTexture.texture.name);
+		Assert.True(Play.Shows("[lives_2]"));
 		GameEngine.lives = 1;
 		Engine.Run(4.5f);
 		Ship_Controller.instance.Explode();

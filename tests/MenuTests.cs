@@ -101,6 +101,8 @@ public class MenuTests
 		Assert.Equal(1, PlayerPrefs.GetInt("player_skill"));
 		Assert.Equal(2, PlayerPrefs.GetInt("controller_mode"));
 		Assert.Contains("scene: Load_New_Game", run.ToString());
+		Engine.Run(3.5f);
+		Assert.Matches(@"auto_start.in 3 /(.|\n)*auto_start.in 2 /(.|\n)*auto_start.in 1 /(.|\n)*auto_start.in 0 /", run.ToString());
 	}
 
 	[Theory]

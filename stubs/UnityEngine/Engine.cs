@@ -341,8 +341,10 @@ namespace UnityEngine
 		{
 			var texts = Live().SelectMany(go => go.components.OfType<GUIText>()).Where(g => g.enabled)
 				.Select(g => new Item(g.text, "GUIText:" + g.name, new Rect()));
-			Drawn = GUI.drawn.Concat(texts).ToList();
-			string screen = string.Join("\n", Drawn.Select(i => "    " + (i.Style.StartsWith("GUIText:") ? $"{i.Style} \"{i.Text}\"" : i.ToString())));
+			var images = Live().SelectMany(go => go.components.OfType<GUITexture>()).Where(g => g.enabled && g.texture)
+				.Select(g => new Item("[" + g.texture.name + "]", "GUITexture:" + g.name, new Rect()));
+			Drawn = GUI.drawn.Concat(texts).Concat(images).ToList();
+			string screen = string.Join("\n", Drawn.Select(i => "    " + (i.Style.StartsWith("GUIText") ? $"{i.Style} \"{i.Text}\"" : i.ToString())));
 			if (screen == lastScreen) return;
 			lastScreen = screen;
 			Print("screen:" + (screen.Length == 0 ? " (empty)" : "\n" + screen));
