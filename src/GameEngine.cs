@@ -785,7 +785,7 @@ public class GameEngine : MonoBehaviour
 		
 		KillEverything(); 
 		
-		controller_type = Mathf.Max(1, PlayerPrefs.GetInt("controller_mode"));
+		controller_type = PlayerPrefs.GetInt("controller_mode");
 		
 		if(Player_Profile.instance)
 		{

@@ -95,10 +95,6 @@ public class Player_Profile : MonoBehaviour {
 		player_efficiency = deaths > 0 ? kills / deaths : kills;
 		player_accuracy = shots > 0 ? 100 * PlayerPrefs.GetInt("player_hits") / shots : 0;
 
-		string[] scores = PlayerPrefs.GetString("local_highscores").Split(',');
-		for (int i = 0; i < local_highscores.Length; i++)
-			local_highscores[i] = i < scores.Length ? Int(scores[i]) : 0;
-
 		// Six ranks over the 30 achievements.
 		player_achievements_unlocked = 0;
 		for (int id = 1; id <= 30; id++)
@@ -202,15 +198,6 @@ public class Player_Profile : MonoBehaviour {
 		Add("player_levels", level);
 		PlayerPrefs.SetFloat("player_game_time", player_game_time + game_time);
 		PlayerPrefs.SetInt("player_highscore", Mathf.Max(player_highscore, score));
-		int carried = score;
-		for (int i = 0; i < local_highscores.Length; i++) {
-			if (carried > local_highscores[i]) {
-				int lower = local_highscores[i];
-				local_highscores[i] = carried;
-				carried = lower;
-			}
-		}
-		PlayerPrefs.SetString("local_highscores", String.Join(",", local_highscores));
 		LoadProfile();
 
 		if (online_enabled == 1) {

@@ -153,30 +153,4 @@ public class AudioTests
 		Assert.Equal("tex_6", Hypnotic_Wall.trance.renderer.material.mainTexture.name);
 	}
 
-	[Fact]
-	public void PauseAndResumePlayTheirCues()
-	{
-		Game(15);
-		int scan = Heard("AudioController one-shot beam_scan_sfx");
-		Engine.Input("key P down");
-		Engine.Run(0.3f);
-		Assert.Equal((scan + 1, 0f, true), (Heard("AudioController one-shot beam_scan_sfx"), Time.timeScale, Music.isPlaying));
-		Engine.Input("click 686 68");
-		Engine.Run(0.1f);
-		Assert.Equal((1, 1f), (Heard("AudioController one-shot hit_shield_sfx"), Time.timeScale));
-	}
-
-	[Fact]
-	public void GameOverMusicThenReplayRestartsTheSoundtrack()
-	{
-		Game(13.5f);
-		GameEngine.instance.StartCoroutine(GameEngine.instance.GameOver());
-		Assert.Equal((1, "ambient"), (Heard("AudioController one-shot game_over_sfx"), Music.clip.name));
-		Engine.Run(2);
-		foreach (var _ in "123") { Engine.Input("click 686 68"); Engine.Run(0.5f); }
-		Assert.Equal((1, "intro"), (AudioController.audio_enabled, Music.clip.name));
-		Music.Stop();
-		Engine.Step();
-		Assert.True(Music.isPlaying);
-	}
 }

@@ -145,7 +145,7 @@ public class FightTests
 	}
 
 	[Fact]
-	public void PointsRaiseTheMultiplierUpTo8ChangingTheWeaponAndGiveExtraLives()
+	public void PointsRaiseTheMultiplierUpTo8ChangingTheWeaponAndGiveExtraLivesFromSkill2()
 	{
 		var g = Live();
 		g.AwardPoints(600);
@@ -155,6 +155,9 @@ public class FightTests
 		for (int i = 0; i < 20; i++) g.AwardPoints(100000);
 		Assert.Equal(8, GameEngine.bonus);
 		Assert.Equal(3 + 7, GameEngine.lives);
+		(GameEngine.player_skill, GameEngine.lives, GameEngine.current_life_score) = (1, 3, 0);
+		g.AwardPoints(1000000);
+		Assert.Equal(3, GameEngine.lives);
 	}
 
 	[Fact]

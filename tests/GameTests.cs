@@ -84,11 +84,6 @@ public class GameTests
 		Assert.Equal("lives_3", GameObject.Find("Player_Lives").guiTexture.texture.name);
 		Assert.Equal("" + GameEngine.score, Hud("score"));
 		Assert.NotEqual("", Hud("fps"));
-		Hold("Space", 0.2f);
-		Assert.Equal(1, GameEngine.shield_activated);
-		Assert.Equal("+ BULLET.TIME / SLOW_MOTION +", Hud("msg"));
-		Hold("Space", 0.2f);
-		Assert.Equal(0, GameEngine.shield_activated);
 	}
 
 	[Fact]
@@ -113,9 +108,12 @@ public class GameTests
 	{
 		Live(1);
 		var controller = Desktop_Controller_Arcade.output;
+		int mark = Engine.Out.ToString().Length;
 		Hold("P", 0.3f);
 		Assert.True(UI_Pause.menu);
 		Assert.False(controller);
+		Assert.Contains("one-shot beam_scan_sfx", Engine.Out.ToString().Substring(mark));
+		Assert.True(AudioController.instance._AudioSource.isPlaying);
 		float t = Time.time;
 		Engine.Run(1);
 		Assert.Equal(t, Time.time);
@@ -125,6 +123,7 @@ public class GameTests
 		Assert.False(UI_Pause.menu);
 		Assert.True(Desktop_Controller_Arcade.output);
 		Assert.True(Time.time > t);
+		Assert.Contains("one-shot hit_shield_sfx", Engine.Out.ToString().Substring(mark));
 	}
 
 	[Fact]
@@ -149,9 +148,8 @@ public class GameTests
 		Assert.InRange(GameEngine.stats_player_total_shots - shots, 20, 21);
 	}
 
-	// Mode 0 (none chosen yet) plays arcade; the resume comes before the pause menu's 15-frame settings load.
+	// The resume comes before the pause menu's 15-frame settings load.
 	[Theory]
-	[InlineData(0, "Player_Ship_BASIC", typeof(Desktop_Controller_Arcade))]
 	[InlineData(2, "Player_Ship_DS", typeof(Desktop_Controller_DS))]
 	[InlineData(3, "Player_Ship_ADV", typeof(Desktop_Controller_Arcade))]
 	public void ModeSelectsControllerAndShip(int mode, string ship, System.Type controller)

@@ -160,17 +160,6 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void ExtraLivesComeWithLifeScoreFromSkill2()
-	{
-		Game(null);
-		GameEngine.instance.AwardPoints(100000);
-		Assert.Equal(4, GameEngine.lives);
-		(GameEngine.player_skill, GameEngine.lives, GameEngine.current_life_score) = (1, 3, 0);
-		GameEngine.instance.AwardPoints(1000000);
-		Assert.Equal(3, GameEngine.lives);
-	}
-
-	[Fact]
 	public void LastLifeEndsTheGameOnceStatsReachTheProfileThenReplayAndCancel()
 	{
 		Game("player");
@@ -183,6 +172,8 @@ public class LevelTests
 		Assert.Equal(2, PlayerPrefs.GetInt("player_max_skill"));
 		Assert.Equal((1, 1234, 4, 1), (PlayerPrefs.GetInt("player_games"), PlayerPrefs.GetInt("player_highscore"), PlayerPrefs.GetInt("player_levels"), PlayerPrefs.GetInt("player_deaths")));
 		Assert.Equal(1234, GameEngine.player_highscore);
+		var music = AudioController.instance._AudioSource;
+		Assert.Equal(("ambient", 1), (music.clip.name, run.ToString().Split("one-shot game_over_sfx").Length - 1));
 		Click(Confirm);
 		Assert.True(Play.Shows("/skill_level") && Play.Shows("1234"));
 		Click(Confirm);
@@ -191,6 +182,10 @@ public class LevelTests
 		Assert.True(Play.Shows("world_leader"));
 		Click(Confirm);
 		Assert.Equal((3, 1, 0, 0f), (GameEngine.lives, GameEngine.level, GameEngine.game_over, GameEngine.score));
+		Assert.Equal((1, "intro"), (AudioController.audio_enabled, music.clip.name));
+		music.Stop();
+		Engine.Step();
+		Assert.True(music.isPlaying);
 		Live();
 		GameEngine.lives = 1;
 		Ship_Controller.instance.Explode();

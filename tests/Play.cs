@@ -30,6 +30,7 @@ static class Play
 		Engine.Fps = 60;
 		Scenes.Register();
 		Engine.Reset();
+		UnityEngine.Random.InitState(0);
 		foreach (var (key, value) in prefs) PlayerPrefs.SetInt(key, value);
 		Engine.Load(scene);
 		return (StringWriter)Engine.Out;

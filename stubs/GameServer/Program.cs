@@ -97,7 +97,7 @@ public class GameServer {
 			double t;
 			if (double.TryParse(q["game_time"], NumberStyles.Float, inv, out t)) me.game_time += t;
 			Save();
-			return "player_ranking=" + (Board().IndexOf(me) + 1) + "&num_players=" + players.Count;
+			return "player_ranking=" + (Board().IndexOf(me) + 1);
 		case "/connect/cs_get_leaderboard.php":
 			return "num_rows=" + board.Count + string.Concat(board.Select(p => "&player_name=" + p.name + "&player_score=" + p.highscore));
 		case "/connect/cs_get_leaderboard_details.php":

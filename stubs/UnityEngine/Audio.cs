@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum FFTWindow { Rectangular, Triangle, Hamming, Hanning, Blackman, BlackmanHarris }
+	public enum FFTWindow { Rectangular, Blackman }
 
 	public class AudioClip : Object
 	{
@@ -37,7 +37,7 @@ namespace UnityEngine
 		AudioClip _clip;
 		public AudioClip clip { get => _clip; set { if (value != _clip) time = 0; _clip = value; } } // a new clip starts at its beginning
 		public bool loop, isPlaying;
-		public float pitch = 1, volume = 1, time;
+		public float pitch = 1, time;
 		bool paused;
 		readonly List<(AudioClip clip, float time, float volume)> shots = new List<(AudioClip, float, float)>();
 
@@ -51,8 +51,8 @@ namespace UnityEngine
 
 		internal static List<(AudioClip, float, float)> Playing() => Engine.Live().SelectMany(g => g.components.OfType<AudioSource>())
 			.SelectMany(s => s.Voices()).ToList();
-		IEnumerable<(AudioClip, float, float)> Voices() => (isPlaying && clip ? new[] { (clip, time, volume) } : new (AudioClip, float, float)[0])
-			.Concat(shots.Select(s => (s.clip, s.time, s.volume * volume)));
+		IEnumerable<(AudioClip, float, float)> Voices() => (isPlaying && clip ? new[] { (clip, time, 1f) } : new (AudioClip, float, float)[0])
+			.Concat(shots);
 
 		internal static void Advance(float dt)
 		{
@@ -98,13 +98,7 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++)
 			{
 				double a = 2 * Math.PI * i / (n - 1);
-				double w = window switch
-				{
-					FFTWindow.Blackman => 0.42 - 0.5 * Math.Cos(a) + 0.08 * Math.Cos(2 * a),
-					FFTWindow.Hanning => 0.5 - 0.5 * Math.Cos(a),
-					FFTWindow.Hamming => 0.54 - 0.46 * Math.Cos(a),
-					_ => 1,
-				};
+				double w = window == FFTWindow.Blackman ? 0.42 - 0.5 * Math.Cos(a) + 0.08 * Math.Cos(2 * a) : 1;
 				re[i] = x[i] * w;
 			}
 			Fft(re, im);

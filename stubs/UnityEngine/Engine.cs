@@ -163,7 +163,7 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly) continue;
-					if (script && !((f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serializable(f.FieldType))) continue;
+					if (script && !(f.IsPublic && Serializable(f.FieldType))) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}

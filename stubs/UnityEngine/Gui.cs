@@ -11,8 +11,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public int width, height;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public class Material : Object
@@ -54,7 +53,6 @@ namespace UnityEngine
 	public class GUIText : Behaviour
 	{
 		public string text = "";
-		public Material material = new Material();
 	}
 
 	public class GUITexture : Behaviour
@@ -173,14 +171,9 @@ namespace UnityEngine
 		static string Name(Texture t) => t ? "[" + t.name + "]" : "[]";
 		static Vector3 GuiMouse(Vector3 p) => new Vector3(p.x, Screen.height - p.y);
 
-		public static void Label(Rect r, string text) => Record(r, text, skin?.label ?? builtin.label);
 		public static void Label(Rect r, string text, GUIStyle style) => Record(r, text, style);
 		public static void Label(Rect r, Texture image) => Record(r, Name(image), skin?.label ?? builtin.label);
-		public static void Label(Rect r, Texture image, GUIStyle style) => Record(r, Name(image), style);
 
-		public static bool Button(Rect r, string text) => Button(r, text, skin?.button ?? builtin.button);
-		public static bool Button(Rect r, Texture image) => Button(r, Name(image), skin?.button ?? builtin.button);
-		public static bool Button(Rect r, Texture image, GUIStyle style) => Button(r, Name(image), style);
 		public static bool Button(Rect r, string text, GUIStyle style)
 		{
 			r = Record(r, text, style);

@@ -9,20 +9,14 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow, LeftControl, RightControl, LeftAlt, RightAlt, LeftShift, RightShift,
+		None, Backspace, Return, Space, A, D, P, S, W,
+		UpArrow, DownArrow, RightArrow, LeftArrow, LeftControl, LeftAlt,
 	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
 		public int fingerId, tapCount;
-		public Vector2 position, deltaPosition;
-		public float deltaTime;
-		public TouchPhase phase;
+		public Vector2 position;
 	}
 
 	public static class Input
@@ -50,27 +44,10 @@ namespace UnityEngine
 			mouse = lastMouse = Vector3.zero; hover = pressed = null;
 		}
 
-		static KeyCode Key(string name)
-		{
-			switch (name.ToLowerInvariant())
-			{
-				case "space": return KeyCode.Space;
-				case "return": case "enter": return KeyCode.Return;
-				case "escape": return KeyCode.Escape;
-				case "up": return KeyCode.UpArrow;
-				case "down": return KeyCode.DownArrow;
-				case "left": return KeyCode.LeftArrow;
-				case "right": return KeyCode.RightArrow;
-				case "left ctrl": return KeyCode.LeftControl;
-				case "left alt": return KeyCode.LeftAlt;
-				case "left shift": return KeyCode.LeftShift;
-			}
-			return Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None;
-		}
+		static KeyCode Key(string name) => Enum.TryParse(name, true, out KeyCode k) ? k : KeyCode.None;
 
 		public static bool GetKey(KeyCode k) => held.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => down.Contains(k);
-		public static bool GetKey(string k) => GetKey(Key(k));
 		public static bool GetKeyDown(string k) => GetKeyDown(Key(k));
 		public static bool GetMouseButton(int b) => button[b];
 		public static bool GetMouseButtonDown(int b) => buttonDown[b];
@@ -80,7 +57,6 @@ namespace UnityEngine
 		{
 			"Fire1" => key(KeyCode.LeftControl) || mouseState[0],
 			"Fire2" => key(KeyCode.LeftAlt) || mouseState[1],
-			"Jump" => key(KeyCode.Space),
 			_ => false,
 		};
 		public static bool GetButton(string name) => Button(name, GetKey, button);
@@ -132,9 +108,8 @@ namespace UnityEngine
 					At(steps + 1, () => Release(0));
 					break;
 				case "tap":
-					var touch = new Touch { fingerId = 0, position = new Vector2(F(1), F(2)), tapCount = a.Length > 3 ? int.Parse(a[3]) : 1, phase = TouchPhase.Began };
+					var touch = new Touch { fingerId = 0, position = new Vector2(F(1), F(2)), tapCount = a.Length > 3 ? int.Parse(a[3]) : 1 };
 					At(0, () => touchList.Add(touch));
-					At(1, () => { touchList.Clear(); touchList.Add(new Touch { fingerId = 0, position = touch.position, tapCount = touch.tapCount, phase = TouchPhase.Ended }); });
 					At(2, () => touchList.Clear());
 					break;
 				case "type": At(0, () => events.Add((Ev.Type, 0, KeyCode.None, line.Substring(line.IndexOf("type") + 5), mouse))); break;
@@ -150,11 +125,6 @@ namespace UnityEngine
 			down.Clear(); events.Clear();
 			Array.Clear(buttonDown); Array.Clear(buttonUp);
 			lastMouse = mouse;
-			for (int i = 0; i < touchList.Count; i++)
-			{
-				var t = touchList[i];
-				if (t.phase == TouchPhase.Began) { t.phase = TouchPhase.Stationary; touchList[i] = t; }
-			}
 			foreach (var q in queue.Where(q => q.frame <= Time.frameCount).ToList()) { queue.Remove(q); q.act(); }
 		}
 

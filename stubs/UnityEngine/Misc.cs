@@ -71,11 +71,9 @@ namespace UnityEngine
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<(string text, string error)> task;
 		internal static readonly List<Task> pending = new List<Task>();
-		public string url;
 
 		public WWW(string url)
 		{
-			this.url = url;
 			string server = Environment.GetEnvironmentVariable("GAME_SERVER");
 			if (!string.IsNullOrEmpty(server) && Uri.TryCreate(url, UriKind.Absolute, out var u))
 				url = server.TrimEnd('/') + u.PathAndQuery;
@@ -113,6 +111,5 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
 }

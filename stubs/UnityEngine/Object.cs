@@ -36,7 +36,6 @@ namespace UnityEngine
 					if (t.IsInstanceOfType(c) && c) return c;
 			return null;
 		}
-		public static Object Instantiate(Object original) => Instantiate(original, null, null);
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate(original, (Vector3?)position, rotation);
 		static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
 		{
@@ -105,16 +104,13 @@ namespace UnityEngine
 
 		public Component GetComponent(Type t) => components.Find(c => t.IsInstanceOfType(c) && !c.destroyed);
 		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
-		public Component GetComponent(string type) => components.Find(c => c.GetType().Name == type && !c.destroyed);
 		public Renderer renderer => GetComponent<Renderer>();
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
 		public Collider collider => GetComponent<Collider>();
 		public Camera camera => GetComponent<Camera>();
-		public Light light => GetComponent<Light>();
 		public GUIText guiText => GetComponent<GUIText>();
 		public GUITexture guiTexture => GetComponent<GUITexture>();
-		public ParticleEmitter particleEmitter => GetComponent<ParticleEmitter>();
 		public GameObject gameObject => this;
 
 		public void SendMessage(string message) => SendMessage(message, null);
@@ -145,15 +141,9 @@ namespace UnityEngine
 		public Rigidbody rigidbody => gameObject.rigidbody;
 		public Collider collider => gameObject.collider;
 		public Camera camera => gameObject.camera;
-		public Light light => gameObject.light;
 		public GUIText guiText => gameObject.guiText;
-		public GUITexture guiTexture => gameObject.guiTexture;
-		public ParticleEmitter particleEmitter => gameObject.particleEmitter;
 		public Component GetComponent(Type t) => gameObject.GetComponent(t);
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent(string type) => gameObject.GetComponent(type);
-		public void SendMessage(string message) => gameObject.SendMessage(message);
-		public void SendMessage(string message, object value) => gameObject.SendMessage(message, value);
 	}
 
 	public class Behaviour : Component
@@ -194,7 +184,6 @@ namespace UnityEngine
 		}
 		public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.b == this && i.m == methodName);
-		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.b == this);
 	}
 
 	public enum Space { World, Self }
@@ -221,16 +210,6 @@ namespace UnityEngine
 		}
 		public Transform root => _parent == null ? this : _parent.root;
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (var part in name.Split('/'))
-			{
-				t = t.children.Find(c => c.name == part);
-				if (t == null) return null;
-			}
-			return t;
-		}
 
 		internal Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 		public Vector3 position
@@ -246,7 +225,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 		public Vector3 InverseTransformPoint(Vector3 p)
@@ -257,7 +235,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
 		public void Rotate(Vector3 euler) => Rotate(euler.x, euler.y, euler.z, Space.Self);
-		public void Rotate(Vector3 euler, Space space) => Rotate(euler.x, euler.y, euler.z, space);
 		public void Rotate(float x, float y, float z) => Rotate(x, y, z, Space.Self);
 		public void Rotate(float x, float y, float z, Space space)
 		{
@@ -269,9 +246,7 @@ namespace UnityEngine
 		public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
 		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
 		public void Translate(Vector3 d, Space space) => position += space == Space.Self ? TransformDirection(d) : d;
-		public void LookAt(Transform target) => LookAt(target.position);
 		public void LookAt(Vector3 target) => LookAt(target, Vector3.up);
-		public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
 		public void LookAt(Vector3 target, Vector3 worldUp) => rotation = Quaternion.LookRotation(target - position, worldUp);
 	}
 }

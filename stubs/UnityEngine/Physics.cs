@@ -50,23 +50,19 @@ namespace UnityEngine
 		}
 	}
 
-	public struct ContactPoint { public Vector3 point; }
+	public struct ContactPoint { }
 
 	public class Collision
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
-		public Rigidbody rigidbody => collider.attachedRigidbody;
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
-		public Transform transform => collider.transform;
 	}
 
 	public static class Physics
@@ -99,7 +95,7 @@ namespace UnityEngine
 				float t = along - (float)Math.Sqrt(r * r - d2);
 				if (t < 0) t = along + (float)Math.Sqrt(r * r - d2);
 				if (t < 0 || t > distance || t >= hit.distance) continue;
-				hit = new RaycastHit { collider = c, distance = t, point = ray.origin + ray.direction * t };
+				hit = new RaycastHit { collider = c, distance = t };
 			}
 			return hit.collider != null;
 		}
@@ -127,9 +123,9 @@ namespace UnityEngine
 			// An object deactivated by an earlier message of this step has left the physics scene.
 			if (!a.gameObject.active || !b.gameObject.active) return;
 			if (a.isTrigger || b.isTrigger) { Tell(a, "OnTrigger" + phase, b); Tell(b, "OnTrigger" + phase, a); return; }
-			var point = new ContactPoint { point = (a.Center + b.Center) / 2 };
-			Tell(a, "OnCollision" + phase, new Collision { collider = b, contacts = new[] { point } });
-			Tell(b, "OnCollision" + phase, new Collision { collider = a, contacts = new[] { point } });
+			var contacts = new[] { new ContactPoint() };
+			Tell(a, "OnCollision" + phase, new Collision { collider = b, contacts = contacts });
+			Tell(b, "OnCollision" + phase, new Collision { collider = a, contacts = contacts });
 		}
 
 		static void Tell(Collider c, string message, object arg)
