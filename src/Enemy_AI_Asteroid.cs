@@ -49,14 +49,15 @@ public class Enemy_AI_Asteroid : MonoBehaviour
 		GameObject[] bullets = GameObject.FindGameObjectsWithTag("tracer");
 		foreach(GameObject ua in bullets) Physics.IgnoreCollision( (Collider)this.collider,(Collider)ua.collider);
 
-		// Multiplies the stored value in place, so each re-enable of a pooled asteroid compounds
-		// the modifier.
+		// Reset before multiplying, so a re-enabled pooled asteroid does not compound the
+		// modifiers.
+		points = 10;
 		points = (int)(GameEngine.points_modifier * points);
 
+		drift_speed = 0.1f;
 		if(num_children == 3)
 			drift_speed = GameEngine.drift_speed_A;
 
-		// Also compounds across re-enables, as drift_speed keeps its multiplied value.
 		drift_speed *= GameEngine.difficulty_modifier;
 
 		speed_x = UnityEngine.Random.Range(drift_speed / 2, drift_speed);
@@ -75,10 +76,10 @@ public class Enemy_AI_Asteroid : MonoBehaviour
 	}
 
 	public void Update () {
-		// While at or past the next heartbeat the scale multiplies by 1.5 every frame, growing
-		// until the beat time moves ahead and the rest scale is restored.
+		// At or past the next heartbeat the asteroid shows 1.5 times its rest scale, until the beat
+		// time moves ahead and the rest scale is restored.
 		if(Time.time >= AudioController.next_heartbeat)
-			enemyTransform.transform.localScale = enemyTransform.transform.localScale * 1.5f;
+			enemyTransform.transform.localScale = enemyScale * 1.5f;
 		else
 			enemyTransform.transform.localScale = enemyScale;
 		enemyTransform.Rotate(new Vector3(0,0,1),rotation_speed*Time.deltaTime);

@@ -124,9 +124,8 @@ public class Enemy_AI_Chase : MonoBehaviour
             }
             if (!(Time.time < AudioController.next_heartbeat))
             {
-                // Multiplies the current scale, so it grows by 1.5 on every frame of the beat
-                // until the else branch restores enemyScale.
-                this.transform.localScale = this.transform.localScale * 1.5f;
+                // 1.5 times enemyScale during the beat, until the else branch restores enemyScale.
+                this.transform.localScale = enemyScale * 1.5f;
             }
             else
             {

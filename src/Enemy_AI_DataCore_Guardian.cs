@@ -23,12 +23,9 @@ public class Enemy_AI_DataCore_Guardian : MonoBehaviour
     {
         if (!(Time.time < AudioController.next_heartbeat))
         {
-            // Steps by fixedDeltaTime though it runs in Update, so the spin per frame stays the
-            // same whatever the frame rate.
-            enemyTransform.Rotate(x_speed * Time.fixedDeltaTime, y_speed * Time.fixedDeltaTime, z_speed * Time.fixedDeltaTime);
-            // Compounds by 1.5 on every frame inside the beat window until the else branch
-            // restores it.
-            this.transform.localScale = this.transform.localScale * 1.5f;
+            enemyTransform.Rotate(x_speed * Time.deltaTime, y_speed * Time.deltaTime, z_speed * Time.deltaTime);
+            // 1.5 times the stored scale inside the beat window, until the else branch restores it.
+            this.transform.localScale = enemyScale * 1.5f;
         }
         else
         {

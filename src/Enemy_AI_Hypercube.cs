@@ -87,9 +87,9 @@ public void Update() {
 			next_update = Time.time + 7f;
 			attack_speed *= 1.125f;
 		}
-		// Scale is multiplied again every frame while the heartbeat time has passed, not set to a
-		// fixed 1.5; the heartbeat having moved on resets it to enemyScale.
-		if (Time.time >= AudioController.next_heartbeat) { enemyTransform.transform.localScale = enemyTransform.transform.localScale*1.5f; } else { enemyTransform.transform.localScale = enemyScale; }
+		// Scale is 1.5 times enemyScale while the heartbeat time has passed; the heartbeat having
+		// moved on resets it to enemyScale.
+		if (Time.time >= AudioController.next_heartbeat) { enemyTransform.transform.localScale = enemyScale*1.5f; } else { enemyTransform.transform.localScale = enemyScale; }
 		enemyTransform.position = new Vector3(enemyTransform.position.x, enemyTransform.position.y, hover_depth);
 	}
 	// Normal speed comes back only 5 s after the last hit and only if global slow motion is off,
@@ -165,7 +165,6 @@ public void Explode() {
 		GameEngine.instance.TrackPlayerKill();
 		newExplosion = (GameObject)Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
 		GameEngine.instance.DestroyEnemyShip((int)points, enemyTransform);
-		newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, enemyTransform.position+new Vector3(0f,-1f,0f), Quaternion.identity);
 		if (GameEngine.slow_motion == 0 && Time.timeScale != 1) {
 			GameEngine.game_speed = 1;
 			Time.timeScale = 1;
@@ -206,7 +205,6 @@ public void OnCollisionEnter (Collision collision) {
 			GameEngine.instance.TrackPlayerHit();
 			GameEngine.instance.TrackPlayerKill();
 			Hypnotic.trance.RaveHit_Blue();
-			newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, enemyTransform.position+new Vector3(0f,-1f,0f), Quaternion.identity);
 			if (GameEngine.slow_motion == 0 && Time.timeScale != 1) {
 				GameEngine.game_speed = 1;
 				Time.timeScale = 1;

@@ -32,6 +32,7 @@ public static GameEngine @global = GameEngine.instance;
 public void OnEnable() {
 
 	exploding = 0;
+	tracer_started = 0;
 	enemyTransform = transform;
 	
 	GameObject[] ArrayOfEnemies;
@@ -99,8 +100,8 @@ public void Update() {
 public void OnTriggerEnter (Collider collision) {
 	
 	Object newExplosion;
-	// tracer_started is never reset in OnEnable, so a pooled tracer that has started a trace once
-	// will not start another.
+	// tracer_started is reset in OnEnable, so a pooled tracer can start a trace again in its next
+	// life.
 	if (collision.tag == "player_ship" && tracer_started == 0) {
 		tracer_started = 1;
 		newExplosion = Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);

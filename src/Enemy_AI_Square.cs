@@ -123,11 +123,10 @@ public class Enemy_AI_Square : MonoBehaviour
         if ((bool) (UnityEngine.Object) enemyTransform)
         {
             // At or past the beat time this fires on every frame until the audio side advances
-            // next_heartbeat, so the 1.325 factor compounds per frame, e.g. two frames give about
-            // 1.76 times.
+            // next_heartbeat; the scale stays 1.325 times enemyScale.
             if (!(Time.time < AudioController.next_heartbeat))
             {
-                ((Component) enemyTransform).transform.localScale = ((Component) enemyTransform).transform.localScale * 1.325f;
+                ((Component) enemyTransform).transform.localScale = this.enemyScale * 1.325f;
                 enemyTransform.Rotate(0f, 0f, 90f);
             }
             else

@@ -52,8 +52,8 @@ public class Enemy_AI_Swarm : MonoBehaviour
         swarmTransform = transform;
         if (swarmScale == Vector3.zero)
             swarmScale = ((Transform) swarmTransform).transform.localScale;
-        // points is not reset first, so each reuse from the pool multiplies the previous value
-        // again; 100 with modifier 2 becomes 200, then 400.
+        // Reset before multiplying, so each reuse from the pool scales the base value once.
+        this.points = 100;
         this.points = (int) (this.points * GameEngine.points_modifier);
         this.attack_speed = GameEngine.attack_speed_S;
         this.attack_speed *= GameEngine.difficulty_modifier;
@@ -90,7 +90,8 @@ public class Enemy_AI_Swarm : MonoBehaviour
     
     public virtual void OnBecameInvisible()
     {
-        ((Component) this).renderer.enabled = false;
+        // The renderer stays enabled: a disabled one gets no OnBecameVisible, so it would never
+        // show again.
     }
     
     public virtual void OnBecameVisible()
@@ -100,11 +101,11 @@ public class Enemy_AI_Swarm : MonoBehaviour
     
     public virtual void Update()
     {
-        // As with the other enemies, the 1.5 pulse compounds on each frame while the beat time has
-        // passed.
+        // As with the other enemies, the swarm shows 1.5 times its rest scale while the beat time
+        // has passed.
         if (!(Time.time < AudioController.next_heartbeat))
         {
-            ((Component) swarmTransform).transform.localScale = ((Component) swarmTransform).transform.localScale * 1.5f;
+            ((Component) swarmTransform).transform.localScale = swarmScale * 1.5f;
         }
         else
         {

@@ -47,13 +47,15 @@ public class Enemy_AI_Swarm_Child : MonoBehaviour
             Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(((Component) this).collider, typeof (Collider)), (Collider) RuntimeServices.Coerce(array[i].collider, typeof (Collider)));
             i += 1;
         }
-        // No reset before multiplying, so reuse from the pool compounds the modifier.
+        // Reset before multiplying, so reuse from the pool does not compound the modifier.
+        this.points = 25;
         this.points = (int) (this.points * GameEngine.points_modifier);
     }
     
     public virtual void OnBecameInvisible()
     {
-        ((Component) this).renderer.enabled = false;
+        // The renderer stays enabled: a disabled one gets no OnBecameVisible, so it would never
+        // show again.
     }
     
     public virtual void OnBecameVisible()
@@ -65,7 +67,7 @@ public class Enemy_AI_Swarm_Child : MonoBehaviour
     {
         if (!(Time.time < AudioController.next_heartbeat))
         {
-            ((Component) enemyTransform).transform.localScale = ((Component) enemyTransform).transform.localScale * 1.5f;
+            ((Component) enemyTransform).transform.localScale = this.enemyScale * 1.5f;
             if (GameEngine.swarm_active == 1
                 && (bool) (UnityEngine.Object) GameEngine.swarmTransform)
             {

@@ -88,12 +88,11 @@ public class Enemy_AI_Trapazoid : MonoBehaviour
 		}
 		if(enemy_active == 1)
 		{
-			// While the heartbeat time has passed, scale grows by 1.325 every frame, compounding,
-			// so two frames give about 1.76x. It falls back to enemyScale once next_heartbeat
-			// moves ahead.
+			// While the heartbeat time has passed, scale is 1.325 times enemyScale. It falls back to
+			// enemyScale once next_heartbeat moves ahead.
 			if (Time.time >= AudioController.next_heartbeat)
 			{
-				enemyTransform.transform.localScale *= 1.325f;
+				enemyTransform.transform.localScale = enemyScale * 1.325f;
 				enemyTransform.Rotate(rotation_speed,rotation_speed,rotation_speed);
 			}
 			else

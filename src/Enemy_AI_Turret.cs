@@ -95,7 +95,7 @@ public class Enemy_AI_Turret : MonoBehaviour
 
 				
 				// fire
-				if((Time.time - rate_of_fire) > nextFireTime && Ship_Controller.ship_active == 1)
+				if(Time.time > nextFireTime && Ship_Controller.ship_active == 1)
 				{
 						// Restarts the schedule one step back so at least one shot fires, then the
 						// loop fires every shot owed until caught up with Time.time.

@@ -33,7 +33,9 @@ public class Enemy_Pickup : MonoBehaviour
 		renderer.enabled = true;
 	}
 	
-	public virtual void OnBecameInvisible() => renderer.enabled = false;
+	// The renderer stays enabled: a disabled one gets no OnBecameVisible, so it would never show
+	// again.
+	public virtual void OnBecameInvisible() { }
      
 
 	public virtual void OnBecameVisible() => renderer.enabled = true;

@@ -1144,7 +1144,7 @@ public class GameEngine : MonoBehaviour
 		
 		stats_game_completion = Time.time - start_game_time;
 		
-		stats_player_total_accuracy	= stats_player_total_hits / stats_player_total_shots * 100;
+		stats_player_total_accuracy	= stats_player_total_shots > 0 ? stats_player_total_hits / stats_player_total_shots * 100 : 0;
 		
 		game_time = Time.time - GameEngine.start_game_time;
 		
@@ -1894,7 +1894,7 @@ public class GameEngine : MonoBehaviour
 				}
 			}	
 			
-			if((achievements_enabled == 1) && (achievement_24 == 0) && (bonus == 10)) 
+			if((achievements_enabled == 1) && (achievement_24 == 0) && (bonus == 8)) 
 			{
 				achievement_24 = 1;
 				

@@ -40,8 +40,8 @@ public class Enemy_AI_Fighter_Advanced : MonoBehaviour {
 		foreach( GameObject t2 in orb )
 			Physics.IgnoreCollision(this.collider, t2.collider);
 
-		// Scaled once per enable and stored back into points, so each reuse of a pooled fighter
-		// multiplies the previous value again.
+		// Reset before scaling, so each reuse of a pooled fighter scales the base value once.
+		points = 25;
 		points = (int)(points * GameEngine.points_modifier);
 		
 		// Lerp factor per frame: at .025 the fighter closes 2.5% of the remaining distance each

@@ -48,12 +48,11 @@ public class Enemy_AI_Gravity_Orb : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Stops updates and rendering while off screen; collision callbacks still run on disabled
-	/// scripts.
+	/// Leaves the renderer and the script on: a disabled renderer gets no OnBecameVisible, and
+	/// enabling the script again would rerun OnEnable (the modifier on points again, z back to
+	/// -100).
 	/// </summary>
 	public virtual void OnBecameInvisible() {
-        renderer.enabled = false;
-		enabled = false;
     }
 
     public virtual void OnBecameVisible () {

@@ -47,6 +47,9 @@ public class FightTests
 		Engine.Step();
 	}
 
+	static int Pickups() => Tagged("Untagged").Count(o => o.name == "Enemy_Pickup(Clone)");
+	static object Field(GameObject e, Type t, string name) => t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(e.GetComponent(t));
+
 	static void Press(string key)
 	{
 		Engine.Input($"key {key} down");
@@ -96,7 +99,77 @@ public class FightTests
 		Assert.False(e.active);
 		Assert.True(GameEngine.score > 0);
 		Assert.NotNull(GameObject.Find("Blast_Radius(Clone)"));
-		Assert.NotNull(GameObject.Find("Enemy_Pickup(Clone)"));
+		Assert.Equal(1, Pickups());
+	}
+
+	[Fact]
+	public void AHypercubeSetOffByABlastDropsOnePickup()
+	{
+		var g = Live();
+		g.StartCoroutine(g.SpawnSpecialWave(2));
+		Engine.Run(1.5f);
+		GameObject.Find("Enemy_Special_3(Clone)").GetComponent<ExplodeInvoker>().Explode();
+		Assert.Equal(1, Pickups());
+	}
+
+	// Skill 2 doubles points; each enemy is spawned from the pool three times.
+	[Fact]
+	public void PooledEnemiesScaleTheirBaseValuesOnEachSpawn()
+	{
+		var g = Live();
+		GameEngine.difficulty_modifier = 1.5f;
+		var rock = g.Enemy_Asteroid.GetComponent<Enemy_AI_Asteroid>().Child;
+		foreach (var (prefab, type, points) in new[] { (rock, typeof(Enemy_AI_Asteroid), 20), (g.Enemy_Swarm_1, typeof(Enemy_AI_Swarm), 200), (g.Enemy_Fighter_2, typeof(Enemy_AI_Fighter_Advanced), 50) })
+		{
+			GameObject e = null;
+			for (int i = 0; i < 3; i++)
+			{
+				if (e) Entity_Manager.GetInstance().Despawn(e);
+				e = Entity_Manager.GetInstance().Spawn(prefab, new Vector3(80, 80, 0), Quaternion.identity);
+			}
+			Assert.Equal(points, Field(e, type, "points"));
+			if (prefab == rock) Assert.Equal(0.15f, (float)Field(e, type, "drift_speed"), 3);
+		}
+	}
+
+	// The camera follows the ship; an enemy that leaves its view and comes back is drawn again.
+	[Fact]
+	public void SwarmsAndOrbsAreDrawnAgainWhenTheyComeBackIntoView()
+	{
+		var g = Live();
+		var child = new GameObject("Swarm_Child");
+		child.AddComponent<Renderer>();
+		child.AddComponent<SphereCollider>();
+		child.AddComponent<Enemy_AI_Swarm_Child>();
+		var leader = Entity_Manager.GetInstance().Spawn(g.Enemy_Swarm_1, Ship, Quaternion.identity);
+		foreach (var y in new[] { 0, 200, 0 })
+		{
+			child.transform.position = Ship + new Vector3(-8, y, 0);
+			leader.transform.position = Ship + new Vector3(8, y, 0);
+			Engine.Run(0.3f);
+		}
+		Assert.True(child.renderer.enabled && leader.renderer.enabled);
+		GameEngine.shipTransform.position = new Vector3(0, -20, 0); // the core's orbs in view again
+		Engine.Run(0.5f);
+		Assert.All(Tagged("gravity_orb"), orb => Assert.True(orb.renderer.enabled && orb.transform.position.z == 0));
+	}
+
+	[Fact]
+	public void ATurretFiresOnceEveryRateOfFire()
+	{
+		Live();
+		var shot = new GameObject("Turret_Shot");
+		shot.transform.position = new Vector3(0, 0, 500);
+		shot.AddComponent<Rigidbody>();
+		shot.AddComponent<SphereCollider>();
+		var turret = new GameObject("Enemy_Turret");
+		turret.transform.position = Ship + new Vector3(0, 10, 0);
+		var range = turret.AddComponent<SphereCollider>();
+		(range.radius, range.isTrigger) = (20, true);
+		turret.AddComponent<Enemy_AI_Turret>().bullet = shot;
+		Engine.Run(3);
+		// Skill 2, level 1: 0.625 - 0.01 seconds between shots.
+		Assert.InRange(Tagged("Untagged").Count(o => o.name == "Turret_Shot(Clone)"), 4, 5);
 	}
 
 	[Fact]
@@ -145,15 +218,16 @@ public class FightTests
 	}
 
 	[Fact]
-	public void PointsRaiseTheMultiplierUpTo8ChangingTheWeaponAndGiveExtraLivesFromSkill2()
+	public void PointsRaiseTheMultiplierUpTo8ChangingTheWeaponUnlockingItsAchievementAndGiveExtraLivesFromSkill2()
 	{
-		var g = Live();
+		var g = Live(profile: true);
 		g.AwardPoints(600);
 		Assert.Equal(2, GameEngine.bonus);
 		FireUntil(() => GameObject.Find("Bullet_2(Clone)"));
 		Assert.True(Play.Shows("2X MULTIPLIER / PLASMA GUN"));
 		for (int i = 0; i < 20; i++) g.AwardPoints(100000);
 		Assert.Equal(8, GameEngine.bonus);
+		Assert.Equal(1, PlayerPrefs.GetInt("achievement_24"));
 		Assert.Equal(3 + 7, GameEngine.lives);
 		(GameEngine.player_skill, GameEngine.lives, GameEngine.current_life_score) = (1, 3, 0);
 		g.AwardPoints(1000000);
