@@ -20,9 +20,9 @@ public class Animate_Rig : UnityEngine.MonoBehaviour
 
     private int moving;
 
-    private int start_time;
+    private float start_time;
 
-    private int end_time;
+    private float end_time;
 
     void Awake()
     {
@@ -63,9 +63,7 @@ public class Animate_Rig : UnityEngine.MonoBehaviour
             moving = 1;
         }
 
-        start_time = ((int)UnityEngine.Time.time);
-        // duration is float but the sum is truncated: starting at 4.7 s with duration 2.5 gives 4
-        // + 2.5, cut to 6.
-        end_time = start_time = ((int)(start_time + duration));
+        start_time = UnityEngine.Time.time;
+        end_time = start_time + duration;
     }
 }

@@ -458,9 +458,9 @@ public class Ship_Controller : MonoBehaviour {
 	
 			// The input is negated so positive input turns clockwise under Unity's z-axis
 			// rotation.
-			input_rotation *= -1;
+			float turn_input = input_rotation * -1;
 			rotation_speed = min_rotation_speed + ship_velocity;
-			inertia = input_rotation * Mathf.Clamp(rotation_speed, min_rotation_speed, max_rotation_speed);
+			inertia = turn_input * Mathf.Clamp(rotation_speed, min_rotation_speed, max_rotation_speed);
 			if(input_rotation == 0)
 				inertia *= 0.9f;
 		

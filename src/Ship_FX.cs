@@ -38,7 +38,7 @@
                     thrust_state = 2;
             }
             else if (Equals(state, 3)) {        
-                    renderer.material.mainTextureOffset = new Vector2(0.5f,0.51f);
+                    renderer.material.mainTextureOffset = new Vector2(0.5f,0.5f);
                     thrust_state = 3;
             }
         }

@@ -13,6 +13,7 @@ public class Simple_Follow : MonoBehaviour
 	{
 		rigTransform = transform;
 		GameObject lockon = GameObject.Find("Lockon_Level_1");
+		target = lockon.transform;
 	}
 	/// <summary>
 	/// Copies only x and y from the target, so the rig keeps its own z.

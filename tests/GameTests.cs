@@ -86,6 +86,24 @@ public class GameTests
 		Assert.NotEqual("", Hud("fps"));
 	}
 
+	// Below the physics rate (50 steps a second) two or three steps come between input reads.
+	[Fact]
+	public void ArcadeTurnsTheSameWayAtAnyFrameRate()
+	{
+		Live(1);
+		float Turn(int fps)
+		{
+			Engine.Fps = fps;
+			float heading = GameEngine.shipTransform.eulerAngles.z;
+			Hold("LeftArrow", 0.5f);
+			Engine.Run(1);
+			return (GameEngine.shipTransform.eulerAngles.z - heading + 360) % 360;
+		}
+		float at60 = Turn(60);
+		Assert.True(at60 > 30);
+		Assert.Equal(at60, Turn(20), 0);
+	}
+
 	[Fact]
 	public void DualStickMovesWithWasdAimsWithMouseAndFires()
 	{
@@ -176,5 +194,41 @@ public class GameTests
 		Ship_Controller.instance.Explode();
 		Engine.Step();
 		Assert.False(Desktop_Controller_DS.output);
+	}
+
+	// Pieces that the scene files place (not built here): a rig moving for a set time, a rig
+	// following the lock-on mark.
+	[Fact]
+	public void RigsMoveForTheirDurationAndFollowTheLockOnMark()
+	{
+		Live(1);
+		Engine.Run(0.3f); // a fractional start time
+		var rig = new GameObject("Rig") { active = false };
+		var move = rig.AddComponent<Animate_Rig>();
+		(move.duration, move.autodestruct) = (0.5f, 1);
+		rig.active = true;
+		Engine.Run(0.25f);
+		Assert.True(rig && rig.transform.position.y > 0);
+		Engine.Run(0.5f);
+		Assert.False(rig);
+		var mark = new GameObject("Lockon_Level_1");
+		var follow = new GameObject("Follow").AddComponent<Simple_Follow>();
+		follow.transform.position = new Vector3(0, 0, -45);
+		mark.transform.position = new Vector3(5, 7, 0);
+		Engine.Run(0.1f);
+		Assert.Equal(new Vector3(5, 7, -45), follow.transform.position);
+	}
+
+	[Theory]
+	[InlineData(50)]
+	[InlineData(200)]
+	public void ExitRingsTurn60DegreesASecond(int fps)
+	{
+		Live(1);
+		Engine.Fps = fps;
+		Engine.Step();
+		Object.Instantiate(GameEngine.instance.Data_Core_Exit, new Vector3(0, 0, 15), Quaternion.identity);
+		Engine.Run(1);
+		Assert.Equal(60, GameObject.Find("Data_Core_Exit_Rings").transform.eulerAngles.y, 0);
 	}
 }
