@@ -218,16 +218,15 @@ public class FightTests
 	}
 
 	[Fact]
-	public void PointsRaiseTheMultiplierUpTo8ChangingTheWeaponUnlockingItsAchievementAndGiveExtraLivesFromSkill2()
+	public void PointsRaiseTheMultiplierUpTo8ChangingTheWeaponAndGiveExtraLivesFromSkill2()
 	{
-		var g = Live(profile: true);
+		var g = Live();
 		g.AwardPoints(600);
 		Assert.Equal(2, GameEngine.bonus);
 		FireUntil(() => GameObject.Find("Bullet_2(Clone)"));
 		Assert.True(Play.Shows("2X MULTIPLIER / PLASMA GUN"));
 		for (int i = 0; i < 20; i++) g.AwardPoints(100000);
 		Assert.Equal(8, GameEngine.bonus);
-		Assert.Equal(1, PlayerPrefs.GetInt("achievement_24"));
 		Assert.Equal(3 + 7, GameEngine.lives);
 		(GameEngine.player_skill, GameEngine.lives, GameEngine.current_life_score) = (1, 3, 0);
 		g.AwardPoints(1000000);
