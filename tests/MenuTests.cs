@@ -154,6 +154,18 @@ public class MenuTests
 		}
 	}
 
+	[Theory]
+	[InlineData(0f, "0.05")]
+	[InlineData(0.3f, "0.30")]
+	public void GodMenuStartsFromItsDefaultsUntilValuesAreSaved(float mass, string shown)
+	{
+		Start("Load_Main_Menu");
+		if (mass != 0) PlayerPrefs.SetFloat("_mass", mass);
+		new GameObject("UI_God").AddComponent<UI_God>();
+		Engine.Step();
+		Assert.Equal(new[] { shown, "0.90", "10.00" }, Engine.Drawn.Where(i => i.Style == "Body_Text_Gray").Select(i => i.Text));
+	}
+
 	[Fact]
 	public void MenuWorksAgainAfterAGame()
 	{
