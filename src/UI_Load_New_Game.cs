@@ -200,8 +200,9 @@ HUD_state = "select";
 			Debug.Log("StartMenuGUI: GUI Skin object missing!");
 		}
 		
-// Scaling by gui_ratio lets the layout be drawn in 800-wide reference coordinates.
-GUI.matrix = Matrix4x4.TRS (new Vector3(gui_scale.x,gui_scale.y,0), Quaternion.identity, gui_scale);
+// Positions are already in screen pixels and widths already scaled by gui_ratio, so the matrix
+// scales nothing again.
+GUI.matrix = Matrix4x4.identity;
 		
 		if(HUD_state == "select"){
 		GUI.Label(new Rect(0,-3,1024,1024), tutorial_bg);

@@ -105,6 +105,20 @@ public class MenuTests
 		Assert.Matches(@"auto_start.in 3 /(.|\n)*auto_start.in 2 /(.|\n)*auto_start.in 1 /(.|\n)*auto_start.in 0 /", run.ToString());
 	}
 
+	[Fact]
+	public void NewGameLoaderKeepsItsLabelsOnScreenWiderThan800()
+	{
+		(Screen.width, Screen.height) = (1600, 1200);
+		try
+		{
+			Start("Load_New_Game");
+			Engine.Step();
+			var headline = Engine.Drawn.First(i => i.Text == "/cs_remix").Rect;
+			Assert.Equal((0f, 540f, 960f), (headline.x, headline.y, headline.width));
+		}
+		finally { (Screen.width, Screen.height) = (800, 600); }
+	}
+
 	[Theory]
 	[InlineData(1, 1, false)]
 	[InlineData(2, 1, true)]
