@@ -17,7 +17,7 @@ public class TouchTracker
 
 	public TouchTracker(UnityEngine.Touch firstTouch)
 	{
-		ID = fingerId;
+		ID = firstTouch.fingerId;
 		fingerId = firstTouch.fingerId;
 		this.firstTouch = firstTouch;
 		Update(firstTouch);

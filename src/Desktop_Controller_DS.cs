@@ -147,12 +147,11 @@ public class Desktop_Controller_DS : MonoBehaviour
 		output_rotation_angle = a;//mouse rotation
 		if (Input.GetButton("Fire1")) fire = 1;//mouse buttons
 		else fire = 0;
-		// Operator precedence makes the click delay guard only the Space key. Fire2 toggles on
-		// every press, because && binds tighter than ||.
-		if (Input.GetButtonDown("Fire2") || Input.GetKeyDown( KeyCode.Space ) && Time.time >= click_delay)
+		// The click delay guards both Fire2 and the Space key.
+		if ((Input.GetButtonDown("Fire2") || Input.GetKeyDown( KeyCode.Space )) && Time.time >= click_delay)
 		{
 			ToggleBulletTime();
-			// Blocks another Space toggle for 0.125 seconds of game time, counted from this press.
+			// Blocks another toggle for 0.125 seconds of game time, counted from this press.
 			click_delay = 0.125f + Time.time;
 		}
 		if (Input.GetMouseButtonDown(0)) CheckPauseButton(Input.mousePosition);//touch screen iOS pause

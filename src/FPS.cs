@@ -25,9 +25,8 @@
          
         public void Update() {    
             timeleft -= Time.deltaTime;    
-            // Scaled by timeScale, so a paused game reads as 0 and a zero deltaTime gives
-            // infinity.
-            accum += Time.timeScale/Time.deltaTime;    
+            // Scaled by timeScale; a paused game (zero deltaTime) adds 0.
+            accum += Time.deltaTime > 0 ? Time.timeScale/Time.deltaTime : 0;    
 
             ++frames;
              

@@ -16,7 +16,7 @@ public class Touchtracker2
 
 	public Touchtracker2(UnityEngine.Touch firstTouch)
 	{
-		ID = fingerId;
+		ID = firstTouch.fingerId;
 		fingerId = firstTouch.fingerId;
 		this.firstTouch = firstTouch;
 		Update(firstTouch);

@@ -11,8 +11,7 @@ public class Touchtracker3
 	public Touch firstTouch;
 	public Touchtracker3(Touch firstTouch)
 	{
-		// Runs before fingerId is assigned, so ID always receives the default 0.
-		ID = fingerId;
+		ID = firstTouch.fingerId;
 		fingerId = firstTouch.fingerId;
 		this.firstTouch = firstTouch;
 		Update(firstTouch);

@@ -511,10 +511,10 @@ float accuracy;
 if(GameEngine.stats_player_total_hits!=0        &&     GameEngine.stats_player_total_shots!=0)      accuracy                       =               Mathf.Round( (GameEngine.stats_player_total_hits/GameEngine.stats_player_total_shots) * 100);         else         accuracy                        =                0;       //divide very carefully
 GUI.Label   (   new Rect( layout_left   + 560 , stats_height+56, 80, 20  ), "" + accuracy + "%",       		  "Stats_1" ); 	//stat
 
-float offsetTime             =       GameEngine.stats_game_completion;
+// Rounded to whole seconds first, so 119.6 seconds shows as "2 min 0 sec".
+float offsetTime             =       Mathf.Round(GameEngine.stats_game_completion);
 // Completion time is in seconds: 135 gives 2 minutes and, from the remainder, 15 seconds.
 float minutesTime            =       Mathf.Floor(offsetTime/60);
-// Rounding the remainder can give 60, so 119.6 seconds shows as "1 min 60 sec".
 float secondsTime            =       Mathf.Round(offsetTime%60);
 
 GUI.Label   (   new Rect( layout_left  + 560 , stats_height+84, 80, 20  ), "" + minutesTime + " min " + secondsTime + " sec",         		  "Stats_1" ); 	//stat
@@ -642,12 +642,6 @@ string[] output_array_names      =      new string[output_array.Length];
 string[] output_array_values      =      new string[output_array.Length];
 int counter      =      0;        
 
-string leader_name;
-       
-string leader_score;
-
-string player_ranking;
-
 //run through the array
 foreach (  string item in output_array       )       {
 
@@ -676,9 +670,9 @@ if(  item.IndexOf("=") !=   -1         ) {
             output_array_values[ counter ]                  =                 value;
             
         	//ACTIONS ON NAMED OUTPUTS
-       		if(name=="leader_name")            {     leader_name          =      value;   }
-       		if(name=="leader_score")            {     leader_score          =      value;   }
-       		if(name=="player_ranking")            {     player_ranking          =      value;   }
+       		if(name=="leader_name")            {     online_leader_name          =      value;   }
+       		if(name=="leader_score")            {     online_leader_score          =      value;   }
+       		if(name=="player_ranking")            {     online_ranking          =      value;   }
  
 
 

@@ -134,13 +134,13 @@ GUI.Label(new Rect(-10,-10,512,512), black_bg);
 		int lBound = 50;
 		int rBound = 250;
 			
-		// Each pass reads index i and i+7, so the two columns share index 7 and together read
-		// entries 0 through 14; local_highscores must hold at least 15 entries.
+		// The left column reads entries 0 through 7 and the right 8 through 14; local_highscores
+		// must hold at least 15 entries.
 		for (int i = 0; i <= 7; i++) 
 		{   
 		int y = row1+(i*rowSpacing);
 		GUI.Label(new Rect(lBound, y, 200, 20), ""+Player_Profile.local_highscores[i], "Technoid_14_Gray");
-		GUI.Label(new Rect(rBound, y, 200, 20), ""+Player_Profile.local_highscores[i+7], "Technoid_14_Gray");
+		if (i < 7) GUI.Label(new Rect(rBound, y, 200, 20), ""+Player_Profile.local_highscores[i+8], "Technoid_14_Gray");
 		}
 			
 	}
@@ -155,8 +155,8 @@ GUI.Label(new Rect(-10,-10,512,512), black_bg);
 			GUI.Label(new Rect(250, 65, 80, 20), "LEVELS", "Body_Text_Blue");
 			GUI.Label(new Rect(250, 75, 80, 20), "TIME", "Body_Text_Blue");
 			
-		// OnGUI repeats every frame, so the flag lets the request start only once; the screen
-		// never clears it afterwards.
+		// OnGUI repeats every frame, so the flag lets the request start only once; a failed request
+		// clears it.
 		if(high_scores_called == 0){
 				Debug.Log("CONTACTING SERVER FOR HIGH SCORES");
 				high_score_data = "LOADING...";
@@ -219,11 +219,11 @@ public IEnumerator GetLeaderData () {
 	string leaderUrl = "http://www.caldenia.example/circuit_strike/live/get_leader.php";
 	WWW ld_get = new WWW (leaderUrl);  
 	yield return ld_get;
-  		// Only leader_data_called is reset on error, and the response text is never stored into
-  		// leader_data.
+  		// On error the high scores page's called flag is reset so it asks again; the response text
+  		// is never stored into leader_data.
   		if (!System.String.IsNullOrEmpty(ld_get.error)){
       	Debug.Log("There was an error getting the leader: "+ld_get.error);
-      	leader_data_called = 0;
+      	high_scores_called = 0;
     	}
 }
 

@@ -28,6 +28,10 @@ public class UI_Main_Menu_Buttons : MonoBehaviour {
 	
 	public virtual void Update() {
 		
+		// Runs before the touch loop, so a touch that hits this object's button turns it on again
+		// in the same frame.
+		renderer.material.mainTexture = btn_texture_off;
+		
 		foreach (Touch ua in Input.touches)
         {
 			Ray _ray = Camera.main.ScreenPointToRay(ua.position);
@@ -65,10 +69,6 @@ public class UI_Main_Menu_Buttons : MonoBehaviour {
 				
     		} 
 		}
-		
-		// Runs after the touch loop, so this object's on texture lasts only one frame unless it is
-		// set again.
-		renderer.material.mainTexture = btn_texture_off;
 		
 	}
 }

@@ -452,7 +452,7 @@ public class UI_Menus : MonoBehaviour
 
             GUI.Label(new Rect(0, -3, 1024, 1024), black_bg);
             GUI.Label(new Rect(((float) panel_x[0]), 0, 1024, 1024), panel_bg);
-            GUI.Label(new Rect(((float) panel_x[0]) + 50, headline_height - 145, 256, 256), controller_icon_3);
+            GUI.Label(new Rect(((float) panel_x[0]) + 50, headline_height - 145, 256, 256), controller_icon_1);
             GUI.Label(new Rect(((float) panel_x[0]), headline_height, (550 * gui_ratio), 78), "/retro_arcade", "Headline_1");
             GUI.Label(new Rect(((float) panel_x[0]), headline_height + 78, (600 * gui_ratio), 30), "great for advance strafing and high speed attacks", "Subhead_1");
 
@@ -1032,8 +1032,8 @@ public class UI_Menus : MonoBehaviour
             if (Input.touchCount == 1) {
                 if (Input.GetTouch(0).tapCount == 2) {
                     // The coroutine is started on Player_Profile's instance, so it keeps running
-                    // on that object. Each qualifying frame of the double tap can start another
-                    // one.
+                    // on that object. It clears HUD_state as it starts, so the double tap starts
+                    // it once.
                     Player_Profile.instance.StartCoroutine_Auto(Player_Profile.instance.RecoverAccount(Player_Profile.player_name));
                 }
 

@@ -30,8 +30,8 @@ public class Video_FX : MonoBehaviour
 	}
 	public virtual Texture NewOverlay ()
 	{
-		// The integer overload excludes the upper bound, so id ranges from 1 to 5.
-		var id = Random.Range(1,6);
+		// The integer overload excludes the upper bound, so id ranges from 1 to 6.
+		var id = Random.Range(1,7);
 		var overlay_id = id;
 		Texture texture = null;
 
