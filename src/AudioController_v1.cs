@@ -171,6 +171,7 @@ public class AudioController_v1 : MonoBehaviour
 		track_ready = 1;
 		audio.clip = track_name;
 		audio.loop = true;
+		audio.Play();
 	}
 
 	public virtual void PlayBreak(AudioClip track_name)
@@ -204,8 +205,9 @@ public class AudioController_v1 : MonoBehaviour
 	public virtual void Update()
 	{
 		current_time = Time.time;
+		// One interval after the last beat, so the beats stay on the grid that the intro started on.
 		if (current_time >= next_heartbeat)
-			next_heartbeat = current_time + heartbeat_interval;
+			next_heartbeat = next_heartbeat + heartbeat_interval;
 		// Music speeds up and slows down along with the game.
 		audio.pitch = GameEngine.game_speed;
 		if (audio_enabled == 1)
@@ -223,9 +225,8 @@ public class AudioController_v1 : MonoBehaviour
 				audio.Play();
 				intro_playing = 1;
 			}
-			// && binds tighter than ||, so any intro_playing of 1 passes at once, without waiting
-			// for the cue point.
-			if (intro_playing == 1 || transition_playing == 1 && !(current_time < track_cue_point - offset))
+			// The intro or a transition gives way to the main track at its cue point.
+			if ((intro_playing == 1 || transition_playing == 1) && !(current_time < track_cue_point - offset))
 			{
 				Debug.Log(" ////////// INTRO ALMOST COMPLETE ///////////");
 				intro_playing = 0;

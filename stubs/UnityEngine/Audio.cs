@@ -35,7 +35,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		AudioClip _clip;
-		public AudioClip clip { get => _clip; set { if (value != _clip) time = 0; _clip = value; } } // a new clip starts at its beginning
+		public AudioClip clip { get => _clip; set { if (value != _clip) { time = 0; isPlaying = paused = false; } _clip = value; } } // as in the engine, a new clip stops the source and starts at its beginning
 		public bool loop, isPlaying;
 		public float pitch = 1, time;
 		bool paused;
