@@ -99,7 +99,7 @@ public static partial class Scenes
 	// The wall display, and four arena_wall triggers whose spheres meet the arena edge at x or y = ±100.
 	static void ArenaWalls()
 	{
-		Add<Hypnotic_Wall>(Lit(Obj("Arena_Walls")), "", w => w.Wall_Material = new Material { name = "Wall_Material" });
+		Add<Hypnotic_Wall>(Lit(Obj("Arena_Walls")), "", w => w.renderer.sharedMaterial = w.Wall_Material = new Material { name = "Wall_Material" });
 		foreach (var (x, y) in new[] { (1, 0), (-1, 0), (0, 1), (0, -1) })
 			Ball(Obj("Arena_Wall", null, "arena_wall", 1100 * x, 1100 * y), 1000, true);
 	}

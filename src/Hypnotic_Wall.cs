@@ -80,9 +80,7 @@ public class Hypnotic_Wall : MonoBehaviour
 			mainTexture = countdown_tex;
 			break;
 		}
-		// Writes to the renderer's own material rather than Wall_Material, so ShiftBrightness
-		// colours a different material.
-		renderer.material.mainTexture = mainTexture;
+		Wall_Material.mainTexture = mainTexture;
 	}
 
 	public virtual void Main()
