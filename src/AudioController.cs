@@ -854,9 +854,10 @@ public class AudioController : MonoBehaviour
 		}
 		if (GameEngine.slow_motion == 0)
 		{
-			// A third explosion inside the streak window drops the game to 0.75 speed for 0.25
-			// seconds, and only when time is running at normal speed.
-			if ((this.explosion_count >= 3) && (UnityEngine.Time.timeScale == 1f))
+			// A third or fourth explosion inside the streak window drops the game to 0.75 speed for
+			// 0.25 seconds, a fifth or later to 0.5 speed for 0.125 seconds, and only when time is
+			// running at normal speed.
+			if ((this.explosion_count >= 3) && (this.explosion_count < 5) && (UnityEngine.Time.timeScale == 1f))
 			{
 				GameEngine.game_speed = 0.75f;
 				UnityEngine.Time.timeScale = GameEngine.game_speed;

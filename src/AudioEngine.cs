@@ -171,8 +171,8 @@ public class AudioEngine : MonoBehaviour
 			}
 			else
 			{
-				// Range(1,4) returns 1..3, so break_4 is never chosen here.
-				int num2 = UnityEngine.Random.Range(1, 4);
+				// Range(1,5) returns 1..4, one of the four breaks.
+				int num2 = UnityEngine.Random.Range(1, 5);
 				int num3 = num2;
 				if (num3 == 1)
 				{

@@ -123,8 +123,8 @@ public class spectrum_test : MonoBehaviour
 				case 0:
 					bg_color = Color.black;
 					pcolor_1 = color_blue;
-					pcolor_2 = color_purple * new Vector4(0f, 0f, 0f, 0.5f);
-					pcolor_3 = color_pink * new Vector4(0f, 0f, 0f, 0.25f);
+					pcolor_2 = color_purple * new Vector4(1f, 1f, 1f, 0.5f);
+					pcolor_3 = color_pink * new Vector4(1f, 1f, 1f, 0.25f);
 					// Bass-dominant frames pick a random wall texture; Random.Range with ints
 					// excludes the top, so 1-5 only.
 					SwitchCube(UnityEngine.Random.Range(1, 6));
@@ -134,8 +134,8 @@ public class spectrum_test : MonoBehaviour
 				case 1:
 					bg_color = color_blue;
 					pcolor_1 = color_blue;
-					pcolor_2 = color_purple * new Vector4(0f, 0f, 0f, 0.5f);
-					pcolor_3 = color_pink * new Vector4(0f, 0f, 0f, 0.25f);
+					pcolor_2 = color_purple * new Vector4(1f, 1f, 1f, 0.5f);
+					pcolor_3 = color_pink * new Vector4(1f, 1f, 1f, 0.25f);
 					SwitchCube(2);
 					if(frequency_ranges[1] > 0.5f)
 						SwitchBackground(2);
@@ -143,8 +143,8 @@ public class spectrum_test : MonoBehaviour
 				case 2:
 					bg_color = color_green;
 					pcolor_1 = color_blue;
-					pcolor_2 = color_purple * new Vector4(0f, 0f, 0f, 0.5f);
-					pcolor_3 = color_pink * new Vector4(0f, 0f, 0f, 0.25f);
+					pcolor_2 = color_purple * new Vector4(1f, 1f, 1f, 0.5f);
+					pcolor_3 = color_pink * new Vector4(1f, 1f, 1f, 0.25f);
 					SwitchCube(3);
 					if(frequency_ranges[2] > 0.5f)
 						SwitchBackground(3);
@@ -152,8 +152,8 @@ public class spectrum_test : MonoBehaviour
 				case 3:
 					bg_color = color_yellow;
 					pcolor_1 = color_orange;
-					pcolor_2 = color_orange * new Vector4(0f, 0f, 0f, 0.5f);
-					pcolor_3 = color_orange * new Vector4(0f, 0f, 0f, 0.25f);
+					pcolor_2 = color_orange * new Vector4(1f, 1f, 1f, 0.5f);
+					pcolor_3 = color_orange * new Vector4(1f, 1f, 1f, 0.25f);
 					SwitchCube(4);
 					if(frequency_ranges[3] > 0.5f)
 						SwitchBackground(4);
@@ -161,8 +161,8 @@ public class spectrum_test : MonoBehaviour
 				case 4:
 					bg_color = color_orange;
 					pcolor_1 = color_yellow;
-					pcolor_2 = color_yellow * new Vector4(0f, 0f, 0f, 0.5f);
-					pcolor_3 = color_yellow * new Vector4(0f, 0f, 0f, 0.25f);
+					pcolor_2 = color_yellow * new Vector4(1f, 1f, 1f, 0.5f);
+					pcolor_3 = color_yellow * new Vector4(1f, 1f, 1f, 0.25f);
 					SwitchCube(5);
 					if(frequency_ranges[4] > 0.5f)
 						SwitchBackground(5);
@@ -170,8 +170,8 @@ public class spectrum_test : MonoBehaviour
 				case 5:
 					bg_color = color_red;
 					pcolor_1 = color_orange;
-					pcolor_2 = color_yellow * new Vector4(0f, 0f, 0f, 0.5f);
-					pcolor_3 = color_pink * new Vector4(0f, 0f, 0f, 0.25f);
+					pcolor_2 = color_yellow * new Vector4(1f, 1f, 1f, 0.5f);
+					pcolor_3 = color_pink * new Vector4(1f, 1f, 1f, 0.25f);
 					SwitchCube(6);
 					if(frequency_ranges[5] > 0.5f)
 						SwitchBackground(6);
