@@ -150,7 +150,31 @@ public class AudioTests
 		Engine.Step();
 		Assert.Equal((0.5f, 0.5f), (floor.color.r, wall.color.r));
 		Assert.NotEqual(rest, floor.mainTextureOffset);
-		Assert.Equal("tex_6", Hypnotic_Wall.trance.renderer.material.mainTexture.name);
+		var shown = Hypnotic_Wall.trance.renderer.sharedMaterial;
+		Assert.Equal(("tex_6", 0.5f), (shown.mainTexture.name, shown.color.r));
+	}
+
+	// The first sequencer, made as the engine would (its music clips are no inspector fields): the intro
+	// plays to its cue point a beat before its end, then the track loops, and the beats stay on the intro's grid.
+	[Fact]
+	public void FirstSequencerPlaysIntroToItsCueThenTrackOnTheBeatGrid()
+	{
+		run = Play.Start("Splash");
+		new GameObject("__iPhone_Console").AddComponent<GUIText>().gameObject.AddComponent<iPhone_Console>();
+		var music = new GameObject("Music").AddComponent<AudioSource>();
+		var v1 = music.gameObject.AddComponent<AudioController_v1>();
+		v1.intro = AudioClip.Create("intro", 44100 * 2, 1, 44100, false, false);
+		typeof(AudioController_v1).GetField("track", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.SetValue(v1, AudioClip.Create("track", 44100, 1, 44100, false, false));
+		Engine.Step();
+		float start = Time.time;
+		Engine.Run(1.5f);
+		Assert.Equal(("intro", true), (music.clip.name, music.isPlaying));
+		Engine.Run(0.1f);
+		Assert.Equal(("track", true, true), (music.clip.name, music.loop, music.isPlaying));
+		Engine.Run(0.6f);
+		float beats = (AudioController_v1.next_heartbeat - start) / AudioController_v1.heartbeat_interval;
+		Assert.Equal(Mathf.Round(beats), beats, 2);
 	}
 
 }
