@@ -183,9 +183,8 @@ public class Desktop_Controller_Arcade : MonoBehaviour
             output_rotation = (Input.GetAxisRaw("Horizontal") * 0.15f);
             fire = 0;
         }
-        // Fire2 toggles on every press. Space is rate-limited to one toggle per 0.125 seconds
-        // through click_delay.
-        if ( ((Input.GetButtonDown("Fire2") != false) || (((Input.GetKeyDown("space") != false) && ((Time.time >= click_delay) != false)))))
+        // Fire2 and Space are rate-limited to one toggle per 0.125 seconds through click_delay.
+        if ( (((Input.GetButtonDown("Fire2") != false) || (Input.GetKeyDown("space") != false)) && ((Time.time >= click_delay) != false)))
         {
             ToggleBulletTime();
             click_delay = (0.125f + Time.time);

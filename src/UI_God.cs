@@ -32,10 +32,10 @@
         }
 
         public void Start() {
-            // Missing keys return 0, below each slider's minimum, so a 0 keeps the field default.
-            if (PlayerPrefs.GetFloat("_mass") != 0) _mass = PlayerPrefs.GetFloat("_mass");
-            if (PlayerPrefs.GetFloat("_drag") != 0) _drag = PlayerPrefs.GetFloat("_drag");   
-            if (PlayerPrefs.GetFloat("rotation_drag") != 0) rotation_drag = PlayerPrefs.GetFloat("rotation_drag");   
+            // A missing key keeps the field default.
+            _mass = PlayerPrefs.GetFloat("_mass", _mass);
+            _drag = PlayerPrefs.GetFloat("_drag", _drag);   
+            rotation_drag = PlayerPrefs.GetFloat("rotation_drag", rotation_drag);   
         }
 
         public void Update () {

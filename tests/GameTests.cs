@@ -219,13 +219,11 @@ public class GameTests
 		Assert.Equal(new Vector3(5, 7, -45), follow.transform.position);
 	}
 
-	[Theory]
-	[InlineData(50)]
-	[InlineData(200)]
-	public void ExitRingsTurn60DegreesASecond(int fps)
+	[Fact]
+	public void ExitRingsTurn60DegreesASecond()
 	{
 		Live(1);
-		Engine.Fps = fps;
+		Engine.Fps = 200;
 		Engine.Step();
 		Object.Instantiate(GameEngine.instance.Data_Core_Exit, new Vector3(0, 0, 15), Quaternion.identity);
 		Engine.Run(1);

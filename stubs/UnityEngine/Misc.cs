@@ -59,7 +59,7 @@ namespace UnityEngine
 		static void Set(string key, string value) { values[key] = value; Save(); }
 
 		public static int GetInt(string key) => int.TryParse(GetString(key), NumberStyles.Integer, inv, out int v) ? v : 0;
-		public static float GetFloat(string key) => float.TryParse(GetString(key), NumberStyles.Float, inv, out float v) ? v : 0;
+		public static float GetFloat(string key, float defaultValue = 0) => float.TryParse(GetString(key), NumberStyles.Float, inv, out float v) ? v : defaultValue;
 		public static string GetString(string key) => values.TryGetValue(key, out var v) ? v : "";
 		public static void SetInt(string key, int value) => Set(key, value.ToString(inv));
 		public static void SetFloat(string key, float value) => Set(key, value.ToString("R", inv));
