@@ -4,11 +4,11 @@ using UnityEngine;
 public class Render_Occlusion : MonoBehaviour
 {
 	/// <summary>
-	/// Turning the renderer off here only affects drawing; the object keeps updating.
+	/// The renderer stays enabled: a disabled one gets no OnBecameVisible, so it would never show
+	/// again.
 	/// </summary>
 	public virtual void OnBecameInvisible ()
 	{
-		renderer.enabled = false;
 	}
 	public virtual void OnBecameVisible ()
 	{

@@ -32,7 +32,8 @@ public class Enemy_AI_Gravity_Orb_Surface : MonoBehaviour {
 	}
 	
 	public virtual void OnBecameInvisible() {
-        renderer.enabled = false;
+        // The renderer stays enabled: a disabled one gets no OnBecameVisible, so it would never
+        // show again.
 		enabled = false;
     }
 
