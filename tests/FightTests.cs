@@ -47,7 +47,7 @@ public class FightTests
 		Engine.Step();
 	}
 
-	static int Pickups() => Tagged("Untagged").Count(o => o.name == "Enemy_Pickup(Clone)");
+	static int Clones(string name) => Tagged("Untagged").Count(o => o.name == name + "(Clone)");
 	static object Field(GameObject e, Type t, string name) => t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(e.GetComponent(t));
 
 	static void Press(string key)
@@ -99,7 +99,7 @@ public class FightTests
 		Assert.False(e.active);
 		Assert.True(GameEngine.score > 0);
 		Assert.NotNull(GameObject.Find("Blast_Radius(Clone)"));
-		Assert.Equal(1, Pickups());
+		Assert.Equal(1, Clones("Enemy_Pickup"));
 	}
 
 	[Fact]
@@ -109,7 +109,7 @@ public class FightTests
 		g.StartCoroutine(g.SpawnSpecialWave(2));
 		Engine.Run(1.5f);
 		GameObject.Find("Enemy_Special_3(Clone)").GetComponent<ExplodeInvoker>().Explode();
-		Assert.Equal(1, Pickups());
+		Assert.Equal(1, Clones("Enemy_Pickup"));
 	}
 
 	// Skill 2 doubles points; each enemy is spawned from the pool three times.
@@ -169,7 +169,7 @@ public class FightTests
 		turret.AddComponent<Enemy_AI_Turret>().bullet = shot;
 		Engine.Run(3);
 		// Skill 2, level 1: 0.625 - 0.01 seconds between shots.
-		Assert.InRange(Tagged("Untagged").Count(o => o.name == "Turret_Shot(Clone)"), 4, 5);
+		Assert.InRange(Clones("Turret_Shot"), 4, 5);
 	}
 
 	[Fact]
