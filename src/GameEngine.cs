@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
@@ -479,7 +478,7 @@ public class GameEngine : MonoBehaviour
 	{
 		newCameraRig 	= GameObject.Find("Follow_Rig");
 		
-		rigTransform 	= newCameraRig.GetComponent(typeof(Transform)) as Transform;
+		rigTransform 	= newCameraRig.transform;
 		
 		WaypointUITransform = Waypoint_UI.transform;
 		
@@ -779,9 +778,9 @@ public class GameEngine : MonoBehaviour
 		
 		Hypnotic.trance.SetFloorState(1);
 		
-		object newExplosion = Instantiate(this.Explosion, Vector3.zero, Quaternion.identity);
+		Instantiate(Explosion, Vector3.zero, Quaternion.identity);
 		
-		newExplosion = Instantiate(this.Blast_Radius, Vector3.zero, Quaternion.identity);
+		Instantiate(Blast_Radius, Vector3.zero, Quaternion.identity);
 		
 		KillEverything(); 
 		
@@ -840,7 +839,7 @@ public class GameEngine : MonoBehaviour
 		
 		player_ghost_icons = GameObject.FindGameObjectsWithTag("death_icon");
 	
-		for (int i = 0; i < player_ghost_icons.Length; i++) Destroy (player_ghost_icons[i].gameObject);
+		for (int i = 0; i < player_ghost_icons.Length; i++) Destroy (player_ghost_icons[i]);
 		
 		if (newDataCore) Destroy (newDataCore);	
 		
@@ -857,7 +856,7 @@ public class GameEngine : MonoBehaviour
 		{
 			Debug.Log ("SHIELD GENERATOR FOUND / DESTROYED");
 			
-			Destroy (generators[g].gameObject);
+			Destroy (generators[g]);
 		}
 		
 		Hypnotic.trance.SetFloorState(0);
