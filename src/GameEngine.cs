@@ -329,8 +329,8 @@ public class GameEngine : MonoBehaviour
 	
 	float 		offset_degrees; 
 	
-	float 		shiled_gen_radius = 40, 
-				shiled_gen_angle;
+	float 		shield_gen_radius = 40, 
+				shield_gen_angle;
 	
 	Vector3 	rotation_target;
 	
@@ -962,7 +962,7 @@ public class GameEngine : MonoBehaviour
 		{
 			achievement_25 = 1;
 			
-			Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(25));
+			Player_Profile.instance.UnlockAchievement(25);
 						
 			AudioController.instance.AchievementSFX();
 		}
@@ -989,11 +989,11 @@ public class GameEngine : MonoBehaviour
 		
 		GameObject[] bullets = GameObject.FindGameObjectsWithTag("bullet");
 
-		for (int i = 0; i < bullets.Length; i++) Destroy (bullets[i].gameObject);
+		for (int i = 0; i < bullets.Length; i++) Destroy (bullets[i]);
 		
 		data_cubes = GameObject.FindGameObjectsWithTag("gravity_orb");
 
-		for (int j = 0; j < data_cubes.Length; j++) Destroy (data_cubes[j].gameObject);
+		for (int j = 0; j < data_cubes.Length; j++) Destroy (data_cubes[j]);
 		
 		Destroy (newDataCore);	
 		
@@ -1001,7 +1001,7 @@ public class GameEngine : MonoBehaviour
 		
 		generators = GameObject.FindGameObjectsWithTag("shield_generator");
 	
-		for (int g = 0; g < generators.Length; g++) Destroy (generators[g].gameObject);
+		for (int g = 0; g < generators.Length; g++) Destroy (generators[g]);
 		
 		num_waypoints = 0;
 		
@@ -1029,7 +1029,7 @@ public class GameEngine : MonoBehaviour
 		{
 			achievement_13 = 1;
 			
-			Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(13));
+			Player_Profile.instance.UnlockAchievement(13);
 						
 			AudioController.instance.AchievementSFX();
 		}
@@ -1038,7 +1038,7 @@ public class GameEngine : MonoBehaviour
 		{
 			achievement_22 = 1;
 			
-			Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(22));
+			Player_Profile.instance.UnlockAchievement(22);
 						
 			AudioController.instance.AchievementSFX();
 		}
@@ -1047,7 +1047,7 @@ public class GameEngine : MonoBehaviour
 		{
 			achievement_27 = 1;
 			
-			Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(27));
+			Player_Profile.instance.UnlockAchievement(27);
 						
 			AudioController.instance.AchievementSFX();
 		}
@@ -1056,7 +1056,7 @@ public class GameEngine : MonoBehaviour
 		{
 			achievement_30 = 1;
 			
-			Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(30));
+			Player_Profile.instance.UnlockAchievement(30);
 						
 			AudioController.instance.AchievementSFX();
 		}
@@ -1127,7 +1127,7 @@ public class GameEngine : MonoBehaviour
 
 		for (int i = 0; i < player_ships.Length; i++)
 		{
-			Destroy (player_ships[i].gameObject);
+			Destroy (player_ships[i]);
 		}
 		
 		// A game over during the shield resets the camera depth and time scale.
@@ -1145,7 +1145,7 @@ public class GameEngine : MonoBehaviour
 		
 		stats_player_total_accuracy	= stats_player_total_shots > 0 ? stats_player_total_hits / stats_player_total_shots * 100 : 0;
 		
-		game_time = Time.time - GameEngine.start_game_time;
+		game_time = Time.time - start_game_time;
 		
 		yield return new WaitForSeconds (1.5f);
 		
@@ -1541,10 +1541,10 @@ public class GameEngine : MonoBehaviour
 		{
 			// Generators are spaced evenly on a circle. Each one is spun by 360/n times its index
 			// plus a per-count offset. For n = 4 the rotations are 135, 225, 315 and 405 degrees.
-			shiled_gen_angle 	= i * Mathf.PI * 2 / num_generators;
+			shield_gen_angle 	= i * Mathf.PI * 2 / num_generators;
 			
-			rotation_target 	= new Vector3(Mathf.Cos(shiled_gen_angle), 
-					Mathf.Sin(shiled_gen_angle), 0) * shiled_gen_radius;
+			rotation_target 	= new Vector3(Mathf.Cos(shield_gen_angle), 
+					Mathf.Sin(shield_gen_angle), 0) * shield_gen_radius;
 			
 			newShieldGenerator = Instantiate(Shield_Generator_Type, Vector3.zero, Quaternion.identity) as GameObject;
 			
@@ -1558,11 +1558,11 @@ public class GameEngine : MonoBehaviour
 		// overflow them.
 		generators = GameObject.FindGameObjectsWithTag("waypoint_indicator");
 
-		for (int isp = 0; isp < generators.Length; isp++)
+		for (int i = 0; i < generators.Length; i++)
 		{
-			Waypoint_Indicators[isp] =  generators[isp];
+			Waypoint_Indicators[i] =  generators[i];
 			
-			Waypoint_Locations[isp] =  generators[isp].transform.position; 
+			Waypoint_Locations[i] =  generators[i].transform.position; 
 		}
 		
 		trace_started 	= 0;
@@ -1703,7 +1703,7 @@ public class GameEngine : MonoBehaviour
 			{
 				achievement_2 = 1;
 				
-				Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(2));
+				Player_Profile.instance.UnlockAchievement(2);
 				
 				AudioController.instance.AchievementSFX();
 			}
@@ -1712,7 +1712,7 @@ public class GameEngine : MonoBehaviour
 			{
 				achievement_6 = 1;
 				
-				Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(6));
+				Player_Profile.instance.UnlockAchievement(6);
 				
 				AudioController.instance.AchievementSFX();
 			}
@@ -1748,7 +1748,7 @@ public class GameEngine : MonoBehaviour
 				{
 						achievement_10 = 1;
 						
-						Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(10));
+						Player_Profile.instance.UnlockAchievement(10);
 						
 						AudioController.instance.AchievementSFX();
 				}
@@ -1800,7 +1800,7 @@ public class GameEngine : MonoBehaviour
 				{
 						achievement_17 = 1;
 						
-						Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(17));
+						Player_Profile.instance.UnlockAchievement(17);
 				
 						AudioController.instance.AchievementSFX();
 				}
@@ -1809,7 +1809,7 @@ public class GameEngine : MonoBehaviour
 				{
 						achievement_26 = 1;
 						
-						Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(26));
+						Player_Profile.instance.UnlockAchievement(26);
 				
 						AudioController.instance.AchievementSFX();
 				}
@@ -1818,7 +1818,7 @@ public class GameEngine : MonoBehaviour
 				{
 						achievement_4 = 1;
 						
-						Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(4));
+						Player_Profile.instance.UnlockAchievement(4);
 				
 						AudioController.instance.AchievementSFX();
 				}
@@ -1827,7 +1827,7 @@ public class GameEngine : MonoBehaviour
 				{
 						achievement_19 = 1;
 						
-						Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(19));
+						Player_Profile.instance.UnlockAchievement(19);
 				
 						AudioController.instance.AchievementSFX();
 				}
@@ -1836,7 +1836,7 @@ public class GameEngine : MonoBehaviour
 				{
 						achievement_29 = 1;
 						
-						Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(29));
+						Player_Profile.instance.UnlockAchievement(29);
 				
 						AudioController.instance.AchievementSFX();
 				}
@@ -1897,7 +1897,7 @@ public class GameEngine : MonoBehaviour
 			{
 				achievement_24 = 1;
 				
-				Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(24));
+				Player_Profile.instance.UnlockAchievement(24);
 				
 				AudioController.instance.AchievementSFX();
 			}
@@ -1986,7 +1986,7 @@ public class GameEngine : MonoBehaviour
 		{
 			achievement_3 = 1;
 			
-			Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(3));
+			Player_Profile.instance.UnlockAchievement(3);
 			
 			AudioController.instance.AchievementSFX();
 		}
@@ -1995,7 +1995,7 @@ public class GameEngine : MonoBehaviour
 		{
 			achievement_16 = 1;
 			
-			Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(16));
+			Player_Profile.instance.UnlockAchievement(16);
 			
 			AudioController.instance.AchievementSFX();
 		}
@@ -2482,7 +2482,7 @@ public class GameEngine : MonoBehaviour
 			{
 				achievement_8 = 1;
 				
-				Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(8));
+				Player_Profile.instance.UnlockAchievement(8);
 						
 				AudioController.instance.AchievementSFX();
 			}	
@@ -2492,7 +2492,7 @@ public class GameEngine : MonoBehaviour
 			{
 				achievement_7 = 1;
 				
-				Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(7));
+				Player_Profile.instance.UnlockAchievement(7);
 				
 				AudioController.instance.AchievementSFX();
 			}
@@ -2502,7 +2502,7 @@ public class GameEngine : MonoBehaviour
 			{
 				achievement_18 = 1;
 				
-				Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(18));
+				Player_Profile.instance.UnlockAchievement(18);
 				
 				AudioController.instance.AchievementSFX();
 			}
@@ -2512,7 +2512,7 @@ public class GameEngine : MonoBehaviour
 			{
 				achievement_20 = 1;
 				
-				Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(20));
+				Player_Profile.instance.UnlockAchievement(20);
 				
 				AudioController.instance.AchievementSFX();
 			}
@@ -2522,7 +2522,7 @@ public class GameEngine : MonoBehaviour
 			{
 				achievement_23 = 1;
 				
-				Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(23));
+				Player_Profile.instance.UnlockAchievement(23);
 				
 				AudioController.instance.AchievementSFX();
 			}
@@ -2532,7 +2532,7 @@ public class GameEngine : MonoBehaviour
 			{
 				achievement_28 = 1;
 				
-				Player_Profile.instance.UnlockAchievement(UnityBuiltins.parseInt(28));
+				Player_Profile.instance.UnlockAchievement(28);
 				
 				AudioController.instance.AchievementSFX();
 			}
