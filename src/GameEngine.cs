@@ -2008,9 +2008,9 @@ public class GameEngine : MonoBehaviour
 		combo_bonus 		= 1;
 	}
 
-	public void DisplayAchievement(string _name)
+	public void DisplayAchievement(string achievement_name)
 	{
-		display_achievement_name = _name;
+		display_achievement_name = achievement_name;
 		
 		display_achievement = 1;
 		
@@ -2096,7 +2096,7 @@ public class GameEngine : MonoBehaviour
 		// time.
 		newShipModel 	= GameObject.Find("Player_Ship_Ghost_Model");
 		
-		shipTransform	= newShipModel.GetComponent(typeof(Transform)) as Transform;
+		shipTransform	= newShipModel.transform;
 		
 		shipRB			= shipTransform.rigidbody;
 		
@@ -2148,7 +2148,7 @@ public class GameEngine : MonoBehaviour
 
 		newShipModel 	= GameObject.Find("Player_Ship_Ghost_Model");
 		
-		shipTransform	= newShipModel.GetComponent(typeof(Transform)) as Transform;
+		shipTransform	= newShipModel.transform;
 		
 		shipRB			= shipTransform.rigidbody;
 		
@@ -2164,9 +2164,6 @@ public class GameEngine : MonoBehaviour
 	
 	public IEnumerator ActivatePlayerShip() 
 	{
-		
-		float d_level = 1;
-		
 		if(data_shield_disabled == 0)
 		{
 			if(level >= 1 && level <= 6)
@@ -2202,7 +2199,7 @@ public class GameEngine : MonoBehaviour
 
 		newShipModel 	= GameObject.Find("Player_Ship_Model");
 		
-		shipTransform	= newShipModel.GetComponent(typeof(Transform)) as Transform;
+		shipTransform	= newShipModel.transform;
 		
 		shipRB			= shipTransform.rigidbody;
 		
@@ -2214,10 +2211,10 @@ public class GameEngine : MonoBehaviour
 		
 		Audio_Ship_Nav.instance.StartCoroutine(Audio_Ship_Nav.instance.VoiceOver("voice_over_16"));
 		
-		object newExplosion = Instantiate(this.Explosion, new Vector3
+		Instantiate(Explosion, new Vector3
 					(shipTransform.position.x, shipTransform.position.y, 25), Quaternion.identity);
 		
-		newExplosion = Instantiate(this.Blast_Radius, new Vector3
+		Instantiate(Blast_Radius, new Vector3
 					(shipTransform.position.x, shipTransform.position.y, 25), Quaternion.identity);
 		
 		AudioController.instance.ExplosionSFX();
@@ -2226,7 +2223,7 @@ public class GameEngine : MonoBehaviour
 		// 1.
 		bullet_time_remaining 	= Ship_Controller.hit_points - 1;
 		
-		if (lives == 3) FX_Camera.display.CameraBump((int)d_level);
+		if (lives == 3) FX_Camera.display.CameraBump(1);
 
 		// The first enemy check comes 3 s after the ship goes live.
 		next_enemy_time = current_time + 3;
@@ -2850,9 +2847,9 @@ public class GameEngine : MonoBehaviour
 				
 				if (i == random_location)
 				{
-					spawn_enemy_x = (int)spawn_position[0];
+					spawn_enemy_x = (int)spawn_position.x;
 			
-					spawn_enemy_y = (int)spawn_position[1];
+					spawn_enemy_y = (int)spawn_position.y;
 				}
 			}
 		}
@@ -2917,7 +2914,7 @@ public class GameEngine : MonoBehaviour
 		
 		AwardCombo();
 		
-		points = (int)AwardPoints(points);
+		AwardPoints(points);
 		
 		// A kill pulls the next spawn forward to 1.5 s from now, unless a group is still spawning.
 		if (enemy_spawned == 0) next_enemy_time = current_time + 1.5f;
@@ -2943,7 +2940,7 @@ public class GameEngine : MonoBehaviour
 		
 		AwardCombo();
 		
-		points = (int)AwardPoints(points);
+		AwardPoints(points);
 		
 		AudioController.instance.EnemyExplosionSFX();
 	}
@@ -2960,7 +2957,7 @@ public class GameEngine : MonoBehaviour
 	
 	public void DestroyDebris(int points, Transform deathTransform) 
 	{
-		points = (int)AwardPoints(points);
+		AwardPoints(points);
 		
 		AudioController.instance.EnemyExplosionSFX();
 	}
@@ -3144,7 +3141,7 @@ public class GameEngine : MonoBehaviour
 	{
 		tracers = GameObject.FindGameObjectsWithTag("tracer");
 	
-		for (int i = 0; i < tracers.Length; i++) Destroy (tracers[i].gameObject);
+		for (int i = 0; i < tracers.Length; i++) Destroy (tracers[i]);
 		
 		total_tracers = 0;
 		
