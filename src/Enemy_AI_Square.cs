@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Enemy_AI_Square : MonoBehaviour
@@ -75,63 +73,53 @@ public class Enemy_AI_Square : MonoBehaviour
     
     public virtual void OnEnable()
     {
-        this.exploding = 0;
-        this.enemy_active = 0;
-        this.enemyTransform = transform;
+        exploding = 0;
+        enemy_active = 0;
+        enemyTransform = transform;
         // Scale is captured only on the first enable, so a pooled object that was despawned
         // mid-pulse does not keep the enlarged scale as its rest size.
-        if (this.enemyScale == Vector3.zero)
-            this.enemyScale = ((Transform) enemyTransform).transform.localScale;
+        if (enemyScale == Vector3.zero)
+            enemyScale = enemyTransform.localScale;
         // Reset before multiplying, because OnEnable runs on every reuse from the pool and would
         // otherwise compound the modifier.
-        this.points = 5f;
-        this.points *= GameEngine.points_modifier;
+        points = 5f;
+        points *= GameEngine.points_modifier;
         // Attack speed is reloaded from the engine on every enable, so later difficulty changes
         // reach reused enemies.
-        this.attack_speed = GameEngine.attack_speed_T;
-        this.attack_speed *= GameEngine.difficulty_modifier;
+        attack_speed = GameEngine.attack_speed_T;
+        attack_speed *= GameEngine.difficulty_modifier;
         GameObject[] enemy_ships = GameObject.FindGameObjectsWithTag("enemy");
-        int i = 0;
-        GameObject[] array = enemy_ships;
-        int length = array.Length;
-        while (i < length)
+        foreach (GameObject enemy in enemy_ships)
         {
-            // Colliderless objects with the enemy tag are skipped; the Coerce calls below would
-            // otherwise receive a missing collider.
-            if (array[i] != (GameObject) gameObject
-                && RuntimeServices.ToBool(array[i].collider))
-                Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(((Component) this).collider, typeof (Collider)), (Collider) RuntimeServices.Coerce(array[i].collider, typeof (Collider)));
-            i += 1;
+            // Colliderless objects with the enemy tag are skipped; the call below would otherwise
+            // receive a missing collider.
+            if (enemy != gameObject && enemy.collider)
+                Physics.IgnoreCollision(collider, enemy.collider);
         }
-        GameObject[] enemy_tracer;
-        enemy_tracer = GameObject.FindGameObjectsWithTag("tracer");
-        i = 0;
-        array = enemy_tracer;
-        length = array.Length;
-        while (i < length)
+        GameObject[] enemy_tracers = GameObject.FindGameObjectsWithTag("tracer");
+        foreach (GameObject tracer in enemy_tracers)
         {
             // Tracers are not filtered for a collider, unlike the enemy loop above.
-            Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(((Component) this).collider, typeof (Collider)), (Collider) RuntimeServices.Coerce(array[i].collider, typeof (Collider)));
-            i += 1;
+            Physics.IgnoreCollision(collider, tracer.collider);
         }
         // The first distance check waits five seconds after spawning.
-        this.next_update = Time.time + 5f;
+        next_update = Time.time + 5f;
     }
     
     public virtual void Update()
     {
-        if ((bool) (UnityEngine.Object) enemyTransform)
+        if (enemyTransform)
         {
             // At or past the beat time this fires on every frame until the audio side advances
             // next_heartbeat; the scale stays 1.325 times enemyScale.
             if (!(Time.time < AudioController.next_heartbeat))
             {
-                ((Component) enemyTransform).transform.localScale = this.enemyScale * 1.325f;
+                enemyTransform.localScale = enemyScale * 1.325f;
                 enemyTransform.Rotate(0f, 0f, 90f);
             }
             else
             {
-                ((Component) enemyTransform).transform.localScale = this.enemyScale;
+                enemyTransform.localScale = enemyScale;
             }
             // Chasing uses new_direction from the last wander roll: 0..5 (six of ten values) lerps
             // along x, 6..9 along y.
@@ -143,16 +131,16 @@ public class Enemy_AI_Square : MonoBehaviour
                     // A fraction of the remaining gap is closed per beat frame: with 0.1, a gap of
                     // 10 shrinks to 9.
                     float x = Mathf.Lerp(enemyTransform.position.x, ship.position.x, attack_speed);
-                    Vector3 vector = enemyTransform.position;
-                    vector.x = x;
-                    enemyTransform.position = vector;
+                    Vector3 position = enemyTransform.position;
+                    position.x = x;
+                    enemyTransform.position = position;
                 }
                 else
                 {
                     float y = Mathf.Lerp(enemyTransform.position.y, ship.position.y, attack_speed);
-                    Vector3 vector_2 = enemyTransform.position;
-                    vector_2.y = y;
-                    enemyTransform.position = vector_2;
+                    Vector3 position = enemyTransform.position;
+                    position.y = y;
+                    enemyTransform.position = position;
                 }
             }
             // Wander jumps are instant teleports of 5 units; new_move 0..5 picks the x axis, 6..9
@@ -176,25 +164,16 @@ public class Enemy_AI_Square : MonoBehaviour
                     if (new_direction <= 5)
                         y_move *= -1;
                 }
-                float x_1 =enemyTransform.position.x + x_move;
-                Vector3 vector_4 = enemyTransform.position;
-                Vector3 op_Explicit_1 = vector_4;
-                float op_Explicit_2 = x_1;
-                vector_4.x = (float) op_Explicit_2;
-                enemyTransform.position = op_Explicit_1 = (Vector3) vector_4;
-                float y_1 =enemyTransform.position.y + y_move;
-                Vector3 vector_5 = enemyTransform.position;
-                Vector3 op_Explicit_3 = vector_5;
-                float op_Explicit_4 = y_1;
-                vector_5.y = (float) op_Explicit_4;
-                enemyTransform.position = op_Explicit_3 = (Vector3) vector_5;
+                Vector3 position = enemyTransform.position;
+                position.x += x_move;
+                enemyTransform.position = position;
+                position = enemyTransform.position;
+                position.y += y_move;
+                enemyTransform.position = position;
                 // Depth is pinned after each wander step so the enemy stays on its hover plane.
-                int z = hover_depth;
-                Vector3 vector_6 = enemyTransform.position;
-                Vector3 op_Explicit_5 = vector_6;
-                float op_Explicit_6 = z;
-                vector_6.z = (float) op_Explicit_6;
-                enemyTransform.position = op_Explicit_5 = (Vector3) vector_6;
+                position = enemyTransform.position;
+                position.z = hover_depth;
+                enemyTransform.position = position;
             }
         }
     }
@@ -210,11 +189,11 @@ public class Enemy_AI_Square : MonoBehaviour
             next_update = Time.time + 5f;
             if (enemy_active == 1
                 && GameEngine.player_ship_alive != 0
-                && (bool) (UnityEngine.Object) GameEngine.shipTransform)
+                && GameEngine.shipTransform)
             {
                 Transform ship = GameEngine.shipTransform;
-                float slot = Vector3.Distance((Vector3) enemyTransform.position, ship.position);
-                if (slot >= 25f)
+                float distance = Vector3.Distance(enemyTransform.position, ship.position);
+                if (distance >= 25f)
                     SelfDestruct();
             }
         }
@@ -225,9 +204,9 @@ public class Enemy_AI_Square : MonoBehaviour
     /// </summary>
     public virtual void SelfDestruct()
     {
-        newExplosion = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.Blast_Radius, (Vector3) enemyTransform.position, Quaternion.identity);
+        newExplosion = (GameObject) Instantiate(Blast_Radius, enemyTransform.position, Quaternion.identity);
         GameEngine.instance.RemoveEnemyShip();
-        ((Entity_Manager) Entity_Manager.GetInstance()).Despawn((GameObject) gameObject);
+        Entity_Manager.GetInstance().Despawn(gameObject);
     }
     
     /// <summary>
@@ -237,19 +216,15 @@ public class Enemy_AI_Square : MonoBehaviour
     public virtual void Explode()
     {
         if (exploding == 0
-            && (bool) (UnityEngine.Object) enemyTransform)
+            && enemyTransform)
         {
             exploding = 1;
             GameEngine.instance.TrackPlayerKill();
-            newExplosion = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.enemy_explosion_2, (Vector3) enemyTransform.position, Quaternion.identity);
+            newExplosion = (GameObject) Instantiate(enemy_explosion_2, enemyTransform.position, Quaternion.identity);
             GameEngine.instance.DestroyEnemyShip((int) points, enemyTransform);
             // The pickup is dropped one unit below the enemy.
-            Vector3 slot = new Vector3((float) 0, (float) (-1), (float) 0);
-            Vector3 op_Addition = slot;
-            slot = (Vector3) enemyTransform.position;
-            slot = (Vector3) ((Vector3) slot + (Vector3) op_Addition);
-            newPickup = ((Entity_Manager) Entity_Manager.GetInstance()).Spawn(this.Enemy_Pickup, (Vector3) slot, Quaternion.identity);
-            ((Entity_Manager) Entity_Manager.GetInstance()).Despawn((GameObject) gameObject);
+            newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, enemyTransform.position + new Vector3(0, -1, 0), Quaternion.identity);
+            Entity_Manager.GetInstance().Despawn(gameObject);
         }
     }
     
@@ -257,10 +232,10 @@ public class Enemy_AI_Square : MonoBehaviour
     {
         // Any contact with the ship switches to chasing, even when the shield branch below does
         // not run.
-        if (((Component) collision).tag == "player_ship")
+        if (collision.tag == "player_ship")
             enemy_active = 1;
         // Ramming only destroys this enemy while the ship has more than one hit point left.
-        if (((Component) collision).tag == "player_ship"
+        if (collision.tag == "player_ship"
             && Ship_Controller.hit_points > 1
             && exploding == 0)
         {
@@ -269,10 +244,10 @@ public class Enemy_AI_Square : MonoBehaviour
             GameEngine.instance.TrackPlayerHit();
             GameEngine.instance.TrackPlayerKill();
             GameEngine.instance.DestroyEnemyShip((int) points, enemyTransform);
-            newExplosion = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.enemy_explosion, (Vector3) enemyTransform.position, Quaternion.identity);
-            newExplosion = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.Blast_Radius, (Vector3) enemyTransform.position, Quaternion.identity);
+            newExplosion = (GameObject) Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
+            newExplosion = (GameObject) Instantiate(Blast_Radius, enemyTransform.position, Quaternion.identity);
             Hypnotic.trance.RaveHit_Blue();
-            ((Entity_Manager) Entity_Manager.GetInstance()).Despawn((GameObject) gameObject);
+            Entity_Manager.GetInstance().Despawn(gameObject);
         }
     }
     
@@ -281,48 +256,40 @@ public class Enemy_AI_Square : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerExit(Collider collision)
     {
-        if (((Component) collision).tag == "player_ship")
+        if (collision.tag == "player_ship")
             enemy_active = 0;
     }
     
     public virtual void OnCollisionEnter(Collision collision)
     {
-        if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty((object) collision.collider, "tag"), "bullet")
+        if (collision.collider.tag == "bullet"
             && exploding == 0)
         {
             exploding = 1;
             GameEngine.instance.TrackPlayerHit();
             GameEngine.instance.TrackPlayerKill();
             GameEngine.instance.DestroyEnemyShip((int) points, enemyTransform);
-            newExplosion = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.enemy_explosion, (Vector3) enemyTransform.position, Quaternion.identity);
-            newExplosion = (GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object) this.Blast_Radius, (Vector3) enemyTransform.position, Quaternion.identity);
+            newExplosion = (GameObject) Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
+            newExplosion = (GameObject) Instantiate(Blast_Radius, enemyTransform.position, Quaternion.identity);
             // Neighbours within blast_radius that carry the enemy or enemy_fighter tag and have an
             // ExplodeInvoker are chain-exploded.
-            Collider[] your_enemyTransform = Physics.OverlapSphere((Vector3) enemyTransform.position, blast_radius);
-            int i = 0;
-            Collider[] array = your_enemyTransform;
-            int length = array.Length;
-            while (i < length)
+            Collider[] nearby_colliders = Physics.OverlapSphere(enemyTransform.position, blast_radius);
+            foreach (Collider nearby in nearby_colliders)
             {
-                if (array[i].gameObject != (GameObject) gameObject)
-                    if (((Component) array[i]).tag == "enemy"
-                        || ((Component) array[i]).tag == "enemy_fighter"
-                        && array[i].gameObject != (GameObject) gameObject)
-                        if (array[i].gameObject != (GameObject) gameObject
-                            || ((Component) array[i]).tag == "debris")
-                            if (!RuntimeServices.EqualityOperator((object) ((Component) array[i]).gameObject.GetComponent(typeof (ExplodeInvoker)), (object) null))
-                                ((ExplodeInvoker) ((Component) array[i]).gameObject.GetComponent(typeof (ExplodeInvoker))).Explode();
                 // The flag was set before this loop, so a neighbour's chain cannot re-enter this
                 // enemy.
-                i++;
+                if (nearby.gameObject != gameObject)
+                    if (nearby.tag == "enemy"
+                        || nearby.tag == "enemy_fighter"
+                        && nearby.gameObject != gameObject)
+                        if (nearby.gameObject != gameObject
+                            || nearby.tag == "debris")
+                            if (nearby.gameObject.GetComponent(typeof (ExplodeInvoker)) != null)
+                                ((ExplodeInvoker) nearby.gameObject.GetComponent(typeof (ExplodeInvoker))).Explode();
             }
             Hypnotic.trance.RaveHit_Pink();
-            Vector3 slot = new Vector3((float) 0, (float) (-1), (float) 0);
-            Vector3 op_Addition = slot;
-            slot = (Vector3) enemyTransform.position;
-            slot = (Vector3) ((Vector3) slot + (Vector3) op_Addition);
-            newPickup = ((Entity_Manager) Entity_Manager.GetInstance()).Spawn(this.Enemy_Pickup, (Vector3) slot, Quaternion.identity);
-            ((Entity_Manager) Entity_Manager.GetInstance()).Despawn((GameObject) gameObject);
+            newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, enemyTransform.position + new Vector3(0, -1, 0), Quaternion.identity);
+            Entity_Manager.GetInstance().Despawn(gameObject);
         }
     }
     

@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Enemy_AI_Swarm : MonoBehaviour
@@ -48,44 +46,32 @@ public class Enemy_AI_Swarm : MonoBehaviour
     
     public virtual void OnEnable()
     {
-        this.exploding = 0;
+        exploding = 0;
         swarmTransform = transform;
         if (swarmScale == Vector3.zero)
-            swarmScale = ((Transform) swarmTransform).transform.localScale;
+            swarmScale = swarmTransform.localScale;
         // Reset before multiplying, so each reuse from the pool scales the base value once.
-        this.points = 100;
-        this.points = (int) (this.points * GameEngine.points_modifier);
-        this.attack_speed = GameEngine.attack_speed_S;
-        this.attack_speed *= GameEngine.difficulty_modifier;
-        GameObject[] swarm_tracer = GameObject.FindGameObjectsWithTag("tracer");
-        int i = 0;
-        GameObject[] array = swarm_tracer;
-        int length = array.Length;
-        while (i < length)
+        points = 100;
+        points = (int) (points * GameEngine.points_modifier);
+        attack_speed = GameEngine.attack_speed_S;
+        attack_speed *= GameEngine.difficulty_modifier;
+        GameObject[] tracers = GameObject.FindGameObjectsWithTag("tracer");
+        foreach (GameObject tracer in tracers)
         {
-            Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(((Component) this).collider, typeof (Collider)), (Collider) RuntimeServices.Coerce(array[i].collider, typeof (Collider)));
-            i += 1;
+            Physics.IgnoreCollision(collider, tracer.collider);
         }
-        GameObject[] enemies_2 = GameObject.FindGameObjectsWithTag("enemy");
-        int j = 0;
-        array = enemies_2;
-        length = array.Length;
-        while (j < length)
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
+        foreach (GameObject enemy in enemies)
         {
-            if (RuntimeServices.ToBool(array[j].collider))
-                Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(((Component) this).collider, typeof (Collider)), (Collider) RuntimeServices.Coerce(array[j].collider, typeof (Collider)));
-            j += 1;
+            if (enemy.collider)
+                Physics.IgnoreCollision(collider, enemy.collider);
         }
-        GameObject[] enemy_defense = GameObject.FindGameObjectsWithTag("enemy_defense");
-        int k = 0;
-        array = enemy_defense;
-        length = array.Length;
-        while (k < length)
+        GameObject[] defenses = GameObject.FindGameObjectsWithTag("enemy_defense");
+        foreach (GameObject defense in defenses)
         {
-            Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(((Component) this).collider, typeof (Collider)), (Collider) RuntimeServices.Coerce(array[k].collider, typeof (Collider)));
-            k += 1;
+            Physics.IgnoreCollision(collider, defense.collider);
         }
-        this.start_time = Time.time;
+        start_time = Time.time;
     }
     
     public virtual void OnBecameInvisible()
@@ -96,7 +82,7 @@ public class Enemy_AI_Swarm : MonoBehaviour
     
     public virtual void OnBecameVisible()
     {
-        ((Component) this).renderer.enabled = true;
+        renderer.enabled = true;
     }
     
     public virtual void Update()
@@ -105,18 +91,15 @@ public class Enemy_AI_Swarm : MonoBehaviour
         // has passed.
         if (!(Time.time < AudioController.next_heartbeat))
         {
-            ((Component) swarmTransform).transform.localScale = swarmScale * 1.5f;
+            swarmTransform.localScale = swarmScale * 1.5f;
         }
         else
         {
-            ((Component) swarmTransform).transform.localScale = swarmScale;
+            swarmTransform.localScale = swarmScale;
         }
-        int z = hover_depth;
-        Vector3 vector = swarmTransform.position;
-        Vector3 op_Explicit = vector;
-        float op_Explicit_1 = z;
-        vector.z = (float) op_Explicit_1;
-        swarmTransform.position = op_Explicit = (Vector3) vector;
+        Vector3 position = swarmTransform.position;
+        position.z = hover_depth;
+        swarmTransform.position = position;
         swarmTransform.rotation = Quaternion.identity;
     }
     
@@ -124,18 +107,18 @@ public class Enemy_AI_Swarm : MonoBehaviour
     {
         
         if (GameEngine.player_ship_alive != 0
-            && (bool) (UnityEngine.Object) GameEngine.shipTransform)
+            && GameEngine.shipTransform)
         {
             Transform ship = GameEngine.shipTransform;
             // Framerate-scaled lerp: with attack speed 0.25 at 60 fps, about 0.4% of the gap
             // closes each frame.
-            swarmTransform.position = Vector3.Lerp((Vector3) swarmTransform.position, ship.position, (float) (attack_speed * Time.deltaTime));
+            swarmTransform.position = Vector3.Lerp(swarmTransform.position, ship.position, attack_speed * Time.deltaTime);
         }
     }
     
     public virtual void OnCollisionEnter(Collision collision)
     {
-        if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty((object) collision.collider, "tag"), "bullet")
+        if (collision.collider.tag == "bullet"
             && exploding == 0)
         {
             exploding = 1;
@@ -144,23 +127,15 @@ public class Enemy_AI_Swarm : MonoBehaviour
             GameEngine.instance.DestroyEnemyShip(points, swarmTransform);
             // Cleared before the children are despawned so they stop snapping to the leader.
             GameEngine.swarm_active = 0;
-            GameObject enemy_instance = ((Entity_Manager) Entity_Manager.GetInstance()).Spawn(enemy_explosion, swarmTransform.position, Quaternion.identity);
-            GameObject[] swarm_boys = GameObject.FindGameObjectsWithTag("enemy_swarm");
-            int i = 0;
-            GameObject[] array = swarm_boys;
-            int length = array.Length;
-            while (i < length)
+            Entity_Manager.GetInstance().Spawn(enemy_explosion, swarmTransform.position, Quaternion.identity);
+            GameObject[] swarm_members = GameObject.FindGameObjectsWithTag("enemy_swarm");
+            foreach (GameObject member in swarm_members)
             {
-                ((Entity_Manager) Entity_Manager.GetInstance()).Despawn(array[i].gameObject, UnityEngine.Random.Range(1f, 5f));
-                i++;
+                Entity_Manager.GetInstance().Despawn(member, UnityEngine.Random.Range(1f, 5f));
             }
             Hypnotic.trance.RaveHit_Blue();
-            Vector3 slot = new Vector3((float) 0, (float) (-1), (float) 0);
-            Vector3 op_Addition = slot;
-            slot = (Vector3) swarmTransform.position;
-            slot = (Vector3) ((Vector3) slot + (Vector3) op_Addition);
-            newPickup = ((Entity_Manager) Entity_Manager.GetInstance()).Spawn(this.Enemy_Pickup, (Vector3) slot, Quaternion.identity);
-            ((Entity_Manager) Entity_Manager.GetInstance()).Despawn((GameObject) gameObject);
+            newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, swarmTransform.position + new Vector3(0, -1, 0), Quaternion.identity);
+            Entity_Manager.GetInstance().Despawn(gameObject);
         }
     }
     

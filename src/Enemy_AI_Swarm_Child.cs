@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Enemy_AI_Swarm_Child : MonoBehaviour
@@ -34,22 +32,18 @@ public class Enemy_AI_Swarm_Child : MonoBehaviour
     
     public virtual void OnEnable()
     {
-        this.exploding = 0;
+        exploding = 0;
         enemyTransform = transform;
         if (enemyScale == Vector3.zero)
-            enemyScale = ((Transform) enemyTransform).transform.localScale;
-        GameObject[] enemy_tracer = GameObject.FindGameObjectsWithTag("tracer");
-        int i = 0;
-        GameObject[] array = enemy_tracer;
-        int length = array.Length;
-        while (i < length)
+            enemyScale = enemyTransform.localScale;
+        GameObject[] tracers = GameObject.FindGameObjectsWithTag("tracer");
+        foreach (GameObject tracer in tracers)
         {
-            Physics.IgnoreCollision((Collider) RuntimeServices.Coerce(((Component) this).collider, typeof (Collider)), (Collider) RuntimeServices.Coerce(array[i].collider, typeof (Collider)));
-            i += 1;
+            Physics.IgnoreCollision(collider, tracer.collider);
         }
         // Reset before multiplying, so reuse from the pool does not compound the modifier.
-        this.points = 25;
-        this.points = (int) (this.points * GameEngine.points_modifier);
+        points = 25;
+        points = (int) (points * GameEngine.points_modifier);
     }
     
     public virtual void OnBecameInvisible()
@@ -60,50 +54,45 @@ public class Enemy_AI_Swarm_Child : MonoBehaviour
     
     public virtual void OnBecameVisible()
     {
-        ((Component) this).renderer.enabled = true;
+        renderer.enabled = true;
     }
     
     public virtual void Update()
     {
         if (!(Time.time < AudioController.next_heartbeat))
         {
-            ((Component) enemyTransform).transform.localScale = this.enemyScale * 1.5f;
+            enemyTransform.localScale = enemyScale * 1.5f;
             if (GameEngine.swarm_active == 1
-                && (bool) (UnityEngine.Object) GameEngine.swarmTransform)
+                && GameEngine.swarmTransform)
             {
                 Transform swarm = GameEngine.swarmTransform;
                 // Placed at a random offset of up to half a unit in x and y around the leader.
-                Vector3 vector = (Vector3) swarm.position + new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f), (float) 0);
-                Vector3 slot_2 = vector;
-                enemyTransform.position = (Vector3) slot_2;
+                enemyTransform.position = swarm.position + new Vector3(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(-0.5f, 0.5f), 0);
             }
         }
         else
         {
-            ((Component) enemyTransform).transform.localScale = this.enemyScale;
+            enemyTransform.localScale = enemyScale;
         }
-        int z = hover_depth;
-        Vector3 vector_1 = enemyTransform.position;
-        Vector3 op_Explicit = vector_1;
-        float op_Explicit_1 = z;
-        vector_1.z = (float) op_Explicit_1;
-        enemyTransform.position = op_Explicit = (Vector3) vector_1;
+        Vector3 position = enemyTransform.position;
+        position.z = hover_depth;
+        enemyTransform.position = position;
         enemyTransform.rotation = Quaternion.identity;
     }
     
     public virtual void OnCollisionEnter(Collision collision)
     {
-        if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty((object) collision.collider, "tag"), "bullet")
+        if (collision.collider.tag == "bullet"
             && exploding == 0)
         {
             exploding = 1;
             GameEngine.instance.TrackPlayerHit();
             GameEngine.instance.TrackPlayerKill();
             GameEngine.instance.DestroyEnemyShip(points, enemyTransform);
-            GameObject enemy_instance = ((Entity_Manager) Entity_Manager.GetInstance()).Spawn(enemy_explosion, enemyTransform.position, Quaternion.identity);
+            Entity_Manager.GetInstance().Spawn(enemy_explosion, enemyTransform.position, Quaternion.identity);
             Hypnotic.trance.RaveHit_Blue();
             // Destroyed rather than despawned, so it does not return to the pool.
-            UnityEngine.Object.Destroy((UnityEngine.Object) gameObject);
+            Destroy(gameObject);
         }
     }
     
