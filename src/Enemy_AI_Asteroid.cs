@@ -44,10 +44,10 @@ public class Enemy_AI_Asteroid : MonoBehaviour
 		// The rest scale is captured once, on the first enable, so later enables never record a
 		// pulsed 1.5x scale as the base.
 		if(enemyScale == Vector3.zero)
-			enemyScale = enemyTransform.transform.localScale;
+			enemyScale = enemyTransform.localScale;
 
-		GameObject[] bullets = GameObject.FindGameObjectsWithTag("tracer");
-		foreach(GameObject ua in bullets) Physics.IgnoreCollision( (Collider)this.collider,(Collider)ua.collider);
+		GameObject[] tracers = GameObject.FindGameObjectsWithTag("tracer");
+		foreach(GameObject tracer in tracers) Physics.IgnoreCollision(collider, tracer.collider);
 
 		// Reset before multiplying, so a re-enabled pooled asteroid does not compound the
 		// modifiers.
@@ -79,9 +79,9 @@ public class Enemy_AI_Asteroid : MonoBehaviour
 		// At or past the next heartbeat the asteroid shows 1.5 times its rest scale, until the beat
 		// time moves ahead and the rest scale is restored.
 		if(Time.time >= AudioController.next_heartbeat)
-			enemyTransform.transform.localScale = enemyScale * 1.5f;
+			enemyTransform.localScale = enemyScale * 1.5f;
 		else
-			enemyTransform.transform.localScale = enemyScale;
+			enemyTransform.localScale = enemyScale;
 		enemyTransform.Rotate(new Vector3(0,0,1),rotation_speed*Time.deltaTime);
 		Vector3 position = enemyTransform.position;
 		// Pins the asteroid to its depth plane whatever physics pushes it.
@@ -147,7 +147,7 @@ public class Enemy_AI_Asteroid : MonoBehaviour
 			GameEngine.instance.DestroyEnemyShip(points,enemyTransform);
 			newExplosion = (GameObject)Instantiate(enemy_explosion,enemyTransform.position, Quaternion.identity);
 			
-			newExplosion = (GameObject)Instantiate(this.Blast_Radius,enemyTransform.position, Quaternion.identity);
+			newExplosion = (GameObject)Instantiate(Blast_Radius,enemyTransform.position, Quaternion.identity);
 
 			Vector3 child_position;
 			for (int i = 0; i < num_children; i++) {

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class Enemy_AI_Chase : MonoBehaviour
@@ -61,17 +59,16 @@ public class Enemy_AI_Chase : MonoBehaviour
             attack_speed *= UnityEngine.Random.Range(0.5f, 5.0f);
         }
         attack_speed *= GameEngine.difficulty_modifier;
-        enemyTransform = this.transform;
+        enemyTransform = transform;
         // Captured only once, because a re-enable during a beat pulse would otherwise record the
         // enlarged scale as the resting size.
-        if (enemyScale == Vector3.zero) enemyScale = enemyTransform.transform.localScale;
-        newSpawnMarker = (GameObject)GameObject.Instantiate(this.Spawn_Marker, enemyTransform.position, Quaternion.identity);
+        if (enemyScale == Vector3.zero) enemyScale = enemyTransform.localScale;
+        newSpawnMarker = (GameObject)GameObject.Instantiate(Spawn_Marker, enemyTransform.position, Quaternion.identity);
         // Parks the enemy at z = -50 until activation; Update moves it to hover_depth once
         // enemy_active is 1.
-        float zed = -50.0f;
-        Vector3 _s = enemyTransform.position;
-        _s.z = zed;
-        enemyTransform.position = _s;
+        Vector3 position = enemyTransform.position;
+        position.z = -50.0f;
+        enemyTransform.position = position;
         spawn_time = Time.time + spawn_interval;
         // The first speed-up comes 14 seconds after spawning; later ones every 7 seconds.
         next_update = Time.time + 14;
@@ -125,16 +122,15 @@ public class Enemy_AI_Chase : MonoBehaviour
             if (!(Time.time < AudioController.next_heartbeat))
             {
                 // 1.5 times enemyScale during the beat, until the else branch restores enemyScale.
-                this.transform.localScale = enemyScale * 1.5f;
+                transform.localScale = enemyScale * 1.5f;
             }
             else
             {
-                this.transform.localScale = enemyScale;
+                transform.localScale = enemyScale;
             }
-            float zed = hover_depth;
-            Vector3 _s = enemyTransform.position;
-            _s.z = zed;
-            enemyTransform.position = _s;
+            Vector3 position = enemyTransform.position;
+            position.z = hover_depth;
+            enemyTransform.position = position;
         }
     }
 
@@ -153,10 +149,9 @@ public class Enemy_AI_Chase : MonoBehaviour
                     enemyTransform.position = Vector3.Lerp(enemyTransform.position, GameEngine.shipTransform.position, attack_speed * Time.deltaTime);
                     // The lerp also pulls z toward the ship, so depth is forced back to
                     // hover_depth afterwards.
-                    float zed = hover_depth;
-                    Vector3 _s = enemyTransform.position;
-                    _s.z = zed;
-                    enemyTransform.position = _s;
+                    Vector3 position = enemyTransform.position;
+                    position.z = hover_depth;
+                    enemyTransform.position = position;
                 }
             }
         }
@@ -166,10 +161,10 @@ public class Enemy_AI_Chase : MonoBehaviour
     {
         // Tracers are matched only at activation; tracers spawned later can still collide with
         // this enemy.
-        GameObject[] m = GameObject.FindGameObjectsWithTag("tracer");
-        foreach (GameObject ua in m)
+        GameObject[] tracers = GameObject.FindGameObjectsWithTag("tracer");
+        foreach (GameObject tracer in tracers)
         {
-            Physics.IgnoreCollision(GetComponent<Collider>(), ua.GetComponent<Collider>());
+            Physics.IgnoreCollision(GetComponent<Collider>(), tracer.GetComponent<Collider>());
         }
         enemy_active = 1;
     }
@@ -188,7 +183,7 @@ public class Enemy_AI_Chase : MonoBehaviour
                 exploding = 1;
                 GameEngine.instance.TrackPlayerKill();
                 newExplosion = Entity_Manager.GetInstance().Spawn(enemy_explosion_2, enemyTransform.position, Quaternion.identity);
-                GameEngine.instance.DestroyEnemyShip(unchecked((int)points), enemyTransform);
+                GameEngine.instance.DestroyEnemyShip((int)points, enemyTransform);
                 newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, (enemyTransform.position + new Vector3(0, -1, 0)), Quaternion.identity);
                 Entity_Manager.GetInstance().Despawn(gameObject);
             }
@@ -205,7 +200,7 @@ public class Enemy_AI_Chase : MonoBehaviour
             Ship_Controller.instance.Shield_Hit();
             GameEngine.instance.TrackPlayerHit();
             GameEngine.instance.TrackPlayerKill();
-            GameEngine.instance.DestroyEnemyShip(unchecked((int)points), enemyTransform);
+            GameEngine.instance.DestroyEnemyShip((int)points, enemyTransform);
             newExplosion = (GameObject)GameObject.Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
             newExplosion = (GameObject)GameObject.Instantiate(Blast_Radius, enemyTransform.position, Quaternion.identity);
 
@@ -235,49 +230,47 @@ public class Enemy_AI_Chase : MonoBehaviour
             exploding = 1;
             GameEngine.instance.TrackPlayerHit();
             GameEngine.instance.TrackPlayerKill();
-            GameEngine.instance.DestroyEnemyShip(unchecked((int)points), enemyTransform);
+            GameEngine.instance.DestroyEnemyShip((int)points, enemyTransform);
             newExplosion = (GameObject)GameObject.Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
             newExplosion = (GameObject)GameObject.Instantiate(Blast_Radius, enemyTransform.position, Quaternion.identity);
             // Neighbours within blast_radius (5 units) that carry an ExplodeInvoker are detonated;
             // exploding is already 1, so a blast that reaches back here is ignored.
-            Collider[] a = Physics.OverlapSphere(enemyTransform.position, blast_radius);
-            string color;
-            foreach (Collider ua in a)
+            Collider[] nearby_colliders = Physics.OverlapSphere(enemyTransform.position, blast_radius);
+            foreach (Collider nearby in nearby_colliders)
             {
-                if (ua.gameObject != this.gameObject)
+                if (nearby.gameObject != gameObject)
                 {
-                    if (ua.tag == "enemy" || ua.tag == "enemy_fighter" && ua.gameObject != this.gameObject)
+                    if (nearby.tag == "enemy" || nearby.tag == "enemy_fighter" && nearby.gameObject != gameObject)
                     {
-                        if (ua.gameObject != this.gameObject || ua.tag == "debris")
+                        if (nearby.gameObject != gameObject || nearby.tag == "debris")
                         {
-                            if (ua.gameObject.GetComponent(typeof(ExplodeInvoker)) != null)
+                            if (nearby.gameObject.GetComponent(typeof(ExplodeInvoker)) != null)
                             {
-                                (ua.gameObject.GetComponent(typeof(ExplodeInvoker)) as ExplodeInvoker).Explode();
+                                (nearby.gameObject.GetComponent(typeof(ExplodeInvoker)) as ExplodeInvoker).Explode();
                             }
                         }
                     }
                 }
             }
-            color = accent_color;
-            if (color == "pink")
+            if (accent_color == "pink")
             {
                 Hypnotic.trance.RaveHit_Pink();
             }
             else
             {
-                if (color == "yellow")
+                if (accent_color == "yellow")
                 {
                     Hypnotic.trance.RaveHit_Yellow();
                 }
                 else
                 {
-                    if (color == "blue")
+                    if (accent_color == "blue")
                     {
                         Hypnotic.trance.RaveHit_Blue();
                     }
                     else
                     {
-                        if (color == "red")
+                        if (accent_color == "red")
                         {
                             Hypnotic.trance.RaveHit_Red();
                         }

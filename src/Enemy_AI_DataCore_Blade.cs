@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class Enemy_AI_DataCore_Blade : MonoBehaviour
@@ -14,12 +12,12 @@ public class Enemy_AI_DataCore_Blade : MonoBehaviour
     {
         // Uses the enemies present at Start only; enemies spawned later can still collide with the
         // blade.
-        GameObject[] m = GameObject.FindGameObjectsWithTag("enemy");
-        foreach (GameObject ua in m)
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
+        foreach (GameObject enemy in enemies)
         {
-            if (ua != this.gameObject)
+            if (enemy != gameObject)
             {
-                Physics.IgnoreCollision(GetComponent<Collider>(), ua.GetComponent<Collider>());
+                Physics.IgnoreCollision(GetComponent<Collider>(), enemy.GetComponent<Collider>());
             }
         }
     }

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class Enemy_AI_DataCore_Guardian : MonoBehaviour
@@ -15,8 +13,8 @@ public class Enemy_AI_DataCore_Guardian : MonoBehaviour
 
     public virtual void Start()
     {
-        enemyTransform = this.transform;
-        enemyScale = enemyTransform.transform.localScale;
+        enemyTransform = transform;
+        enemyScale = enemyTransform.localScale;
     }
 
     public virtual void Update()
@@ -25,11 +23,11 @@ public class Enemy_AI_DataCore_Guardian : MonoBehaviour
         {
             enemyTransform.Rotate(x_speed * Time.deltaTime, y_speed * Time.deltaTime, z_speed * Time.deltaTime);
             // 1.5 times the stored scale inside the beat window, until the else branch restores it.
-            this.transform.localScale = enemyScale * 1.5f;
+            transform.localScale = enemyScale * 1.5f;
         }
         else
         {
-            this.transform.localScale = enemyScale;
+            transform.localScale = enemyScale;
         }
     }
 

@@ -20,7 +20,7 @@ public class Enemy_AI_Data_Shield : MonoBehaviour {
 		if ((GameEngine.data_shield_disabled == 1) && (shield_disabled == 0)) {
 			shield_disabled = 1;
 			// Blast spawns at the world origin, not at the shield.
-			var explosion = (GameObject) Instantiate (Blast_Radius, Vector3.zero, Quaternion.identity);
+			Instantiate (Blast_Radius, Vector3.zero, Quaternion.identity);
 			Destroy (Level_Exit);
 			Destroy (_parent);
 			Destroy (gameObject);

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class Enemy_AI_Debris : MonoBehaviour
@@ -22,29 +20,29 @@ public class Enemy_AI_Debris : MonoBehaviour
     public virtual void OnEnable()
     {
         exploding = 0;
-        enemyTransform = this.transform;
+        enemyTransform = transform;
         // Stops debris from bumping into enemies, fighters or the player, so only bullets can hit
         // it; objects spawned later are not covered.
-        GameObject[] m = GameObject.FindGameObjectsWithTag("enemy");
-        foreach (GameObject ua in m)
+        GameObject[] others = GameObject.FindGameObjectsWithTag("enemy");
+        foreach (GameObject enemy in others)
         {
-            if (ua != this.gameObject && ua.GetComponent<Collider>())
+            if (enemy != gameObject && enemy.GetComponent<Collider>())
             {
-                Physics.IgnoreCollision(GetComponent<Collider>(), ua.GetComponent<Collider>());
+                Physics.IgnoreCollision(GetComponent<Collider>(), enemy.GetComponent<Collider>());
             }
         }
-        m = GameObject.FindGameObjectsWithTag("enemy_fighter");
-        foreach (GameObject ub in m)
+        others = GameObject.FindGameObjectsWithTag("enemy_fighter");
+        foreach (GameObject fighter in others)
         {
-            if (ub != this.gameObject && ub.GetComponent<Collider>())
+            if (fighter != gameObject && fighter.GetComponent<Collider>())
             {
-                Physics.IgnoreCollision(GetComponent<Collider>(), ub.GetComponent<Collider>());
+                Physics.IgnoreCollision(GetComponent<Collider>(), fighter.GetComponent<Collider>());
             }
         }
-        m = GameObject.FindGameObjectsWithTag("player_ship");
-        foreach (GameObject uc in m)
+        others = GameObject.FindGameObjectsWithTag("player_ship");
+        foreach (GameObject ship in others)
         {
-            Physics.IgnoreCollision(GetComponent<Collider>(), uc.GetComponent<Collider>());
+            Physics.IgnoreCollision(GetComponent<Collider>(), ship.GetComponent<Collider>());
         }
         // A second OnEnable on the same instance would add the previous absolute time again,
         // leaving a much later deadline.
@@ -56,14 +54,13 @@ public class Enemy_AI_Debris : MonoBehaviour
         if (!(Time.time > timeout))
         {
             enemyTransform.Rotate(new Vector3(1, 1, 1) * (rotation_speed * Time.deltaTime));
-            float zed = hover_depth;
-            Vector3 _s = enemyTransform.position;
-            _s.z = zed;
-            enemyTransform.position = _s;
+            Vector3 position = enemyTransform.position;
+            position.z = hover_depth;
+            enemyTransform.position = position;
         }
         else
         {
-            UnityEngine.Object.Destroy(gameObject);
+            Destroy(gameObject);
         }
     }
 
@@ -75,7 +72,7 @@ public class Enemy_AI_Debris : MonoBehaviour
             GameEngine.instance.TrackPlayerHit();
             GameEngine.instance.DestroyDebris(points, enemyTransform);
             // Offset 2.5 along z places the explosion behind the debris.
-            GameObject newDebris = (GameObject)Entity_Manager.GetInstance().Spawn(enemy_explosion, (enemyTransform.position + new Vector3(0, 0, 2.5f)), Quaternion.identity);
+            Entity_Manager.GetInstance().Spawn(enemy_explosion, (enemyTransform.position + new Vector3(0, 0, 2.5f)), Quaternion.identity);
             Destroy(gameObject);
         }
     }

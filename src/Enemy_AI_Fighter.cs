@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class Enemy_AI_Fighter : MonoBehaviour
@@ -31,11 +29,11 @@ public class Enemy_AI_Fighter : MonoBehaviour
     public virtual void OnEnable()
     {
         exploding = 0;
-        enemyTransform = this.transform;
-        GameObject[] m = GameObject.FindGameObjectsWithTag("tracer");
-        foreach (GameObject ua in m)
+        enemyTransform = transform;
+        GameObject[] tracers = GameObject.FindGameObjectsWithTag("tracer");
+        foreach (GameObject tracer in tracers)
         {
-            Physics.IgnoreCollision(GetComponent<Collider>(), ua.GetComponent<Collider>());
+            Physics.IgnoreCollision(GetComponent<Collider>(), tracer.GetComponent<Collider>());
         }
         // Reset before scaling so pooled reuse doesn't compound the modifier.
         points = 25;
@@ -61,16 +59,15 @@ public class Enemy_AI_Fighter : MonoBehaviour
                     move_vector = target.position - enemyTransform.position;
                     update_counter = 0;
                 }
-                update_counter = checked(update_counter + 1);
+                update_counter++;
                 enemyTransform.position = enemyTransform.position + move_vector * (attack_speed * Time.deltaTime);
                 enemyTransform.LookAt(target.position, new Vector3(1, 0, 0));
             }
         }
         // Runs even when the player is dead so the fighter stays at its depth.
-        float zed = hover_depth;
-        Vector3 _s = enemyTransform.position;
-        _s.z = zed;
-        enemyTransform.position = _s;
+        Vector3 position = enemyTransform.position;
+        position.z = hover_depth;
+        enemyTransform.position = position;
     }
 
     public virtual void Explode()
@@ -81,9 +78,9 @@ public class Enemy_AI_Fighter : MonoBehaviour
             {
                 exploding = 1;
                 GameEngine.instance.TrackPlayerKill();
-                var newExplosion = Entity_Manager.GetInstance().Spawn(enemy_explosion_2, enemyTransform.position, Quaternion.identity);
+                Entity_Manager.GetInstance().Spawn(enemy_explosion_2, enemyTransform.position, Quaternion.identity);
                 // Chain kills are worth double: at points 25 with modifier 1 the call passes 50.
-                GameEngine.instance.DestroyEnemyFighter(unchecked((int)(points * 2)), enemyTransform);
+                GameEngine.instance.DestroyEnemyFighter((int)(points * 2), enemyTransform);
                 newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, (enemyTransform.position + new Vector3(0, -1, 0)), Quaternion.identity);
                 Entity_Manager.GetInstance().Despawn(gameObject);
             }
@@ -99,7 +96,7 @@ public class Enemy_AI_Fighter : MonoBehaviour
             Ship_Controller.instance.Shield_Hit();
             GameEngine.instance.TrackPlayerHit();
             GameEngine.instance.TrackPlayerKill();
-            GameEngine.instance.DestroyEnemyFighter(unchecked((int)points), enemyTransform);
+            GameEngine.instance.DestroyEnemyFighter((int)points, enemyTransform);
             Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
             Instantiate(Blast_Radius, enemyTransform.position, Quaternion.identity);
             Hypnotic.trance.RaveHit_Red();
@@ -116,19 +113,19 @@ public class Enemy_AI_Fighter : MonoBehaviour
             GameEngine.instance.TrackPlayerKill();
             Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
             Instantiate(Blast_Radius, enemyTransform.position, Quaternion.identity);
-            GameEngine.instance.DestroyEnemyFighter(unchecked((int)points), enemyTransform);
-            Collider[] x = Physics.OverlapSphere(enemyTransform.position, blast_radius);
-            foreach (Collider ua in x)
+            GameEngine.instance.DestroyEnemyFighter((int)points, enemyTransform);
+            Collider[] nearby_colliders = Physics.OverlapSphere(enemyTransform.position, blast_radius);
+            foreach (Collider nearby in nearby_colliders)
             {
-                if (ua.gameObject != this.gameObject)
+                if (nearby.gameObject != gameObject)
                 {
-                    if (ua.tag == "enemy" || ua.tag == "enemy_fighter" && ua.gameObject != this.gameObject)
+                    if (nearby.tag == "enemy" || nearby.tag == "enemy_fighter" && nearby.gameObject != gameObject)
                     {
-                        if (ua.gameObject != this.gameObject || ua.tag == "debris")
+                        if (nearby.gameObject != gameObject || nearby.tag == "debris")
                         {
-                            if (ua.gameObject.GetComponent(typeof(ExplodeInvoker)) != null)
+                            if (nearby.gameObject.GetComponent(typeof(ExplodeInvoker)) != null)
                             {
-                                (ua.gameObject.GetComponent(typeof(ExplodeInvoker)) as ExplodeInvoker).Explode();
+                                (nearby.gameObject.GetComponent(typeof(ExplodeInvoker)) as ExplodeInvoker).Explode();
                             }
                         }
                     }
