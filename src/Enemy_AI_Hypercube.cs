@@ -42,7 +42,7 @@ private float rotation_speed;
 private Vector3 move_vector;
 private int update_counter = 0;
 
-public static GameEngine @global = GameEngine.instance;
+public static GameEngine global = GameEngine.instance;
 
 public void OnEnable() {
 
@@ -58,7 +58,7 @@ public void OnEnable() {
 	enemyTransform = transform;
 	// Captured only once, on the first enable, so a pooled cube re-enabled while scaled up by a
 	// heartbeat does not keep the larger size as its base.
-	if (enemyScale == Vector3.zero) { enemyScale = enemyTransform.transform.localScale; }
+	if (enemyScale == Vector3.zero) { enemyScale = enemyTransform.localScale; }
 	newSpawnMarker = (GameObject)Instantiate(Spawn_Marker, enemyTransform.position, Quaternion.identity);
 	int spawn_depth = -50;
 	// Pushed to z = -50 while inactive; Update and LateUpdate only pin it to hover_depth once
@@ -89,7 +89,7 @@ public void Update() {
 		}
 		// Scale is 1.5 times enemyScale while the heartbeat time has passed; the heartbeat having
 		// moved on resets it to enemyScale.
-		if (Time.time >= AudioController.next_heartbeat) { enemyTransform.transform.localScale = enemyScale*1.5f; } else { enemyTransform.transform.localScale = enemyScale; }
+		if (Time.time >= AudioController.next_heartbeat) { enemyTransform.localScale = enemyScale*1.5f; } else { enemyTransform.localScale = enemyScale; }
 		enemyTransform.position = new Vector3(enemyTransform.position.x, enemyTransform.position.y, hover_depth);
 	}
 	// Normal speed comes back only 5 s after the last hit and only if global slow motion is off,
@@ -122,10 +122,10 @@ public void LateUpdate() {
 
 public void Activate() {
 
-	GameObject[] enemies = GameObject.FindGameObjectsWithTag("tracer");
+	GameObject[] tracers = GameObject.FindGameObjectsWithTag("tracer");
 	// Needs every tracer already tagged; tracers spawned after activation still collide with this
 	// cube.
-	foreach (GameObject tracer in enemies) { Physics.IgnoreCollision(collider, tracer.collider); }
+	foreach (GameObject tracer in tracers) { Physics.IgnoreCollision(collider, tracer.collider); }
 	
 	enemy_active = 1;
 

@@ -27,7 +27,7 @@ private int exploding = 0;
 private int tracer_started = 0;
 private int vfx_level;
 
-public static GameEngine @global = GameEngine.instance;
+public static GameEngine global = GameEngine.instance;
 		
 public void OnEnable() {
 
@@ -35,21 +35,21 @@ public void OnEnable() {
 	tracer_started = 0;
 	enemyTransform = transform;
 	
-	GameObject[] ArrayOfEnemies;
- 	ArrayOfEnemies = GameObject.FindGameObjectsWithTag("enemy");
-    foreach (GameObject enemy in ArrayOfEnemies) { 
+	GameObject[] obstacles;
+ 	obstacles = GameObject.FindGameObjectsWithTag("enemy");
+    foreach (GameObject enemy in obstacles) { 
     	// Only the "enemy" tag is checked for a collider; the other tag groups assume every object
     	// has one.
     	if (enemy.collider) { Physics.IgnoreCollision(collider, enemy.collider); }
 	}
-	ArrayOfEnemies = GameObject.FindGameObjectsWithTag("enemy_defense");
-    foreach (GameObject enemy in ArrayOfEnemies) { Physics.IgnoreCollision(collider, enemy.collider); }
-	ArrayOfEnemies = GameObject.FindGameObjectsWithTag("gravity_orb");
-    foreach (GameObject enemy in ArrayOfEnemies) { Physics.IgnoreCollision(collider, enemy.collider); }
-	ArrayOfEnemies = GameObject.FindGameObjectsWithTag("wall");
-    foreach (GameObject enemy in ArrayOfEnemies) { Physics.IgnoreCollision(collider, enemy.collider); }
-    ArrayOfEnemies = GameObject.FindGameObjectsWithTag("arena_wall");
-    foreach (GameObject enemy in ArrayOfEnemies) { Physics.IgnoreCollision(collider, enemy.collider); }
+	obstacles = GameObject.FindGameObjectsWithTag("enemy_defense");
+    foreach (GameObject defense in obstacles) { Physics.IgnoreCollision(collider, defense.collider); }
+	obstacles = GameObject.FindGameObjectsWithTag("gravity_orb");
+    foreach (GameObject orb in obstacles) { Physics.IgnoreCollision(collider, orb.collider); }
+	obstacles = GameObject.FindGameObjectsWithTag("wall");
+    foreach (GameObject wall in obstacles) { Physics.IgnoreCollision(collider, wall.collider); }
+    obstacles = GameObject.FindGameObjectsWithTag("arena_wall");
+    foreach (GameObject wall in obstacles) { Physics.IgnoreCollision(collider, wall.collider); }
 
     // Also delays the first axis choice; until then new_direction keeps its old value, which is 0
     // on a new object, so it moves along x.
@@ -99,18 +99,17 @@ public void Update() {
 }
 public void OnTriggerEnter (Collider collision) {
 	
-	Object newExplosion;
 	// tracer_started is reset in OnEnable, so a pooled tracer can start a trace again in its next
 	// life.
 	if (collision.tag == "player_ship" && tracer_started == 0) {
 		tracer_started = 1;
-		newExplosion = Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
-		GameObject[] ArrayOfEnemies;
- 		ArrayOfEnemies = GameObject.FindGameObjectsWithTag("tracer");
-    	foreach (GameObject enemy in ArrayOfEnemies) {
+		Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
+		GameObject[] tracers;
+ 		tracers = GameObject.FindGameObjectsWithTag("tracer");
+    	foreach (GameObject tracer in tracers) {
     		// Removes every other tracer but not this one, which stays in play after starting the
     		// trace.
-    		if (enemy != gameObject) Entity_Manager.GetInstance().Despawn(enemy);
+    		if (tracer != gameObject) Entity_Manager.GetInstance().Despawn(tracer);
 		}
 		GameEngine.instance.TracePlayerShip(2, Vector3.zero);
 	}
@@ -121,7 +120,7 @@ public void OnTriggerEnter (Collider collision) {
 		GameEngine.instance.TrackPlayerHit();
 		GameEngine.instance.TrackPlayerKill();
 		GameEngine.instance.DestroyEnemyShip((int)points, enemyTransform);
-		newExplosion = Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
+		Instantiate(enemy_explosion, enemyTransform.position, Quaternion.identity);
 		// Shooting this tracer spawns a replacement through the engine's coroutine, so the spawn
 		// keeps running after this object is despawned.
 		GameEngine.instance.StartCoroutine(GameEngine.instance.SpawnTracer("2", Vector3.zero));

@@ -44,25 +44,23 @@ public class Enemy_AI_Tracer : MonoBehaviour
 		GameObject[] obs_enemies = GameObject.FindGameObjectsWithTag("enemy");
 		foreach(GameObject enemy in obs_enemies)
 		{
-			if(enemy.collider) Physics.IgnoreCollision((Collider)collider, (Collider)enemy.collider);
+			if(enemy.collider) Physics.IgnoreCollision(collider, enemy.collider);
 		}
 		
 		GameObject[] obs_enemydefs = GameObject.FindGameObjectsWithTag("enemy_defense");
-		foreach(GameObject mine in obs_enemydefs) Physics.IgnoreCollision((Collider)collider, (Collider)mine.collider);
+		foreach(GameObject mine in obs_enemydefs) Physics.IgnoreCollision(collider, mine.collider);
 		
 		GameObject[] obs_walls = GameObject.FindGameObjectsWithTag ("wall");
-		foreach(GameObject wall in obs_walls) Physics.IgnoreCollision((Collider)collider, (Collider)wall.collider);
+		foreach(GameObject wall in obs_walls) Physics.IgnoreCollision(collider, wall.collider);
 		
 		GameObject[] obs_arena_walls = GameObject.FindGameObjectsWithTag ("arena_wall");
-		foreach(GameObject wall in obs_arena_walls) Physics.IgnoreCollision((Collider)collider, (Collider)wall.collider);
+		foreach(GameObject wall in obs_arena_walls) Physics.IgnoreCollision(collider, wall.collider);
 		
 		points = 25f;
 		points *= GameEngine.points_modifier; // rare enemies are worth more
 		
 		attack_speed = GameEngine.attack_speed_Tr2;
 		attack_speed *= GameEngine.difficulty_modifier;
-		
-		float elaspsedTime = Time.time;
 		
 	}
 	

@@ -64,7 +64,7 @@ public class Enemy_AI_Trapazoid : MonoBehaviour
 		enemyTransform = transform;
 		// The scale is captured only once, while it is still zero, so a pooled object that is
 		// re-enabled mid-pulse keeps its true base scale.
-		if(enemyScale == Vector3.zero) enemyScale = enemyTransform.transform.localScale;
+		if(enemyScale == Vector3.zero) enemyScale = enemyTransform.localScale;
 		
 		// Spawn Marker
 		newSpawnMarker = (GameObject)Instantiate(Spawn_Marker, enemyTransform.position, Quaternion.identity);
@@ -92,12 +92,12 @@ public class Enemy_AI_Trapazoid : MonoBehaviour
 			// enemyScale once next_heartbeat moves ahead.
 			if (Time.time >= AudioController.next_heartbeat)
 			{
-				enemyTransform.transform.localScale = enemyScale * 1.325f;
+				enemyTransform.localScale = enemyScale * 1.325f;
 				enemyTransform.Rotate(rotation_speed,rotation_speed,rotation_speed);
 			}
 			else
 			{
-				enemyTransform.transform.localScale = enemyScale;
+				enemyTransform.localScale = enemyScale;
 			}
 			
 			// Z
@@ -134,7 +134,7 @@ public class Enemy_AI_Trapazoid : MonoBehaviour
 	{
 		// Activate object
 		GameObject[] obs_tracers = GameObject.FindGameObjectsWithTag("tracer");
-		foreach(GameObject tracer in obs_tracers) Physics.IgnoreCollision((Collider)collider, (Collider)tracer.collider);
+		foreach(GameObject tracer in obs_tracers) Physics.IgnoreCollision(collider, tracer.collider);
 		
 		// set random drift
 		speed_x = Random.Range(drift_speed / 2, drift_speed); // prevents speed zero
@@ -157,7 +157,7 @@ public class Enemy_AI_Trapazoid : MonoBehaviour
 		newExplosion = (GameObject)Instantiate(Blast_Radius, enemyTransform.position, Quaternion.identity);
 		
 		GameEngine.instance.RemoveEnemyShip();
-		Entity_Manager.GetInstance().Despawn(this.gameObject);
+		Entity_Manager.GetInstance().Despawn(gameObject);
 		
 
 	}
@@ -189,7 +189,7 @@ public class Enemy_AI_Trapazoid : MonoBehaviour
 			newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, (enemyTransform.position + new Vector3(0,-1,0)), Quaternion.identity);
 
 			
-			Entity_Manager.GetInstance().Despawn(this.gameObject);
+			Entity_Manager.GetInstance().Despawn(gameObject);
 			
 		}
 	} // end explode
@@ -216,7 +216,7 @@ public class Enemy_AI_Trapazoid : MonoBehaviour
 			Hypnotic.trance.RaveHit_Pink();
 			
 			// Despawn ship
-			Entity_Manager.GetInstance().Despawn(this.gameObject);
+			Entity_Manager.GetInstance().Despawn(gameObject);
 			
 		}
 		
@@ -269,7 +269,7 @@ public class Enemy_AI_Trapazoid : MonoBehaviour
 			// Spawn Pickup
 			newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, (enemyTransform.position + new Vector3(0,-1,0)), Quaternion.identity);
 			
-			Entity_Manager.GetInstance().Despawn(this.gameObject);
+			Entity_Manager.GetInstance().Despawn(gameObject);
 			
 		}
 		

@@ -140,7 +140,7 @@ public class Enemy_AI_Turret : MonoBehaviour
 			newBullet.transform.Translate(0,0,1.5f,Space.Self);
 			newBullet.rigidbody.AddRelativeForce(new Vector3(0,0,bullet_speed));
 			
-			Physics.IgnoreCollision((Collider)newBullet.collider,(Collider)collider); // ignore colliders between self and new bullet (avoid collision with self)
+			Physics.IgnoreCollision(newBullet.collider, collider); // ignore colliders between self and new bullet (avoid collision with self)
 			AudioController.instance.EnemyFireSFX();
 	}
 	

@@ -19,7 +19,7 @@ public class Enemy_Bullet : MonoBehaviour
 		{
 			// Shots that already exist ignore this one; later shots set up the pair from their own
 			// side.
-			if(_bullets[i] != gameObject) Physics.IgnoreCollision((Collider)collider, (Collider)_bullets[i].collider);
+			if(_bullets[i] != gameObject) Physics.IgnoreCollision(collider, _bullets[i].collider);
 		}
 		
 		// destroy after 5 seconds

@@ -29,7 +29,7 @@ public class Enemy_Pickup : MonoBehaviour
 		
 		// Despawn is scheduled as soon as it is enabled, so each pooled reuse gets its own 5
 		// second window.
-		Entity_Manager.GetInstance().Despawn(this.gameObject, 5f); // Allow certain time for pickup, then despawn
+		Entity_Manager.GetInstance().Despawn(gameObject, 5f); // Allow certain time for pickup, then despawn
 		renderer.enabled = true;
 	}
 	
@@ -58,7 +58,7 @@ public class Enemy_Pickup : MonoBehaviour
 			GameEngine.instance.CollectPickUp();
 			
 			// Despawn
-			Entity_Manager.GetInstance().Despawn(this.gameObject);			
+			Entity_Manager.GetInstance().Despawn(gameObject);			
 
 		}
 		
@@ -77,7 +77,7 @@ public class Enemy_Pickup : MonoBehaviour
 			GameEngine.instance.CollectPickUp();
 			
 			// Despawn
-			Entity_Manager.GetInstance().Despawn(this.gameObject);	
+			Entity_Manager.GetInstance().Despawn(gameObject);	
 		}
 
 	}//PickUp

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -19,12 +18,11 @@ public class Gravity_Orb_Radius : MonoBehaviour
 		{
 			// Spins 45 degrees per second about Z, independent of frame rate.
 			enemyTransform.Rotate(new Vector3(0, 0, 45 * Time.deltaTime));
-			int a = hover_depth;
-			Vector3 v = enemyTransform.position;
+			Vector3 position = enemyTransform.position;
 			// Pins depth to hover_depth every frame, so any Z change made elsewhere is
 			// overwritten.
-			v.z = a;
-			enemyTransform.position = v;
+			position.z = hover_depth;
+			enemyTransform.position = position;
 		}
 		else
 		{

@@ -32,13 +32,13 @@ public class Enemy_AI_Fighter_Advanced : MonoBehaviour {
 
 		enemyTransform = transform;
 		
-		GameObject[] sparks = GameObject.FindGameObjectsWithTag("tracer");
-		foreach( GameObject t in sparks )
-			Physics.IgnoreCollision(this.collider, t.collider);
+		GameObject[] tracers = GameObject.FindGameObjectsWithTag("tracer");
+		foreach( GameObject tracer in tracers )
+			Physics.IgnoreCollision(collider, tracer.collider);
 		
-		GameObject[] orb = GameObject.FindGameObjectsWithTag("gravity_orb");
-		foreach( GameObject t2 in orb )
-			Physics.IgnoreCollision(this.collider, t2.collider);
+		GameObject[] orbs = GameObject.FindGameObjectsWithTag("gravity_orb");
+		foreach( GameObject orb in orbs )
+			Physics.IgnoreCollision(collider, orb.collider);
 
 		// Reset before scaling, so each reuse of a pooled fighter scales the base value once.
 		points = 25;
@@ -87,12 +87,12 @@ public class Enemy_AI_Fighter_Advanced : MonoBehaviour {
 		
 			GameEngine.instance.TrackPlayerKill();
 			
-			GameObject exp2 = (GameObject)Entity_Manager.GetInstance().Spawn(enemy_explosion_2, enemyTransform.position, Quaternion.identity);
+			Entity_Manager.GetInstance().Spawn(enemy_explosion_2, enemyTransform.position, Quaternion.identity);
 			
 			// Chain kills score double the base points.
 			GameEngine.instance.DestroyEnemyFighter(points*2, enemyTransform );
 			
-			newPickup  = (GameObject)Entity_Manager.GetInstance().Spawn(Enemy_Pickup, enemyTransform.position+new Vector3(0,-1,0), Quaternion.identity);
+			newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, enemyTransform.position+new Vector3(0,-1,0), Quaternion.identity);
 			
 			Entity_Manager.GetInstance().Despawn(gameObject);
 
@@ -168,7 +168,7 @@ public class Enemy_AI_Fighter_Advanced : MonoBehaviour {
 			
 			Hypnotic.trance.RaveHit_Yellow();
 
-			newPickup  = (GameObject)Entity_Manager.GetInstance().Spawn(Enemy_Pickup, enemyTransform.position+new Vector3(0,-1,0), Quaternion.identity);
+			newPickup = Entity_Manager.GetInstance().Spawn(Enemy_Pickup, enemyTransform.position+new Vector3(0,-1,0), Quaternion.identity);
 			
 			// Achievement and voice-over play only the first time; a missing profile skips the
 			// check.

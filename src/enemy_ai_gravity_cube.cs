@@ -64,7 +64,7 @@ public class Enemy_AI_Gravity_Cube : MonoBehaviour {
 			points += 50;
 			
 			// Scales the parent, so the boss must be placed under a parent transform.
-			enemyTransform.parent.transform.localScale *= 1.005f;
+			enemyTransform.parent.localScale *= 1.005f;
 			
 		}
 		
@@ -97,7 +97,7 @@ public class Enemy_AI_Gravity_Cube : MonoBehaviour {
 				
 				AudioController.instance.EnemyHitSFX();
 
-				enemyTransform.parent.transform.localScale *= 1.005f;
+				enemyTransform.parent.localScale *= 1.005f;
 				
 				if( GameEngine.player_ship_alive == 1  && GameEngine.vfx_level >= 2 ){
 					
@@ -121,7 +121,7 @@ public class Enemy_AI_Gravity_Cube : MonoBehaviour {
 				
 				exploding = 1;
 				
-				GameEngine.objective_percent = 000;
+				GameEngine.objective_percent = 0;
 				
 				GameEngine.instance.TrackPlayerHit();
 				GameEngine.instance.TrackPlayerKill();

@@ -17,8 +17,8 @@ public class Enemy_AI_Gravity_Cube_Surface : MonoBehaviour {
 		enemyTransform = transform;
 		
 		GameObject[] shots = GameObject.FindGameObjectsWithTag("enemy_swarm");
-		foreach( GameObject t in shots )
-			Physics.IgnoreCollision(this.collider, t.collider);
+		foreach( GameObject shot in shots )
+			Physics.IgnoreCollision(collider, shot.collider);
 		
 		
 	}
@@ -32,7 +32,6 @@ public class Enemy_AI_Gravity_Cube_Surface : MonoBehaviour {
 				// The force is multiplied by -strength, so the magnitude applied is 3.5 toward the
 				// centre whatever the distance.
 				float strength = -3.5f;  //negative because we want to pull towards center
-				int radius = 25;   
 					
 				if (collision.rigidbody){
 

@@ -77,7 +77,7 @@ public class Enemy_AI_Gravity_Orb : MonoBehaviour {
 			total_hit_points += 5;
 			points += 50;
 			
-			enemyTransform.parent.transform.localScale *= 1.005f;
+			enemyTransform.parent.localScale *= 1.005f;
 
 		}
 		
@@ -95,7 +95,7 @@ public class Enemy_AI_Gravity_Orb : MonoBehaviour {
 				
 				Hypnotic.trance.RaveHit();
 
-				enemyTransform.parent.transform.localScale *= 1.005f;
+				enemyTransform.parent.localScale *= 1.005f;
 				
 				// Reads shipTransform before the alive check, so it relies on the transform still
 				// being set after the ship dies.
@@ -116,7 +116,7 @@ public class Enemy_AI_Gravity_Orb : MonoBehaviour {
 				GameEngine.stats_player_total_hits ++;
 				GameEngine.stats_player_total_kills ++;
 				
-				newExplosion  = (GameObject)Entity_Manager.GetInstance().Spawn(enemy_explosion, transform.position, Quaternion.identity);
+				newExplosion = Entity_Manager.GetInstance().Spawn(enemy_explosion, transform.position, Quaternion.identity);
 				
 				GameEngine.instance.DestroyEnemyShip(points, enemyTransform );
 				

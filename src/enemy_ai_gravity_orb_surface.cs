@@ -26,8 +26,8 @@ public class Enemy_AI_Gravity_Orb_Surface : MonoBehaviour {
 
 		// Only swarm shots present at enable time are ignored; ones spawned later still collide.
 		GameObject[] shots = GameObject.FindGameObjectsWithTag("enemy_swarm");
-		foreach( GameObject t in shots )
-			Physics.IgnoreCollision(collider, t.collider);
+		foreach( GameObject shot in shots )
+			Physics.IgnoreCollision(collider, shot.collider);
 		
 	}
 	
@@ -51,7 +51,6 @@ public class Enemy_AI_Gravity_Orb_Surface : MonoBehaviour {
 				// Negated again at AddForce, giving a constant pull of 3.5 along the unit vector
 				// toward this surface.
 				float strength = -3.5f;  //negative because we want to pull towards center
-				int radius = 25;   
 					
 				if (collision.rigidbody){
 
