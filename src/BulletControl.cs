@@ -9,15 +9,10 @@ public class BulletControl : MonoBehaviour
 	/// </summary>
 	public virtual void Awake ()
 	{
-		var bullets = GameObject.FindGameObjectsWithTag("bullet");
-		var index = 0;
-		var count = bullets.Length;
-		while (index < count)
+		foreach (var bullet in GameObject.FindGameObjectsWithTag("bullet"))
 		{
-			var bullet = bullets[index];
 			if (bullet != gameObject)
 				Physics.IgnoreCollision(collider, bullet.collider);
-			++index;
 		}
 		// Lifetime cap. Hitting anything or leaving the view destroys the bullet sooner.
 		Destroy(gameObject, 0.5f);

@@ -14,24 +14,10 @@ public class Proximity_Detection : MonoBehaviour
 		sensorTransform = transform;
 		// Keeps the sensor from physically hitting the player's ships or arena walls. Objects
 		// created later aren't covered.
-		var player_ships = GameObject.FindGameObjectsWithTag("player_ship");
-		var ship_index = 0;
-		var ship_count = player_ships.Length;
-		while (ship_index < ship_count)
-		{
-			var ship = player_ships[ship_index];
+		foreach (var ship in GameObject.FindGameObjectsWithTag("player_ship"))
 			Physics.IgnoreCollision(collider, ship.collider);
-			++ship_index;
-		}
-		var blocks = GameObject.FindGameObjectsWithTag("arena_wall");
-		var block_index = 0;
-		var block_count = blocks.Length;
-		while (block_index < block_count)
-		{
-			var block = blocks[block_index];
-			Physics.IgnoreCollision(collider, block.collider);
-			++block_index;
-		}
+		foreach (var wall in GameObject.FindGameObjectsWithTag("arena_wall"))
+			Physics.IgnoreCollision(collider, wall.collider);
 	}
 	public virtual void Update ()
 	{

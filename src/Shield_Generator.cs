@@ -84,7 +84,7 @@ public class Shield_Generator : UnityEngine.MonoBehaviour
                 hit_points--;
                 GameEngine.objective_percent = (int) ((hit_points / total_hit_points) * 100);
                 GameEngine.instance.TrackPlayerHit();
-                var _e = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(enemy_hit, transform.position + new UnityEngine.Vector3(0, 0, 5), UnityEngine.Quaternion.identity);
+                UnityEngine.Object.Instantiate(enemy_hit, transform.position + new UnityEngine.Vector3(0, 0, 5), UnityEngine.Quaternion.identity);
                 AudioController.instance.EnemyHitSFX();
                 Hypnotic.trance.VideoStatic();
             }
