@@ -135,20 +135,16 @@ public class FX_Camera : MonoBehaviour {
 				if (counter <= 4) {
 					if (counter == 1) {
 						if (Random.Range(1, 100) <= 50) {
-							var x = cameraTransform.localPosition;
-							x.x = (cameraTransform.localPosition.x + shake_dist) / 1;
-							cameraTransform.localPosition = x;
-							var z = cameraTransform.localPosition;
-							z.z = (cameraTransform.localPosition.z + (shake_dist * 4) / 1);
-							cameraTransform.localPosition = z;
+							var position = cameraTransform.localPosition;
+							position.x += shake_dist;
+							position.z += shake_dist * 4;
+							cameraTransform.localPosition = position;
 						}
 						else {
-							var x = cameraTransform.localPosition;
-							x.y = (cameraTransform.localPosition.y + shake_dist) / 1;
-							cameraTransform.localPosition = x;
-							var z = cameraTransform.localPosition;
-							z.z = (cameraTransform.localPosition.z + (shake_dist * 4) / 1);
-							cameraTransform.localPosition = z;
+							var position = cameraTransform.localPosition;
+							position.y += shake_dist;
+							position.z += shake_dist * 4;
+							cameraTransform.localPosition = position;
 						}
 					}
 					if (counter == 2) {
@@ -172,20 +168,16 @@ public class FX_Camera : MonoBehaviour {
 		if (bumped != 0) {
 			if (bump_counter == 1) {
 				if (Random.Range(1, 100) <= 50) {
-					var x = cameraTransform.localPosition;
-					x.x = (cameraTransform.localPosition.x + bump_dist) / 1;
-					cameraTransform.localPosition = x;
-					var z = cameraTransform.localPosition;
-					z.z = (cameraTransform.localPosition.z + bump_dist) / 1;
-					cameraTransform.localPosition = z;
+					var position = cameraTransform.localPosition;
+					position.x += bump_dist;
+					position.z += bump_dist;
+					cameraTransform.localPosition = position;
 				}
 				else {
-					var x = cameraTransform.localPosition;
-					x.y = (cameraTransform.localPosition.y + bump_dist) / 1;
-					cameraTransform.localPosition = x;
-					var z = cameraTransform.localPosition;
-					z.z = (cameraTransform.localPosition.z + bump_dist) / 1;
-					cameraTransform.localPosition = z;
+					var position = cameraTransform.localPosition;
+					position.y += bump_dist;
+					position.z += bump_dist;
+					cameraTransform.localPosition = position;
 				}
 			}
 			bump_counter += 1;

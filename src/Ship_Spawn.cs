@@ -28,11 +28,10 @@
 
                 if (GameEngine.game_over == 0){
                     GameEngine.instance.StartCoroutine(GameEngine.instance.ActivatePlayerShip());
-                    var newPos = -100f;
                     var tmpPos = ghostTransform.position;
                     // A z of -100 moves the ghost out of view while it lingers for the two second
                     // delayed destroy.
-                    tmpPos.z = newPos;
+                    tmpPos.z = -100f;
                     ghostTransform.position = tmpPos;
                         
                     Destroy(shipModel, 2f);                    

@@ -6,9 +6,6 @@ public class Simple_Follow : MonoBehaviour
 	private Transform target;
 	[HideInInspector]
 	public Transform rigTransform;
-	public Simple_Follow ()
-	{
-	}
 	public virtual void Start ()
 	{
 		rigTransform = transform;
@@ -20,14 +17,12 @@ public class Simple_Follow : MonoBehaviour
 	/// </summary>
 	public virtual void LateUpdate ()
 	{			
-		var x_axis = target.position.x;
-		var new_pos_x = rigTransform.position;
-		new_pos_x.x = x_axis;
-		rigTransform.position = new_pos_x;
-		var y_axis = target.position.y;
-		var new_pos_y = rigTransform.position;
-		new_pos_y.y = y_axis;
-		rigTransform.position = new_pos_y;
+		var position = rigTransform.position;
+		position.x = target.position.x;
+		rigTransform.position = position;
+		position = rigTransform.position;
+		position.y = target.position.y;
+		rigTransform.position = position;
 	}
 	public virtual void Main ()
 	{

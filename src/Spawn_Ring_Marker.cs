@@ -12,12 +12,9 @@ public class Spawn_Ring_Marker : UnityEngine.MonoBehaviour
         // fresh 3 seconds.
         timeout = UnityEngine.Time.time + 3.0f;
         markerTransform = transform;
-        var _scale = 1.0f;
-        var _localScale_local = markerTransform.localScale;
-        float _x;
-        _localScale_local.x = _x = _scale;
-        UnityEngine.Vector3 _localScale;
-        markerTransform.localScale = _localScale = _localScale_local;
+        var scale = markerTransform.localScale;
+        scale.x = 1.0f;
+        markerTransform.localScale = scale;
     }
 
     public virtual void Update()
@@ -26,12 +23,9 @@ public class Spawn_Ring_Marker : UnityEngine.MonoBehaviour
         {
             // Only x shrinks, by 10% per frame, so the rate depends on frame rate; after 30 frames
             // x is about 0.04.
-            var _scale = markerTransform.localScale.x * 0.9f;
-            var _localScale_local = markerTransform.localScale;
-            float _x;
-            _localScale_local.x = _x = _scale;
-            UnityEngine.Vector3 _localScale;
-            markerTransform.localScale = _localScale = _localScale_local;
+            var scale = markerTransform.localScale;
+            scale.x *= 0.9f;
+            markerTransform.localScale = scale;
         }
         else
         {
