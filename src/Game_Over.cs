@@ -11,12 +11,12 @@ public class Game_Over : MonoBehaviour
 	{
 		// Truncated to whole seconds, so the handoff can arrive up to a second early; a start at
 		// 4.7 s fires at 7 s.
-		start_time = checked((int)Time.time);
+		start_time = (int)Time.time;
 	}
 
 	public virtual void Update()
 	{
-		if (!(Time.time < checked(start_time + 3)))
+		if (!(Time.time < start_time + 3))
 		{
 			// Runs the coroutine on the engine instance, so it survives the destruction of this
 			// object on the next line.

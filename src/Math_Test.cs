@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -10,15 +9,15 @@ public class Math_Test : MonoBehaviour
 	public virtual void Awake()
 	{
 		// Splits new_number into decimal digits by place value: 9856 gives 9, 8, 5, 6. It assumes
-		// four digits; larger values leave num above 9.
-		int num = new_number / 1000;
-		int num2 = checked(new_number - num * 1000) / 100;
-		int num3 = checked(new_number - (num * 1000 + num2 * 100)) / 10;
-		int num4 = checked(new_number - (num * 1000 + num2 * 100 + num3 * 10));
-		Debug.Log((object)RuntimeServices.op_Addition("NUMBER X1000: ", num));
-		Debug.Log((object)RuntimeServices.op_Addition("NUMBER X100: ", num2));
-		Debug.Log((object)RuntimeServices.op_Addition("NUMBER X10: ", num3));
-		Debug.Log((object)RuntimeServices.op_Addition("NUMBER X1: ", num4));
+		// four digits; larger values leave thousands above 9.
+		int thousands = new_number / 1000;
+		int hundreds = (new_number - thousands * 1000) / 100;
+		int tens = (new_number - (thousands * 1000 + hundreds * 100)) / 10;
+		int ones = new_number - (thousands * 1000 + hundreds * 100 + tens * 10);
+		Debug.Log("NUMBER X1000: " + thousands);
+		Debug.Log("NUMBER X100: " + hundreds);
+		Debug.Log("NUMBER X10: " + tens);
+		Debug.Log("NUMBER X1: " + ones);
 	}
 
 	public virtual void Main()
