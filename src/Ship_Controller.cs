@@ -522,26 +522,26 @@ public class Ship_Controller : MonoBehaviour {
 
 		// Lock ship depth
 		if(ship_active == 1) {
-			Vector3 tempVector1 = shipTransform.position;
-			tempVector1.z = hover_depth;
-			shipTransform.position = tempVector1;
+			Vector3 tempPosition = shipTransform.position;
+			tempPosition.z = hover_depth;
+			shipTransform.position = tempPosition;
 		} else {
-			Vector3 tempVector = shipTransform.position; 
+			Vector3 tempPosition = shipTransform.position; 
 			// While inactive the ship sits at z 2.5, off the plane used in play. When active it
 			// uses hover_depth, which is never assigned here and so stays at its default of 0.
-			tempVector.z = 2.5f;
-			shipTransform.position = tempVector;
+			tempPosition.z = 2.5f;
+			shipTransform.position = tempPosition;
 		}
 
 		//Reset X & Y Rotation
-		Quaternion tempVector2 = shipTransform.rotation;
+		Quaternion tempRotation = shipTransform.rotation;
 		// Setting the x and y parts of the quaternion to zero removes tilt picked up from physics,
 		// so the ship only turns about z. Unity normalizes the quaternion when it is assigned.
-		tempVector2.x = 0;
-		shipTransform.rotation = tempVector2;
-		tempVector2 = shipTransform.rotation;
-		tempVector2.y = 0;
-		shipTransform.rotation = tempVector2;
+		tempRotation.x = 0;
+		shipTransform.rotation = tempRotation;
+		tempRotation = shipTransform.rotation;
+		tempRotation.y = 0;
+		shipTransform.rotation = tempRotation;
 		
 		// Thrust Effects
 		if(input_accel == 0 && Ship_FX.thrust_state != 0)
@@ -558,7 +558,7 @@ public class Ship_Controller : MonoBehaviour {
 	
 	// Fire weapon
 	public void Fire () {
-		int i = 0;
+		int spread = 0;
 		float spread1 = 10.0f;
 		float spread2 = 15.0f;
 		Muzzle_Flash.renderer.enabled = true;
@@ -574,51 +574,51 @@ public class Ship_Controller : MonoBehaviour {
 		{
 			case 0://Standard Shot 1
 				newBullet = Instantiate(bullet_1, bullet_0, bullet_rotation) as GameObject;
-				i = 0;
+				spread = 0;
 				num_bullets = 1;
 				break;
 			case 1://Standard Shot 2
 				newBullet = Instantiate(bullet_2, bullet_0, bullet_rotation) as GameObject;
-				i = 0;
+				spread = 0;
 				num_bullets = 1;
 				break;
 			case 2://Standard Shot 3
 				newBullet = Instantiate(bullet_3, bullet_0, bullet_rotation) as GameObject;
-				i = 0;
+				spread = 0;
 				num_bullets = 1;
 				break;
 			case 3://Double Shot 1
 				newBullet = Instantiate(bullet_1, bullet_L, bullet_rotation) as GameObject;
 				newBullet2 = Instantiate(bullet_1, bullet_R, bullet_rotation) as GameObject;
 				num_bullets = 2;
-				i = 0;
+				spread = 0;
 				break;
 			case 4://Double Shot 2
 				newBullet = Instantiate(bullet_2, bullet_L, bullet_rotation) as GameObject;
 				newBullet2 = Instantiate(bullet_2, bullet_R, bullet_rotation) as GameObject;
 				num_bullets = 2;
-				i = 0;
+				spread = 0;
 				break;
 			case 5://Double Shot 3
 				newBullet = Instantiate(bullet_3, bullet_L, bullet_rotation) as GameObject;
 				newBullet2 = Instantiate(bullet_3, bullet_R, bullet_rotation) as GameObject;
 				num_bullets = 2;
-				i = 0;
+				spread = 0;
 				break;
 			case 6://Triple Shot 1
 				newBullet = Instantiate(bullet_1, bullet_L, bullet_rotation) as GameObject;
 				newBullet2 = Instantiate(bullet_2, bullet_0, bullet_rotation) as GameObject;
 				newBullet3 = Instantiate(bullet_1, bullet_R, bullet_rotation) as GameObject;
 				// Triple shots turn the side bullets outward by this many degrees, turning the
-				// left one by +i and the right one by -i.
-				i = (int)spread1;
+				// left one by +spread and the right one by -spread.
+				spread = (int)spread1;
 				num_bullets = 3;
 				break;
 			case 7://Triple Shot 2
 				newBullet = Instantiate(bullet_2, bullet_L, bullet_rotation) as GameObject;
 				newBullet2 = Instantiate(bullet_3, bullet_0, bullet_rotation) as GameObject;
 				newBullet3 = Instantiate(bullet_2, bullet_R, bullet_rotation) as GameObject;
-				i = (int)spread2;
+				spread = (int)spread2;
 				num_bullets = 3;
 				break;
 		}
@@ -635,7 +635,7 @@ public class Ship_Controller : MonoBehaviour {
 			newBullet.transform.position = tempPosition;
 			newBullet.rigidbody.AddRelativeForce(new Vector3(0,bulletSpeed,0));
 			// Without this the new bullet would hit the ship's own collider as it spawns.
-			Physics.IgnoreCollision(newBullet.collider as Collider, collider as Collider);
+			Physics.IgnoreCollision(newBullet.collider, collider);
 		} else if(num_bullets == 2) {
 			tempVelocity = newBullet.rigidbody.velocity;
 			tempVelocity.y = shipRB.velocity.y;
@@ -644,7 +644,7 @@ public class Ship_Controller : MonoBehaviour {
 			tempPosition.z = hover_depth;
 			newBullet.transform.position = tempPosition;
 			newBullet.rigidbody.AddRelativeForce(new Vector3(0,bulletSpeed,0));
-			Physics.IgnoreCollision(newBullet.collider as Collider, collider as Collider);
+			Physics.IgnoreCollision(newBullet.collider, collider);
 			tempVelocity = newBullet2.rigidbody.velocity;
 			tempVelocity.y = shipRB.velocity.y;
 			newBullet2.rigidbody.velocity = tempVelocity;
@@ -652,9 +652,9 @@ public class Ship_Controller : MonoBehaviour {
 			tempPosition.z = hover_depth;
 			newBullet2.transform.position = tempPosition;
 			newBullet2.rigidbody.AddRelativeForce(new Vector3(0,bulletSpeed,0));
-			Physics.IgnoreCollision(newBullet2.collider as Collider, collider as Collider);
+			Physics.IgnoreCollision(newBullet2.collider, collider);
 		} else if(num_bullets == 3) {
-			newBullet.transform.Rotate(0,0,i); //Set direction
+			newBullet.transform.Rotate(0,0,spread); //Set direction
 			tempVelocity = newBullet.rigidbody.velocity;
 			tempVelocity.y = shipRB.velocity.y;
 			newBullet.rigidbody.velocity = tempVelocity;
@@ -662,7 +662,7 @@ public class Ship_Controller : MonoBehaviour {
 			tempPosition.z = hover_depth;
 			newBullet.transform.position = tempPosition;
 			newBullet.rigidbody.AddRelativeForce(new Vector3(0,bulletSpeed,0));
-			Physics.IgnoreCollision(newBullet.collider as Collider, collider as Collider);
+			Physics.IgnoreCollision(newBullet.collider, collider);
 			tempVelocity = newBullet2.rigidbody.velocity;
 			tempVelocity.y = shipRB.velocity.y;
 			newBullet2.rigidbody.velocity = tempVelocity;
@@ -670,8 +670,8 @@ public class Ship_Controller : MonoBehaviour {
 			tempPosition.z = hover_depth;
 			newBullet2.transform.position = tempPosition;
 			newBullet2.rigidbody.AddRelativeForce(new Vector3(0,bulletSpeed,0));
-			Physics.IgnoreCollision(newBullet2.collider as Collider, collider as Collider);
-			newBullet3.transform.Rotate(0,0,0-i); //Set direction
+			Physics.IgnoreCollision(newBullet2.collider, collider);
+			newBullet3.transform.Rotate(0,0,-spread); //Set direction
 			tempVelocity = newBullet3.rigidbody.velocity;
 			tempVelocity.y = shipRB.velocity.y;
 			newBullet3.rigidbody.velocity = tempVelocity;
@@ -679,7 +679,7 @@ public class Ship_Controller : MonoBehaviour {
 			tempPosition.z = hover_depth;
 			newBullet3.transform.position = tempPosition;
 			newBullet3.rigidbody.AddRelativeForce(new Vector3(0,bulletSpeed,0));
-			Physics.IgnoreCollision(newBullet3.collider as Collider, collider as Collider);
+			Physics.IgnoreCollision(newBullet3.collider, collider);
 		}
 
 		GameEngine.stats_player_total_shots += 1;
