@@ -4,15 +4,15 @@ using UnityEngine;
 public class Data_Core_Exit_Rings : MonoBehaviour {
 
 	public static GameEngine global = GameEngine.instance;
-	private Transform enemyTransform;
+	private Transform ringsTransform;
 	public int rotation_speed = 120;
 
 	public virtual void Awake () {
-		enemyTransform = transform;
+		ringsTransform = transform;
 	}
 
 	public virtual void Update () {
-		enemyTransform.Rotate(new Vector3(0, 0.5f, 0) * (rotation_speed * Time.deltaTime));
+		ringsTransform.Rotate(new Vector3(0, 0.5f, 0) * (rotation_speed * Time.deltaTime));
 	}
 
 }

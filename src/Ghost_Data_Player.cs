@@ -14,18 +14,18 @@ public class Ghost_Data_Player : MonoBehaviour
 	{
 		// The integer range gives 1 to 99. The four branches pick one quadrant of a 2x2 sheet, and
 		// the last gets 24 values rather than 25.
-		var rng = (Random.Range(1,100));
-		if (rng <= 25)
+		var roll = Random.Range(1,100);
+		if (roll <= 25)
 		{
 			offset_x = 0;
 			offset_y = 0;
 		}
-		else if (rng >= 26 && rng <= 50)
+		else if (roll >= 26 && roll <= 50)
 		{
 			offset_x = 0; 
 			offset_y = .5f;
 		}
-		else if (rng >= 51 && rng <= 75)
+		else if (roll >= 51 && roll <= 75)
 		{
 			offset_x = .5f; 
 			offset_y =  0;			
