@@ -885,10 +885,8 @@ public class UI_Menus : MonoBehaviour
             // The connect overlay draws on top of whatever HUD_state has drawn, because it is
             // keyed on network_state.
             GUI.Label(new Rect(((Screen.width / 2) - 200), 90, 400, 50), "../ CONNECTING TO HG_SERVER /..", "Technoid_14_Gray_Centered");
-            int center_x;
-            int center_y;
-            center_x = (Screen.width / 2) - 32;
-            center_y = (Screen.height / 2) - 32;
+            int center_x = (Screen.width / 2) - 32;
+            int center_y = (Screen.height / 2) - 32;
             // The spinner cycles every 20 calls. Counts 0 to 5 show frame 4, 6 to 10 frame 3, 11
             // to 15 frame 2, and 16 to 19 frame 1, after which the counter resets to 0.
             if (network_counter <= 5)
