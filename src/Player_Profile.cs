@@ -165,7 +165,7 @@ public class Player_Profile : MonoBehaviour {
 			yield break;
 		}
 		foreach (string key in new string[] { "player_highscore", "player_kills", "player_deaths", "player_shots", "player_hits", "player_xp", "player_games", "player_levels" })
-			PlayerPrefs.SetInt(key, Int((string) reply[key]));
+			PlayerPrefs.SetInt(key, ParseInt((string) reply[key]));
 		PlayerPrefs.SetFloat("player_game_time", float.Parse((string) reply["player_game_time"], CultureInfo.InvariantCulture));
 		SaveAccount();
 		// The double tap that asked for the recovery must not also confirm its result.
@@ -246,7 +246,7 @@ public class Player_Profile : MonoBehaviour {
 		}
 	}
 
-	private static int Int(string s) {
+	private static int ParseInt(string s) {
 		int n;
 		int.TryParse(s, out n);
 		return n;

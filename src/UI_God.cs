@@ -52,9 +52,9 @@
                     PlayerPrefs.SetFloat("_drag", _drag);
                     PlayerPrefs.SetFloat("rotation_drag", rotation_drag);
 
-                    // Requires an object tagged player_ship, otherwise go is null.
-                    GameObject go = GameObject.FindWithTag("player_ship");
-                    go.SendMessage("GodModeSettings");
+                    // Requires an object tagged player_ship, otherwise ship is null.
+                    GameObject ship = GameObject.FindWithTag("player_ship");
+                    ship.SendMessage("GodModeSettings");
 
                     // Restores normal speed, as the menu is shown with time stopped.
                     Time.timeScale = 1;   

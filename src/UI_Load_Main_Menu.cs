@@ -30,7 +30,7 @@ public class UI_Load_Main_Menu : MonoBehaviour {
 		
 		layout_left = 0;
 		headline_height = (int)(screen_h*0.45f);
-		stats_height = (int)80;
+		stats_height = 80;
 	}
 	
 	public void Update () {
@@ -51,7 +51,7 @@ public class UI_Load_Main_Menu : MonoBehaviour {
 			Debug.Log("StartMenuGUI: GUI Skin object missing!");
 		}
 		
-		GUI.Label(new Rect(-0,-3,1024,1024), black_bg_2);
+		GUI.Label(new Rect(0,-3,1024,1024), black_bg_2);
 		
 		GUI.Label(new Rect(layout_left, headline_height, (500*gui_ratio), 78), "/cs.remix","Headline_1");
 		GUI.Label(new Rect(layout_left, headline_height+78, (300*gui_ratio), 28), "/loading.main_menu", "Subhead_1");

@@ -218,21 +218,21 @@ GUI.matrix = Matrix4x4.identity;
 		
 		// The random dotted-number string is made again on every OnGUI call, so it changes
 		// constantly.
-		string ngen = (Random.Range(0, 256)+"."+Random.Range(0, 256)+"."+Random.Range(0, 256)+"."+Random.Range(0, 256));
+		string random_address = (Random.Range(0, 256)+"."+Random.Range(0, 256)+"."+Random.Range(0, 256)+"."+Random.Range(0, 256));
 	
 		
 		GUI.Label(new Rect(layout_left, headline_height, (450*gui_ratio), 78), "/loading","Headline_1");
-		GUI.Label(new Rect(layout_left, headline_height+78, (500*gui_ratio), 30), loading_info+" /"+ngen, "Subhead_1");
+		GUI.Label(new Rect(layout_left, headline_height+78, (500*gui_ratio), 30), loading_info+" /"+random_address, "Subhead_1");
 		GUI.Label(new Rect(layout_left, headline_height+78+30, (300*gui_ratio), 30), player_name+"/ "+ player_ranking, "Subhead_1");
 				
 		}
 		
 		if(HUD_state == "countdown"){
 		GUI.Label(new Rect(0,-3,1024,1024), black_bg);
-		string ngen2 = (Random.Range(0, 256)+"."+Random.Range(0, 256)+"."+Random.Range(0, 256)+"."+Random.Range(0, 256));
+		string random_address = (Random.Range(0, 256)+"."+Random.Range(0, 256)+"."+Random.Range(0, 256)+"."+Random.Range(0, 256));
 		
 		GUI.Label(new Rect(layout_left, headline_height, (200*gui_ratio), 78), "."+time_remaining+" /", "Headline_1");
-		GUI.Label(new Rect(layout_left, headline_height+78, (500*gui_ratio), 30), loading_info+" /"+ngen2, "Subhead_1");
+		GUI.Label(new Rect(layout_left, headline_height+78, (500*gui_ratio), 30), loading_info+" /"+random_address, "Subhead_1");
 		GUI.Label(new Rect(layout_left, headline_height+78+30, (500*gui_ratio), 30), player_name+"/ "+ player_ranking, "Subhead_1");
 		
 

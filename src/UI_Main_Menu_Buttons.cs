@@ -32,9 +32,9 @@ public class UI_Main_Menu_Buttons : MonoBehaviour {
 		// in the same frame.
 		renderer.material.mainTexture = btn_texture_off;
 		
-		foreach (Touch ua in Input.touches)
+		foreach (Touch touch in Input.touches)
         {
-			Ray _ray = Camera.main.ScreenPointToRay(ua.position);
+			Ray _ray = Camera.main.ScreenPointToRay(touch.position);
 			RaycastHit _hit = new RaycastHit();
 		
 		 	// Clamps the mouse position, not the touch position, to the camera's pixel rect; the

@@ -201,12 +201,12 @@ public class UI_Menu_Camera : MonoBehaviour {
 		}
 	}
 	
-	public virtual IEnumerator ClickDelay(object next_menu) {
+	public virtual IEnumerator ClickDelay(object menu) {
 		// The quarter second delay leaves the pressed highlight visible before the camera starts
 		// to move.
 		yield return new WaitForSeconds(0.25f);
 		UI_MouseOrbit.lock_to_target = 0;
-		Move_Camera(next_menu);
+		Move_Camera(menu);
 		ResetButtons();
 	}
 	
