@@ -38,11 +38,12 @@ public class GameServer {
 		this.data = data;
 		if (File.Exists(data))
 			foreach (string line in File.ReadAllLines(data)) {
-				string[] f = line.Split('\t');
-				if (f.Length < 11) continue;
-				long[] n = f.Skip(2).Take(8).Select(long.Parse).ToArray();
-				players.Add(new Account { udid = f[0], name = f[1], highscore = n[0], kills = n[1], deaths = n[2], shots = n[3],
-					hits = n[4], games = n[5], levels = n[6], xp = n[7], game_time = double.Parse(f[10], inv) });
+				string[] fields = line.Split('\t');
+				if (fields.Length < 11) continue;
+				long[] totals = fields.Skip(2).Take(8).Select(long.Parse).ToArray();
+				players.Add(new Account { udid = fields[0], name = fields[1], highscore = totals[0], kills = totals[1],
+					deaths = totals[2], shots = totals[3], hits = totals[4], games = totals[5], levels = totals[6], xp = totals[7],
+					game_time = double.Parse(fields[10], inv) });
 			}
 		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		listener.Start();
@@ -51,14 +52,14 @@ public class GameServer {
 	// Answers requests one at a time until Stop.
 	public void Serve() {
 		while (listener.IsListening) {
-			HttpListenerContext c;
-			try { c = listener.GetContext(); } catch (Exception) { return; }
-			string reply = Answer(c.Request.Url.AbsolutePath, c.Request.QueryString);
-			Console.WriteLine(c.Request.Url.PathAndQuery + " -> " + (reply ?? "404"));
-			c.Response.StatusCode = reply == null ? 404 : 200;
+			HttpListenerContext context;
+			try { context = listener.GetContext(); } catch (Exception) { return; }
+			string reply = Answer(context.Request.Url.AbsolutePath, context.Request.QueryString);
+			Console.WriteLine(context.Request.Url.PathAndQuery + " -> " + (reply ?? "404"));
+			context.Response.StatusCode = reply == null ? 404 : 200;
 			byte[] body = Encoding.UTF8.GetBytes(reply ?? "not found");
-			c.Response.OutputStream.Write(body, 0, body.Length);
-			c.Response.Close();
+			context.Response.OutputStream.Write(body, 0, body.Length);
+			context.Response.Close();
 		}
 	}
 
