@@ -28,15 +28,13 @@
                 // Counter 0 to 5 shows the icon and 6 to 9 hides it at z -100, a ten frame blink
                 // cycle.
                 if (counter <= 5){ 
-                    var newPos = start_z;
                     var tmpPos = iconTransform.position;
-                    tmpPos.z = newPos;
+                    tmpPos.z = start_z;
                     iconTransform.position = tmpPos;
                                    
                 } else {   
-                    var newPos = -100f;
                     var tmpPos = iconTransform.position;
-                    tmpPos.z = newPos;
+                    tmpPos.z = -100f;
                     iconTransform.position = tmpPos;
                 }
 

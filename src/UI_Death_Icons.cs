@@ -35,16 +35,14 @@
                 // at z -100.
                 if (counter >= 5){ 
                     counter = 0; 
-                    var newPos = 0f;
                     var tmpPos = iconTransform.position;
-                    tmpPos.z = newPos;
+                    tmpPos.z = 0f;
                     iconTransform.position = tmpPos;
                                    
                 } else {   
-                    iconTransform.transform.localScale *= scale_speed * Time.deltaTime + 1f;
-                    var newPos = -100f;
+                    iconTransform.localScale *= scale_speed * Time.deltaTime + 1f;
                     var tmpPos = iconTransform.position;
-                    tmpPos.z = newPos;
+                    tmpPos.z = -100f;
                     iconTransform.position = tmpPos;
                 }
             }
@@ -57,33 +55,33 @@
         public void ShowIcon (){
             // Int Range excludes the max, so values are 1 to 99 and the last quadrant gets 24 of
             // them, not 25.
-            int _rnd = Random.Range(1, 100);
+            int quadrant_roll = Random.Range(1, 100);
 
-            if (_rnd <= 25){
+            if (quadrant_roll <= 25){
                 offset_x = 0;
                 offset_y = 0;
             } 
-            if (_rnd >= 26 && _rnd <= 50){
+            if (quadrant_roll >= 26 && quadrant_roll <= 50){
                 offset_x = 0;
                 offset_y = 0.5f;
             } 
-            if (_rnd >= 51 && _rnd <= 75){
+            if (quadrant_roll >= 51 && quadrant_roll <= 75){
                 offset_x = 0.5f;
                 offset_y = 0;
             } 
-            if (_rnd >= 76){
+            if (quadrant_roll >= 76){
                 offset_x = 0.5f;
                 offset_y = 0.5f;          
             }
 
             // Also 1 to 99, so tex_1 and tex_2 get 33 each and tex_3 gets 33.
-            int tmp_rnd = Random.Range(1,100);
-            Texture tmp_tex = null;
-            if (tmp_rnd <= 33) tmp_tex = tex_1;
-            if (tmp_rnd >= 34 && tmp_rnd <= 66) tmp_tex = tex_2;
-            if (tmp_rnd >= 67) tmp_tex = tex_3;
+            int texture_roll = Random.Range(1,100);
+            Texture icon_tex = null;
+            if (texture_roll <= 33) icon_tex = tex_1;
+            if (texture_roll >= 34 && texture_roll <= 66) icon_tex = tex_2;
+            if (texture_roll >= 67) icon_tex = tex_3;
 
-            renderer.material.mainTexture = tmp_tex;
+            renderer.material.mainTexture = icon_tex;
             // Offsets of 0 or 0.5 choose one quadrant of a 2x2 sheet.
             renderer.material.mainTextureOffset = new Vector2(offset_x, offset_y);
         }

@@ -25,24 +25,20 @@ public class UI_Player_Rewards : MonoBehaviour {
 		if (counter > 5) {
 			counter=0;
 			
-			float start_x2 = start_x;
 			Vector3 temp_pos = rewardTransform.position;
-			temp_pos.x = start_x2;
+			temp_pos.x = start_x;
 			rewardTransform.position = temp_pos;
 			
-			float start_y2 = start_y;
 			Vector3 temp_pos2 = rewardTransform.position;
-			temp_pos2.y = start_y2;
+			temp_pos2.y = start_y;
 			rewardTransform.position = temp_pos2;
 		} else {
-			int temp_number = -500;
 			Vector3 temp_pos = rewardTransform.position;
-			temp_pos.x = temp_number;
+			temp_pos.x = -500;
 			rewardTransform.position = temp_pos;
 			
-			int temp_number2 = -500;
 			Vector3 temp_pos2 = rewardTransform.position;
-			temp_pos2.y = temp_number2;
+			temp_pos2.y = -500;
 			rewardTransform.position = temp_pos2;
 		}
 		
