@@ -32,8 +32,8 @@ public class UI_Pause : MonoBehaviour {
 	
 	public Texture2D black_bg_2;
 	
-	private int terminal_lowrez = 0;
-	private int terminal_fade_counter = 0;
+	private int settings_checked = 0;
+	private int settings_wait_frames = 0;
 	
 	private int doubletap_enabled = 0;
 	
@@ -61,7 +61,7 @@ public class UI_Pause : MonoBehaviour {
 	public void Awake() {
 		if (!menu) menu = (UI_Pause) FindObjectOfType(typeof(UI_Pause));
 		
-		print("init" + this.name);
+		print("init" + name);
 		
 		//update layout
 		screen_w=Screen.width;
@@ -89,10 +89,10 @@ public class UI_Pause : MonoBehaviour {
 		
 		// Waits 15 frames before loading settings and arming double-tap resume, so a double tap
 		// has no effect in the first 15 frames. The wait is counted in frames, not time.
-		if (terminal_lowrez == 0) {
-			terminal_fade_counter++;
-			if (terminal_fade_counter >= 15) {
-				terminal_lowrez = 1;
+		if (settings_checked == 0) {
+			settings_wait_frames++;
+			if (settings_wait_frames >= 15) {
+				settings_checked = 1;
 				
 				CheckPlayerSettings();
 				

@@ -9,7 +9,7 @@ public class UI_Video_FX : MonoBehaviour {
 	private Vector2 offset_3 = new Vector2(0.0f,0.5f);
 	private Vector2 offset_4 = new Vector2(0.5f,0.5f);
 	
-	private int counting = 0; //state
+	private int noise_on = 0; //state
 	private float timeout;
 	private float duration = 0.08f; //in seconds
 	
@@ -23,9 +23,9 @@ public class UI_Video_FX : MonoBehaviour {
 		// Range(1,100) excludes 100, so only 98 and 99 trigger, 2 chances in 99 each frame.
 		if (tick >= 98) VideoStatic();
 		
-		if (counting == 1 && Time.time >= timeout) {
+		if (noise_on == 1 && Time.time >= timeout) {
 			renderer.material.mainTexture=black_tex; //noise effect off
-			counting = 0;
+			noise_on = 0;
 		}
 	}
 	
@@ -55,6 +55,6 @@ public class UI_Video_FX : MonoBehaviour {
 		// before reverting to black_tex.
 		timeout=Time.time + duration;
 		
-		counting = 1;
+		noise_on = 1;
 	}
 }
