@@ -372,7 +372,7 @@ public virtual      void    ExitGame                               () 			{
 
        // The profile object is destroyed and its loaded flag cleared before the menu scene loads,
        // so a fresh profile is built there.
-       if(Player_Profile.profile_loaded==1)	{    Player_Profile.profile_loaded=0;   GameObject __Player_Profile = GameObject.Find("__Player_Profile");        Destroy( __Player_Profile );      }
+       if(Player_Profile.profile_loaded==1)	{    Player_Profile.profile_loaded=0;   GameObject player_profile = GameObject.Find("__Player_Profile");        Destroy( player_profile );      }
        gameover_screen      =      1;
        Application.LoadLevel("Load_Main_Menu");
  
@@ -512,10 +512,10 @@ if(GameEngine.stats_player_total_hits!=0        &&     GameEngine.stats_player_t
 GUI.Label   (   new Rect( layout_left   + 560 , stats_height+56, 80, 20  ), "" + accuracy + "%",       		  "Stats_1" ); 	//stat
 
 // Rounded to whole seconds first, so 119.6 seconds shows as "2 min 0 sec".
-float offsetTime             =       Mathf.Round(GameEngine.stats_game_completion);
+float roundedTime            =       Mathf.Round(GameEngine.stats_game_completion);
 // Completion time is in seconds: 135 gives 2 minutes and, from the remainder, 15 seconds.
-float minutesTime            =       Mathf.Floor(offsetTime/60);
-float secondsTime            =       Mathf.Round(offsetTime%60);
+float minutesTime            =       Mathf.Floor(roundedTime/60);
+float secondsTime            =       Mathf.Round(roundedTime%60);
 
 GUI.Label   (   new Rect( layout_left  + 560 , stats_height+84, 80, 20  ), "" + minutesTime + " min " + secondsTime + " sec",         		  "Stats_1" ); 	//stat
 
@@ -629,12 +629,12 @@ on the fly
 
 
 // == StringToArray ==
-public virtual      void         StringToArray                                   (   string      _string       )       {
+public virtual      void         StringToArray                                   (   string      reply         )       {
          	
  
  
 //split into array of name value pairs          
-string[] output_array   =   _string.Split("&"[0]);
+string[] output_array   =   reply.Split("&"[0]);
 
                
 //count array length
@@ -739,12 +739,12 @@ on the fly with specs peculiar to just leader details by UDID.
 */
 
 // == LeaderDetailsToArray ==
-public virtual void LeaderDetailsToArray(   string      _string       )       {
+public virtual void LeaderDetailsToArray(   string      reply         )       {
          	
  
  
 //split into array of name value pairs          
-string[] output_array                     =                   _string.Split("&"[0]);
+string[] output_array                     =                   reply.Split("&"[0]);
 
                
 //count array length
@@ -807,12 +807,12 @@ public 				virtual 				IEnumerator 				UpdateLeaderboardDetails			()       {
       
       
  //REFRESH VAR :::::::
- int ID                                                   =				Random.Range(10000, 50000);
+ int refresh_ID                                           =				Random.Range(10000, 50000);
 
       
       
       
-      string leaderUrl      =     "http://live.game-server.example/connect/cs_get_leaderboard_details.php?player_UDID=" + Player_Profile.player_UDID + "&refresh=" + ID;
+      string leaderUrl      =     "http://live.game-server.example/connect/cs_get_leaderboard_details.php?player_UDID=" + Player_Profile.player_UDID + "&refresh=" + refresh_ID;
       
       
        

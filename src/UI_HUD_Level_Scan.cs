@@ -117,16 +117,16 @@ GUI.Label(new Rect(-10,-10,512,512), black_bg);
 			
 			int hits = int.Parse(Player_Profile.player_hits);
 			int shots = int.Parse(Player_Profile.player_shots);
-			float acc;
+			float accuracy;
 			// Accuracy is rounded to a whole percent: 37 hits from 120 shots gives 30.83, shown as
 			// "31%".
 			if(hits != 0 && shots != 0){
-				acc = Mathf.Round(((float)hits/shots)*100);
+				accuracy = Mathf.Round(((float)hits/shots)*100);
 			} else {
-				acc = 0;
+				accuracy = 0;
 			}
 			
-			GUI.Label(new Rect(325, 65, 80, 20), ""+acc+"%", "Body_Text_Gray");
+			GUI.Label(new Rect(325, 65, 80, 20), ""+accuracy+"%", "Body_Text_Gray");
 			GUI.Label(new Rect(325, 75, 80, 20), ""+Player_Profile.player_game_time, "Body_Text_Gray");
 			
 		int row1 = 100;
@@ -185,21 +185,21 @@ GUI.Label(new Rect(-10,-10,512,512), black_bg);
 	if(network_state == "connecting"){
 		GUI.Label(new Rect(0,-5,512,512), network_window_bg);
 		GUI.Label(new Rect((Screen.width / 2)-200, 90, 400, 50), "../ CONNECTING TO HG_SERVER /..", "Technoid_14_Gray_Centered");
-		int ix = (Screen.width / 2)-32;
-		int iy = (Screen.height / 2)-32;
+		int icon_x = (Screen.width / 2)-32;
+		int icon_y = (Screen.height / 2)-32;
 		// The counter advances once per OnGUI call and wraps from 60 to 0, cycling the four icons
 		// in bands of about 15 calls each. Its speed follows the GUI event rate, not time.
 		if(network_counter <= 15){
-			GUI.Label(new Rect(ix,iy,64,64), network_connect_4);
+			GUI.Label(new Rect(icon_x,icon_y,64,64), network_connect_4);
 		} 
 		if(network_counter >= 16 && network_counter <= 30){
-			GUI.Label(new Rect(ix,iy,64,64), network_connect_3);
+			GUI.Label(new Rect(icon_x,icon_y,64,64), network_connect_3);
 		} 
 		if(network_counter >= 31 && network_counter <= 45){
-			GUI.Label(new Rect(ix,iy,64,64), network_connect_2);
+			GUI.Label(new Rect(icon_x,icon_y,64,64), network_connect_2);
 		} 
 		if(network_counter >= 46){
-			GUI.Label(new Rect(ix,iy,64,64), network_connect_1);
+			GUI.Label(new Rect(icon_x,icon_y,64,64), network_connect_1);
 		} 
 		
 		network_counter = network_counter +1;
