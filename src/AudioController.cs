@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using Boo.Lang.Runtime;
 using System.Collections;
-using Boo.Lang;
 
 [System.Serializable]
 public class AudioController : MonoBehaviour
@@ -107,11 +106,11 @@ public class AudioController : MonoBehaviour
 	{
 		// Uses the first AudioController found in the scene when none is set yet;
 		// OnApplicationQuit clears it.
-		if (!((bool) instance))
+		if (!instance)
 		{
 			instance = (AudioController) UnityEngine.Object.FindObjectOfType(typeof(AudioController));
 		}
-		UnityEngine.MonoBehaviour.print(RuntimeServices.op_Addition("init", ((UnityEngine.Object) this).name));
+		print("init" + this.name);
 		// Sample clips are set up only when iPod music is off.
 		if (Player_Profile.ipod_music_enabled == 0)
 		{
@@ -145,18 +144,18 @@ public class AudioController : MonoBehaviour
 		// Copies the shared sample set into this instance; Audio_Samples.clips must be loaded
 		// before Awake runs.
 		this.track = new AudioClip[Audio_Samples.num_tracks];
-		int num = 0;
-		while (num < Audio_Samples.num_tracks)
+		int i = 0;
+		while (i < Audio_Samples.num_tracks)
 		{
-			this.track[int.Parse(Convert.ToString(num))] = Audio_Samples.clips.track[num];
-			num++;
+			this.track[i] = Audio_Samples.clips.track[i];
+			i++;
 		}
 		this.breaks = new AudioClip[Audio_Samples.num_breaks];
-		num = 0;
-		while (num < Audio_Samples.num_breaks)
+		i = 0;
+		while (i < Audio_Samples.num_breaks)
 		{
-			this.breaks[int.Parse(Convert.ToString(num))] = Audio_Samples.clips.breaks[num];
-			num++;
+			this.breaks[i] = Audio_Samples.clips.breaks[i];
+			i++;
 		}
 		this.death_1 = Audio_Samples.clips.death_1;
 		this.death_2 = Audio_Samples.clips.death_2;
@@ -193,17 +192,17 @@ public class AudioController : MonoBehaviour
 		this.current_track = this._AudioSource.clip;
 	}
 	
-	public System.Collections.IEnumerator IntroSequence()
+	public IEnumerator IntroSequence()
 	{
 		this._AudioSource.loop = false;
 		this._AudioSource.clip = intro;
 		this._AudioSource.Play();
-		start_time = UnityEngine.Time.time;
+		start_time = Time.time;
 		this.current_track = intro;
 		this.intro_playing = 1;
 		// 7.112 seconds is sixteen beats at the default 0.4445 interval. TrackSequence_1 is not a
 		// coroutine, and StartCoroutine by name still runs it as a plain method.
-		yield return new UnityEngine.WaitForSeconds(7.112f);
+		yield return new WaitForSeconds(7.112f);
 		this.intro_playing = 0;
 		this.StartCoroutine("TrackSequence_1");
 	}
@@ -213,7 +212,7 @@ public class AudioController : MonoBehaviour
 		this._AudioSource.loop = true;
 		this._AudioSource.clip = this.track[0];
 		this._AudioSource.Play();
-		start_time = UnityEngine.Time.time;
+		start_time = Time.time;
 		this.current_track = this._AudioSource.clip;
 	}
 	
@@ -222,7 +221,7 @@ public class AudioController : MonoBehaviour
 		this._AudioSource.loop = true;
 		this._AudioSource.clip = this.track[1];
 		this._AudioSource.Play();
-		start_time = UnityEngine.Time.time;
+		start_time = Time.time;
 		this.current_track = this._AudioSource.clip;
 	}
 	
@@ -231,7 +230,7 @@ public class AudioController : MonoBehaviour
 		this._AudioSource.loop = true;
 		this._AudioSource.clip = this.track[2];
 		this._AudioSource.Play();
-		start_time = UnityEngine.Time.time;
+		start_time = Time.time;
 		this.current_track = this._AudioSource.clip;
 	}
 	
@@ -240,7 +239,7 @@ public class AudioController : MonoBehaviour
 		this._AudioSource.loop = true;
 		this._AudioSource.clip = this.track[3];
 		this._AudioSource.Play();
-		start_time = UnityEngine.Time.time;
+		start_time = Time.time;
 		this.current_track = this._AudioSource.clip;
 	}
 	
@@ -258,7 +257,7 @@ public class AudioController : MonoBehaviour
 		this._AudioSource.loop = true;
 		this._AudioSource.clip = ambient;
 		this._AudioSource.Play();
-		start_time = UnityEngine.Time.time;
+		start_time = Time.time;
 		this.current_track = ambient;
 		this.GameOverSFX();
 	}
@@ -269,7 +268,7 @@ public class AudioController : MonoBehaviour
 		// against the upcoming beat. With interval 0.4445 and a beat reached at 10.0,
 		// next_heartbeat becomes 10.4445 and queued events fire from 10.4245 on, offset 0.02
 		// seconds ahead of it.
-		current_time = UnityEngine.Time.time;
+		current_time = Time.time;
 		if (!(current_time < next_heartbeat))
 		{
 			next_heartbeat = current_time + heartbeat_interval;
@@ -306,7 +305,7 @@ public class AudioController : MonoBehaviour
 					this.sfx_ready = 0;
 					// next_sfx holds its last value after firing; only sfx_ready decides whether
 					// anything plays.
-					this.PlaySFXEvent(RuntimeServices.Coerce(this.next_sfx, typeof(string)));
+					this.PlaySFXEvent(this.next_sfx);
 				}
 			}
 			// One echo is played per beat window until echo_count reaches zero. From PickupSFX
@@ -325,17 +324,16 @@ public class AudioController : MonoBehaviour
 					{
 						this.echo_volume *= 0.75f;
 					}
-					string str = this.next_echo;
-					if ((((str == "enemy_explosion"))? 1 : 0) == 0)
+					if (this.next_echo == "enemy_explosion")
 					{
-						if ((((str == "pickup"))? 1 : 0) != 0)
-						{
-							((UnityEngine.Component) this).audio.PlayOneShot(this.pickup_sfx, this.echo_volume);
-						}
+						this.audio.PlayOneShot(this.enemy_explosion_sfx, this.echo_volume);
 					}
 					else
 					{
-						((UnityEngine.Component) this).audio.PlayOneShot(this.enemy_explosion_sfx, this.echo_volume);
+						if (this.next_echo == "pickup")
+						{
+							this.audio.PlayOneShot(this.pickup_sfx, this.echo_volume);
+						}
 					}
 				}
 			}
@@ -355,7 +353,7 @@ public class AudioController : MonoBehaviour
 						GameEngine.instance.PlayerMsg("AUTO.EXE / SLOW_MOTION");
 						this.explosion_slow_motion = 0;
 						GameEngine.game_speed = 1f;
-						UnityEngine.Time.timeScale = GameEngine.game_speed;
+						Time.timeScale = GameEngine.game_speed;
 					}
 				}
 			}
@@ -380,7 +378,7 @@ public class AudioController : MonoBehaviour
 	/// </summary>
 	public void StopMusic()
 	{
-		((UnityEngine.Component) this).audio.Stop();
+		this.audio.Stop();
 		audio_enabled = 0;
 	}
 	
@@ -399,59 +397,58 @@ public class AudioController : MonoBehaviour
 	{
 		if (Player_Profile.ipod_music_enabled == 0)
 		{
-			object a_s = next_sfx;
-			if (RuntimeServices.EqualityOperator(a_s, "fill_A"))
+			if (RuntimeServices.EqualityOperator(next_sfx, "fill_A"))
 			{
 				// Range(0, 3) gives 0, 1 or 2, each equally likely.
-				int num = UnityEngine.Random.Range(0, 3);
-				if (num == 0)
+				int choice = UnityEngine.Random.Range(0, 3);
+				if (choice == 0)
 				{
-					((UnityEngine.Component) this).audio.PlayOneShot(this.fill_1);
+					this.audio.PlayOneShot(this.fill_1);
 				}
 				else
 				{
-					if (num == 1)
+					if (choice == 1)
 					{
-						((UnityEngine.Component) this).audio.PlayOneShot(this.stutter_1);
+						this.audio.PlayOneShot(this.stutter_1);
 					}
 					else
 					{
-						if (num == 2)
+						if (choice == 2)
 						{
-							((UnityEngine.Component) this).audio.PlayOneShot(this.stutter_2);
+							this.audio.PlayOneShot(this.stutter_2);
 						}
 					}
 				}
 			}
 			else
 			{
-				if (RuntimeServices.EqualityOperator(a_s, "fill_B"))
+				if (RuntimeServices.EqualityOperator(next_sfx, "fill_B"))
 				{
-					int num_1 = UnityEngine.Random.Range(0, 3);
-					if (num_1 == 0)
+					int choice = UnityEngine.Random.Range(0, 3);
+					if (choice == 0)
 					{
-						((UnityEngine.Component) this).audio.PlayOneShot(this.fill_1);
+						this.audio.PlayOneShot(this.fill_1);
 					}
 					else
 					{
-						if (num_1 == 1)
+						if (choice == 1)
 						{
-							((UnityEngine.Component) this).audio.PlayOneShot(this.fill_2);
+							this.audio.PlayOneShot(this.fill_2);
 						}
 						else
 						{
-							if (num_1 == 2)
+							if (choice == 2)
 							{
-								((UnityEngine.Component) this).audio.PlayOneShot(this.fill_3);
+								this.audio.PlayOneShot(this.fill_3);
 							}
 						}
 					}
 				}
 				else
 				{
-					if (RuntimeServices.EqualityOperator(a_s, "verse"))
+					if (RuntimeServices.EqualityOperator(next_sfx, "verse"))
 					{
-						((UnityEngine.Component) this).audio.PlayOneShot(this.melody);
+						this.audio.PlayOneShot(this.melody);
 					}
 				}
 			}
@@ -460,35 +457,34 @@ public class AudioController : MonoBehaviour
 	
 	public void TriggerTrackEvent(object @event)
 	{
-		UnityEngine.Debug.Log(RuntimeServices.InvokeBinaryOperator("op_Addition", "TRIGGER TRACK EVENT ", @event));
+		Debug.Log("TRIGGER TRACK EVENT " + @event);
 		if (Player_Profile.ipod_music_enabled == 0)
 		{
-			object a_s = @event;
-			if (RuntimeServices.EqualityOperator(a_s, "death"))
+			if (RuntimeServices.EqualityOperator(@event, "death"))
 			{
 				this.StartCoroutine("AudioDeath");
 			}
 			else
 			{
-				if (RuntimeServices.EqualityOperator(a_s, "countdown"))
+				if (RuntimeServices.EqualityOperator(@event, "countdown"))
 				{
 					this.StartCoroutine("CountdownSequence");
 				}
 				else
 				{
-					if (RuntimeServices.EqualityOperator(a_s, "transition"))
+					if (RuntimeServices.EqualityOperator(@event, "transition"))
 					{
 						this.StartCoroutine("TransitionSequence");
 					}
 					else
 					{
-						if (RuntimeServices.EqualityOperator(a_s, "break"))
+						if (RuntimeServices.EqualityOperator(@event, "break"))
 						{
 							this.StartCoroutine("BreakSequence");
 						}
 						else
 						{
-							if (RuntimeServices.EqualityOperator(a_s, "shield_death"))
+							if (RuntimeServices.EqualityOperator(@event, "shield_death"))
 							{
 								this.StartCoroutine("ShieldSequence");
 							}
@@ -509,7 +505,7 @@ public class AudioController : MonoBehaviour
 			this._AudioSource.clip = next_event;
 			this._AudioSource.loop = true;
 			this._AudioSource.Play();
-			start_time = UnityEngine.Time.time;
+			start_time = Time.time;
 		}
 	}
 	
@@ -530,7 +526,7 @@ public class AudioController : MonoBehaviour
 		}
 	}
 	
-	public System.Collections.IEnumerator AudioDeath()
+	public IEnumerator AudioDeath()
 	{
 		if ((Player_Profile.ipod_music_enabled == 0) && (this.intro_playing == 0) && (GameEngine.lives > 0))
 		{
@@ -549,7 +545,7 @@ public class AudioController : MonoBehaviour
 			this.current_track = this._AudioSource.clip;
 			// Eight beats at the default interval pass before the music returns to the countdown
 			// or the first track.
-			yield return new UnityEngine.WaitForSeconds(3.556f);
+			yield return new WaitForSeconds(3.556f);
 			if (GameEngine.countdown_active == 1)
 			{
 				this.StartCoroutine("CountdownSequence");
@@ -560,7 +556,7 @@ public class AudioController : MonoBehaviour
 				this._AudioSource.time = this.track_time;
 				this._AudioSource.loop = true;
 				this._AudioSource.Play();
-				start_time = UnityEngine.Time.time;
+				start_time = Time.time;
 				this.current_track = this._AudioSource.clip;
 			}
 		}
@@ -573,10 +569,10 @@ public class AudioController : MonoBehaviour
 		this._AudioSource.clip = countdown_1;
 		this.current_track = countdown_1;
 		this._AudioSource.Play();
-		start_time = UnityEngine.Time.time;
+		start_time = Time.time;
 	}
 	
-	public System.Collections.IEnumerator TransitionSequence()
+	public IEnumerator TransitionSequence()
 	{
 		this.KillSequence();
 		this._AudioSource.loop = true;
@@ -589,19 +585,19 @@ public class AudioController : MonoBehaviour
 			this._AudioSource.clip = transition_2;
 		}
 		this._AudioSource.Play();
-		start_time = UnityEngine.Time.time;
-		yield return new UnityEngine.WaitForSeconds(7.112f);
+		start_time = Time.time;
+		yield return new WaitForSeconds(7.112f);
 		// Index floor(bonus * 0.75): bonus 4 gives track[3]. Playback resumes at track_time rather
 		// than at the start of the clip.
-		this._AudioSource.clip = this.track[int.Parse(Convert.ToString(UnityEngine.Mathf.Floor(GameEngine.bonus * 0.75f)))];
+		this._AudioSource.clip = this.track[int.Parse(Convert.ToString(Mathf.Floor(GameEngine.bonus * 0.75f)))];
 		this._AudioSource.time = this.track_time;
 		this._AudioSource.loop = true;
 		this._AudioSource.Play();
-		start_time = UnityEngine.Time.time;
+		start_time = Time.time;
 		this.current_track = this._AudioSource.clip;
 	}
 	
-	public System.Collections.IEnumerator ShieldSequence()
+	public IEnumerator ShieldSequence()
 	{
 		this.KillSequence();
 		this._AudioSource.loop = true;
@@ -615,24 +611,24 @@ public class AudioController : MonoBehaviour
 			this._AudioSource.clip = build_2;
 		}
 		this._AudioSource.Play();
-		start_time = UnityEngine.Time.time;
-		yield return new UnityEngine.WaitForSeconds(7.112f);
+		start_time = Time.time;
+		yield return new WaitForSeconds(7.112f);
 		if (GameEngine.countdown_active == 1)
 		{
 			this.StartCoroutine("CountdownSequence");
 		}
 		else
 		{
-			this._AudioSource.clip = this.track[int.Parse(Convert.ToString(UnityEngine.Mathf.Floor(GameEngine.bonus * 0.75f)))];
+			this._AudioSource.clip = this.track[int.Parse(Convert.ToString(Mathf.Floor(GameEngine.bonus * 0.75f)))];
 			this._AudioSource.time = this.track_time;
 			this._AudioSource.loop = true;
 			this._AudioSource.Play();
-			start_time = UnityEngine.Time.time;
+			start_time = Time.time;
 			this.current_track = this._AudioSource.clip;
 		}
 	}
 	
-	public System.Collections.IEnumerator BreakSequence()
+	public IEnumerator BreakSequence()
 	{
 		if (GameEngine.game_over == 0)
 		{
@@ -645,15 +641,15 @@ public class AudioController : MonoBehaviour
 				// breaks[4] and breaks needs at least five clips.
 				this._AudioSource.clip = this.breaks[UnityEngine.Random.Range(0, 5)];
 				this._AudioSource.Play();
-				start_time = UnityEngine.Time.time;
+				start_time = Time.time;
 				// About four beats at the default interval of 0.4445 seconds.
-				yield return new UnityEngine.WaitForSeconds(1.777f);
+				yield return new WaitForSeconds(1.777f);
 				// After the intro or a death clip the music restarts from the first track, and
 				// during a countdown it returns to the countdown loop; otherwise it moves to the
 				// bonus-based track.
-				if ((((UnityEngine.Object) this.current_track == (UnityEngine.Object) this.intro))
-					|| ((((UnityEngine.Object) this.current_track == (UnityEngine.Object) this.death_1))
-					|| ((UnityEngine.Object) this.current_track == (UnityEngine.Object) this.death_2))
+				if (((this.current_track == this.intro))
+					|| (((this.current_track == this.death_1))
+					|| (this.current_track == this.death_2))
 				)
 				{
 					this.StartCoroutine("TrackSequence_1");
@@ -661,8 +657,8 @@ public class AudioController : MonoBehaviour
 				else
 				{
 					if ((GameEngine.countdown_active == 1)
-						|| ((((UnityEngine.Object) this.current_track == (UnityEngine.Object) this.countdown_1))
-						|| ((UnityEngine.Object) this.current_track == (UnityEngine.Object) this.countdown_2))
+						|| (((this.current_track == this.countdown_1))
+						|| (this.current_track == this.countdown_2))
 					)
 					{
 						this.StartCoroutine("CountdownSequence");
@@ -671,11 +667,11 @@ public class AudioController : MonoBehaviour
 					{
 						// Breaks resume one track above the transition choice: bonus 4 gives
 						// track[4].
-						this._AudioSource.clip = this.track[int.Parse(Convert.ToString(UnityEngine.Mathf.Floor(GameEngine.bonus * 0.75f) + 1))];
+						this._AudioSource.clip = this.track[int.Parse(Convert.ToString(Mathf.Floor(GameEngine.bonus * 0.75f) + 1))];
 						this._AudioSource.time = this.track_time;
 						this._AudioSource.loop = true;
 						this._AudioSource.Play();
-						start_time = UnityEngine.Time.time;
+						start_time = Time.time;
 						this.current_track = this._AudioSource.clip;
 					}
 				}
@@ -711,27 +707,27 @@ public class AudioController : MonoBehaviour
 	/// <summary>
 	/// Only values 1 to 5 play a voice line; the beam scan cue plays in every case.
 	/// </summary>
-	public void SystemAdminVO(int num)
+	public void SystemAdminVO(int vo_number)
 	{
 		this.BeamScanSFX();
 		if (Player_Profile.ipod_music_enabled == 0)
 		{
-			switch (num)
+			switch (vo_number)
 			{
 				case 1:
-					((UnityEngine.Component) this).audio.PlayOneShot(this.system_admin_vo_1);
+					this.audio.PlayOneShot(this.system_admin_vo_1);
 					break;
 				case 2:
-					((UnityEngine.Component) this).audio.PlayOneShot(this.system_admin_vo_2);
+					this.audio.PlayOneShot(this.system_admin_vo_2);
 					break;
 				case 3:
-					((UnityEngine.Component) this).audio.PlayOneShot(this.system_admin_vo_3);
+					this.audio.PlayOneShot(this.system_admin_vo_3);
 					break;
 				case 4:
-					((UnityEngine.Component) this).audio.PlayOneShot(this.system_admin_vo_4);
+					this.audio.PlayOneShot(this.system_admin_vo_4);
 					break;
 				case 5:
-					((UnityEngine.Component) this).audio.PlayOneShot(this.system_admin_vo_5);
+					this.audio.PlayOneShot(this.system_admin_vo_5);
 					break;
 			}
 		}
@@ -739,42 +735,42 @@ public class AudioController : MonoBehaviour
 	
 	public void ServoSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.servo_sfx);
+		this.audio.PlayOneShot(this.servo_sfx);
 	}
 	
 	public void ModemSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.modem_sfx);
+		this.audio.PlayOneShot(this.modem_sfx);
 	}
 	
 	public void AchievementSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.achievement_sfx);
+		this.audio.PlayOneShot(this.achievement_sfx);
 	}
 	
 	public void FireSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.fire_sfx);
+		this.audio.PlayOneShot(this.fire_sfx);
 	}
 	
 	public void ThrustSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.thrust_sfx);
+		this.audio.PlayOneShot(this.thrust_sfx);
 	}
 	
 	public void TeleportSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.teleport_sfx);
+		this.audio.PlayOneShot(this.teleport_sfx);
 	}
 	
 	public void PlayerExplosionSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.player_explosion_sfx);
+		this.audio.PlayOneShot(this.player_explosion_sfx);
 	}
 	
 	public void PickupSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.pickup_sfx);
+		this.audio.PlayOneShot(this.pickup_sfx);
 		// Arms two beat-timed echoes of the pickup sound, handled in Update.
 		this.next_echo = "pickup";
 		this.echo_volume = 0.5f;
@@ -783,37 +779,37 @@ public class AudioController : MonoBehaviour
 	
 	public void PlayerSpawnSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.player_spawn_sfx);
+		this.audio.PlayOneShot(this.player_spawn_sfx);
 	}
 	
 	public void ExplosionSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.explosion_sfx);
+		this.audio.PlayOneShot(this.explosion_sfx);
 	}
 	
 	public void EnemyHitSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.enemy_hit_sfx);
+		this.audio.PlayOneShot(this.enemy_hit_sfx);
 	}
 	
 	public void PlayerShieldSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.player_shield_sfx);
+		this.audio.PlayOneShot(this.player_shield_sfx);
 	}
 	
 	public void EnemySpawnSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.enemy_spawn_sfx);
+		this.audio.PlayOneShot(this.enemy_spawn_sfx);
 	}
 	
 	public void EnemyFireSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.enemy_fire_sfx);
+		this.audio.PlayOneShot(this.enemy_fire_sfx);
 	}
 	
 	public void WarpHitSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.warp_hit_sfx);
+		this.audio.PlayOneShot(this.warp_hit_sfx);
 	}
 	
 	public void EnemyExplosionSFX()
@@ -825,11 +821,11 @@ public class AudioController : MonoBehaviour
 		{
 			if (this.explosion_count == 1)
 			{
-				((UnityEngine.Component) this).audio.PlayOneShot(this.enemy_explosion_sfx);
+				this.audio.PlayOneShot(this.enemy_explosion_sfx);
 			}
 			if (this.explosion_count == 2)
 			{
-				((UnityEngine.Component) this).audio.PlayOneShot(this.hit_fx_1);
+				this.audio.PlayOneShot(this.hit_fx_1);
 			}
 			if (this.explosion_count == 3)
 			{
@@ -837,11 +833,11 @@ public class AudioController : MonoBehaviour
 			}
 			if (this.explosion_count >= 4)
 			{
-				((UnityEngine.Component) this).audio.PlayOneShot(this.hit_fx_2);
+				this.audio.PlayOneShot(this.hit_fx_2);
 			}
 			if (this.explosion_count == 5)
 			{
-				((UnityEngine.Component) this).audio.PlayOneShot(this.hit_fx_3);
+				this.audio.PlayOneShot(this.hit_fx_3);
 			}
 			if (this.explosion_count >= 6)
 			{
@@ -850,78 +846,78 @@ public class AudioController : MonoBehaviour
 		}
 		else
 		{
-			((UnityEngine.Component) this).audio.PlayOneShot(this.enemy_explosion_sfx);
+			this.audio.PlayOneShot(this.enemy_explosion_sfx);
 		}
 		if (GameEngine.slow_motion == 0)
 		{
 			// A third or fourth explosion inside the streak window drops the game to 0.75 speed for
 			// 0.25 seconds, a fifth or later to 0.5 speed for 0.125 seconds, and only when time is
 			// running at normal speed.
-			if ((this.explosion_count >= 3) && (this.explosion_count < 5) && (UnityEngine.Time.timeScale == 1f))
+			if ((this.explosion_count >= 3) && (this.explosion_count < 5) && (Time.timeScale == 1f))
 			{
 				GameEngine.game_speed = 0.75f;
-				UnityEngine.Time.timeScale = GameEngine.game_speed;
-				this.explosion_timeout = UnityEngine.Time.time + 0.25f;
+				Time.timeScale = GameEngine.game_speed;
+				this.explosion_timeout = Time.time + 0.25f;
 				this.explosion_slow_motion = 1;
 			}
 			else
 			{
-				if ((this.explosion_count >= 5) && (UnityEngine.Time.timeScale == 1f))
+				if ((this.explosion_count >= 5) && (Time.timeScale == 1f))
 				{
 					GameEngine.game_speed = 0.5f;
-					UnityEngine.Time.timeScale = GameEngine.game_speed;
-					this.explosion_timeout = UnityEngine.Time.time + 0.125f;
+					Time.timeScale = GameEngine.game_speed;
+					this.explosion_timeout = Time.time + 0.125f;
 					this.explosion_slow_motion = 1;
 				}
 				else
 				{
 					// Any explosion that does not start slow motion keeps the streak open for
 					// another half second.
-					this.explosion_timeout = UnityEngine.Time.time + 0.5f;
+					this.explosion_timeout = Time.time + 0.5f;
 				}
 			}
 		}
 		else
 		{
-			this.explosion_timeout = UnityEngine.Time.time + 0.5f;
+			this.explosion_timeout = Time.time + 0.5f;
 		}
 	}
 	
 	public void PlayRandomSample()
 	{
 		// Range(1, 1000) gives 1 to 999, and the first matching range decides which sample plays.
-		int num = UnityEngine.Random.Range(1, 1000);
-		if (num <= 250)
+		int roll = UnityEngine.Random.Range(1, 1000);
+		if (roll <= 250)
 		{
-			((UnityEngine.Component) this).audio.PlayOneShot(this.sample_1);
+			this.audio.PlayOneShot(this.sample_1);
 		}
 		else
 		{
-			if ((num >= 251) && (num <= 500))
+			if ((roll >= 251) && (roll <= 500))
 			{
-				((UnityEngine.Component) this).audio.PlayOneShot(this.sample_2);
+				this.audio.PlayOneShot(this.sample_2);
 			}
 			else
 			{
-				if ((num >= 501) && (num <= 750))
+				if ((roll >= 501) && (roll <= 750))
 				{
-					((UnityEngine.Component) this).audio.PlayOneShot(this.sample_3);
+					this.audio.PlayOneShot(this.sample_3);
 				}
 				else
 				{
-					if ((num >= 501) && (num <= 600))
+					if ((roll >= 501) && (roll <= 600))
 					{
-						((UnityEngine.Component) this).audio.PlayOneShot(this.sample_4);
+						this.audio.PlayOneShot(this.sample_4);
 					}
 					else
 					{
-						if ((num >= 601) && (num <= 750))
+						if ((roll >= 601) && (roll <= 750))
 						{
-							((UnityEngine.Component) this).audio.PlayOneShot(this.sample_5);
+							this.audio.PlayOneShot(this.sample_5);
 						}
 						else
 						{
-							((UnityEngine.Component) this).audio.PlayOneShot(this.sample_6);
+							this.audio.PlayOneShot(this.sample_6);
 						}
 					}
 				}
@@ -931,22 +927,22 @@ public class AudioController : MonoBehaviour
 	
 	public void HitShieldSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.hit_shield_sfx);
+		this.audio.PlayOneShot(this.hit_shield_sfx);
 	}
 	
 	public void BeamScanSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.beam_scan_sfx);
+		this.audio.PlayOneShot(this.beam_scan_sfx);
 	}
 	
 	public void LevelScanSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.level_scan_sfx);
+		this.audio.PlayOneShot(this.level_scan_sfx);
 	}
 	
 	public void GameOverSFX()
 	{
-		((UnityEngine.Component) this).audio.PlayOneShot(this.game_over_sfx);
+		this.audio.PlayOneShot(this.game_over_sfx);
 	}
 	
 }
