@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Menu music player that drives six spectrum bars and a bass-triggered camera zoom from the
@@ -88,7 +87,7 @@ public class AudioController_Menu : MonoBehaviour
 		// Sized for six bars; a bars array longer than six would overflow this array in the loop
 		// below.
 		barTransforms = new Transform[6];
-		for (int i = 0; i < Extensions.get_length(bars); i = i + 1)
+		for (int i = 0; i < bars.Length; i++)
 			barTransforms[i] = bars[i].transform;
 		_AudioSource.clip = mp3_track;
 		_AudioSource.loop = true;
@@ -98,9 +97,9 @@ public class AudioController_Menu : MonoBehaviour
 	public virtual void Update()
 	{
 		SpectrumData();
-		if (Extensions.get_length(spectrum_block) > 0)
+		if (spectrum_block.Length > 0)
 		{
-			for (int i = 0; i < Extensions.get_length(barTransforms); i = i + 1)
+			for (int i = 0; i < barTransforms.Length; i++)
 				barTransforms[i].localScale = new Vector3(barTransforms[i].localScale.x, Mathf.Lerp(barTransforms[i].localScale.y, Mathf.Clamp(spectrum_block[i] * 10, 0.25f, 3.0f), 35.0f * Time.deltaTime), barTransforms[i].localScale.z);
 			// When the bass bin (index 2 by default) reaches the threshold, the main camera
 			// narrows to 55 degrees, and otherwise it returns to 60.
@@ -118,14 +117,14 @@ public class AudioController_Menu : MonoBehaviour
 
 	public virtual void SpectrumData()
 	{
-		if ((bool)_AudioSource)
+		if (_AudioSource)
 		{
 			// Reads what the listener hears, not only this source; the bin count comes from the
 			// buffer length of 128.
 			AudioListener.GetSpectrumData(spectrum_block, channel, FFTWindow.Blackman);
 			loudness = 0;
 			// Loudness is the sum of the lowest eight bins, clamped to 0..1.
-			for (int i = 0; i < 8; i = i + 1)
+			for (int i = 0; i < 8; i++)
 				loudness += spectrum_block[i];
 			loudness = Mathf.Clamp(loudness, 0, 1.0f);
 		}

@@ -287,53 +287,52 @@ public class AudioController_v1 : MonoBehaviour
 	{
 		if (intro_playing == 0)
 		{
-			object obj0 = @event;
-			if (RuntimeServices.EqualityOperator(obj0, "break_1"))
+			if (RuntimeServices.EqualityOperator(@event, "break_1"))
 			{
 				next_track = break_1;
 				track_event_ready = 1;
 			}
-			else if (RuntimeServices.EqualityOperator(obj0, "break_2"))
+			else if (RuntimeServices.EqualityOperator(@event, "break_2"))
 			{
 				next_track = break_2;
 				track_event_ready = 1;
 			}
-			else if (RuntimeServices.EqualityOperator(obj0, "build_1"))
+			else if (RuntimeServices.EqualityOperator(@event, "build_1"))
 			{
 				next_track = build_1;
 				track_event_ready = 1;
 			}
-			else if (RuntimeServices.EqualityOperator(obj0, "build_2"))
+			else if (RuntimeServices.EqualityOperator(@event, "build_2"))
 			{
 				next_track = build_2;
 				track_event_ready = 1;
 			}
-			else if (RuntimeServices.EqualityOperator(obj0, "fill_1"))
+			else if (RuntimeServices.EqualityOperator(@event, "fill_1"))
 			{
 				next_track = fill_1;
 				track_event_ready = 1;
 			}
-			else if (RuntimeServices.EqualityOperator(obj0, "fill_2"))
+			else if (RuntimeServices.EqualityOperator(@event, "fill_2"))
 			{
 				next_track = fill_2;
 				track_event_ready = 1;
 			}
-			else if (RuntimeServices.EqualityOperator(obj0, "chase"))
+			else if (RuntimeServices.EqualityOperator(@event, "chase"))
 			{
 				next_track = chase;
 				track_event_ready = 1;
 			}
-			else if (RuntimeServices.EqualityOperator(obj0, "death"))
+			else if (RuntimeServices.EqualityOperator(@event, "death"))
 			{
 				next_track = death;
 				track_event_ready = 1;
 			}
-			else if (RuntimeServices.EqualityOperator(obj0, "countdown"))
+			else if (RuntimeServices.EqualityOperator(@event, "countdown"))
 			{
 				next_track = countdown;
 				track_event_ready = 1;
 			}
-			else if (RuntimeServices.EqualityOperator(obj0, "transition"))
+			else if (RuntimeServices.EqualityOperator(@event, "transition"))
 			{
 				// Transitions use their own flag, so they loop back to the main track at their cue
 				// point.

@@ -141,9 +141,9 @@ public class AudioEngine : MonoBehaviour
 		{
 			// Range(1,100) returns 1..99, so about 95 in 99 picks are tracks and the rest are
 			// breaks.
-			int num = UnityEngine.Random.Range(1, 100);
+			int roll = UnityEngine.Random.Range(1, 100);
 			Debug.Log("GameEngine.instance.current_life_time " + GameEngine.current_life_time);
-			if (num <= 95)
+			if (roll <= 95)
 			{
 				// Survival in seconds picks the track: up to 20 gives track 1, 21-40 track 2,
 				// 41-60 track 3, 61 and more track 4. Fractional values between bands keep the
@@ -172,24 +172,23 @@ public class AudioEngine : MonoBehaviour
 			else
 			{
 				// Range(1,5) returns 1..4, one of the four breaks.
-				int num2 = UnityEngine.Random.Range(1, 5);
-				int num3 = num2;
-				if (num3 == 1)
+				int break_num = UnityEngine.Random.Range(1, 5);
+				if (break_num == 1)
 				{
 					next_track = break_1;
 					next_track_num = 1;
 				}
-				else if (num3 == 2)
+				else if (break_num == 2)
 				{
 					next_track = break_2;
 					next_track_num = 2;
 				}
-				else if (num3 == 3)
+				else if (break_num == 3)
 				{
 					next_track = break_3;
 					next_track_num = 3;
 				}
-				else if (num3 == 4)
+				else if (break_num == 4)
 				{
 					next_track = break_4;
 					next_track_num = 4;
@@ -205,13 +204,12 @@ public class AudioEngine : MonoBehaviour
 
 	public virtual void PlayTrackEvent(object @event)
 	{
-		object obj0 = @event;
-		if (RuntimeServices.EqualityOperator(obj0, "countdown"))
+		if (RuntimeServices.EqualityOperator(@event, "countdown"))
 		{
 			next_track = countdown;
 			next_track_num = 1;
 		}
-		else if (RuntimeServices.EqualityOperator(obj0, "complete"))
+		else if (RuntimeServices.EqualityOperator(@event, "complete"))
 		{
 			next_track = countdown;
 			next_track_num = 1;

@@ -84,7 +84,7 @@ public class Audio_Samples : MonoBehaviour
 		print("init" + name);
 		// Each sample library that wakes adds one step to the new-game load progress and clears
 		// the continue flag, so the loader waits again.
-		if ((bool)UI_Load_New_Game.instance)
+		if (UI_Load_New_Game.instance)
 		{
 			UI_Load_New_Game.load_game_progress = UI_Load_New_Game.load_game_progress + 1;
 			UI_Load_New_Game.load_game_continue = 0;
