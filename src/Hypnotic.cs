@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -32,14 +31,14 @@ public class Hypnotic : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		if (!(bool)trance)
+		if (!trance)
 		{
 			trance = (Hypnotic)FindObjectOfType(typeof(Hypnotic));
 		}
-		print((object)RuntimeServices.op_Addition("init", name));
-		if ((bool)UI_Load_New_Game.instance)
+		print("init" + name);
+		if (UI_Load_New_Game.instance)
 		{
-			UI_Load_New_Game.load_game_progress = checked(UI_Load_New_Game.load_game_progress + 1);
+			UI_Load_New_Game.load_game_progress = UI_Load_New_Game.load_game_progress + 1;
 			UI_Load_New_Game.load_game_continue = 0;
 			trance.enabled = false;
 		}
@@ -95,7 +94,7 @@ public class Hypnotic : MonoBehaviour
 	{
 		// Any floor_ID outside 0-6 keeps this bonus-level base texture along with the previous
 		// offsets.
-		default_floor_tex = floor_textures_A[checked(0 + bonus_level)];
+		default_floor_tex = floor_textures_A[bonus_level];
 		if (floor_ID == 0)
 		{
 			// Zero means random; Range's upper bound is exclusive, so this picks 1 to 6.
@@ -107,32 +106,32 @@ public class Hypnotic : MonoBehaviour
 		switch (floor_ID)
 		{
 		case 1:
-			default_floor_tex = floor_textures_A[checked(1 + bonus_level)];
+			default_floor_tex = floor_textures_A[1 + bonus_level];
 			default_floor_offset = offset_1;
 			default_floor_pulse = offset_2;
 			break;
 		case 2:
-			default_floor_tex = floor_textures_A[checked(1 + bonus_level)];
+			default_floor_tex = floor_textures_A[1 + bonus_level];
 			default_floor_offset = offset_3;
 			default_floor_pulse = offset_4;
 			break;
 		case 3:
-			default_floor_tex = floor_textures_A[checked(2 + bonus_level)];
+			default_floor_tex = floor_textures_A[2 + bonus_level];
 			default_floor_offset = offset_1;
 			default_floor_pulse = offset_2;
 			break;
 		case 4:
-			default_floor_tex = floor_textures_A[checked(2 + bonus_level)];
+			default_floor_tex = floor_textures_A[2 + bonus_level];
 			default_floor_offset = offset_3;
 			default_floor_pulse = offset_4;
 			break;
 		case 5:
-			default_floor_tex = floor_textures_A[checked(3 + bonus_level)];
+			default_floor_tex = floor_textures_A[3 + bonus_level];
 			default_floor_offset = offset_1;
 			default_floor_pulse = offset_2;
 			break;
 		case 6:
-			default_floor_tex = floor_textures_A[checked(3 + bonus_level)];
+			default_floor_tex = floor_textures_A[3 + bonus_level];
 			default_floor_offset = offset_3;
 			default_floor_pulse = offset_4;
 			break;
@@ -149,13 +148,13 @@ public class Hypnotic : MonoBehaviour
 		{
 		case 0:
 			Hypnotic_Wall.trance.LoadWall(0);
-			default_floor_tex = floor_textures_A[checked(0 + bonus_level)];
+			default_floor_tex = floor_textures_A[bonus_level];
 			default_floor_offset = offset_1;
 			default_floor_pulse = offset_2;
 			break;
 		case 1:
 			Hypnotic_Wall.trance.LoadWall(9);
-			default_floor_tex = floor_textures_A[checked(0 + bonus_level)];
+			default_floor_tex = floor_textures_A[bonus_level];
 			default_floor_offset = offset_3;
 			default_floor_pulse = offset_4;
 			break;
@@ -178,26 +177,25 @@ public class Hypnotic : MonoBehaviour
 	public virtual void VideoStatic()
 	{
 		// Picks one of the four quadrant offsets (1 to 4, upper bound exclusive).
-		int num = UnityEngine.Random.Range(1, 5);
-		Vector2 a;
-		a = default(Vector2);
-		switch (num)
+		int quadrant = UnityEngine.Random.Range(1, 5);
+		Vector2 offset = default(Vector2);
+		switch (quadrant)
 		{
 		case 1:
-			a = offset_1;
+			offset = offset_1;
 			break;
 		case 2:
-			a = offset_2;
+			offset = offset_2;
 			break;
 		case 3:
-			a = offset_3;
+			offset = offset_3;
 			break;
 		case 4:
-			a = offset_4;
+			offset = offset_4;
 			break;
 		}
-		Floor_Material.mainTexture = floor_textures_A[checked(4 + bonus_level)];
-		Floor_Material.mainTextureOffset = a;
+		Floor_Material.mainTexture = floor_textures_A[4 + bonus_level];
+		Floor_Material.mainTextureOffset = offset;
 		timeout = Time.time + duration;
 		counting = 1;
 	}
@@ -205,63 +203,62 @@ public class Hypnotic : MonoBehaviour
 	public virtual void RaveHit()
 	{
 		// Twelve outcomes: four offsets times three textures, each equally likely.
-		int num = UnityEngine.Random.Range(1, 13);
-		Vector2 a;
-		a = default(Vector2);
-		Texture b = default(Texture);
-		switch (num)
+		int pick = UnityEngine.Random.Range(1, 13);
+		Vector2 offset = default(Vector2);
+		Texture texture = default(Texture);
+		switch (pick)
 		{
 		case 1:
-			a = offset_1;
-			b = floor_textures_A[checked(5 + bonus_level)];
+			offset = offset_1;
+			texture = floor_textures_A[5 + bonus_level];
 			break;
 		case 2:
-			a = offset_2;
-			b = floor_textures_A[checked(5 + bonus_level)];
+			offset = offset_2;
+			texture = floor_textures_A[5 + bonus_level];
 			break;
 		case 3:
-			a = offset_3;
-			b = floor_textures_A[checked(5 + bonus_level)];
+			offset = offset_3;
+			texture = floor_textures_A[5 + bonus_level];
 			break;
 		case 4:
-			a = offset_4;
-			b = floor_textures_A[checked(5 + bonus_level)];
+			offset = offset_4;
+			texture = floor_textures_A[5 + bonus_level];
 			break;
 		case 5:
-			a = offset_1;
-			b = floor_textures_A[checked(0 + bonus_level)];
+			offset = offset_1;
+			texture = floor_textures_A[bonus_level];
 			break;
 		case 6:
-			a = offset_2;
-			b = floor_textures_A[checked(0 + bonus_level)];
+			offset = offset_2;
+			texture = floor_textures_A[bonus_level];
 			break;
 		case 7:
-			a = offset_3;
-			b = floor_textures_A[checked(0 + bonus_level)];
+			offset = offset_3;
+			texture = floor_textures_A[bonus_level];
 			break;
 		case 8:
-			a = offset_4;
-			b = floor_textures_A[checked(0 + bonus_level)];
+			offset = offset_4;
+			texture = floor_textures_A[bonus_level];
 			break;
 		case 9:
-			a = offset_1;
-			b = floor_textures_A[checked(4 + bonus_level)];
+			offset = offset_1;
+			texture = floor_textures_A[4 + bonus_level];
 			break;
 		case 10:
-			a = offset_2;
-			b = floor_textures_A[checked(4 + bonus_level)];
+			offset = offset_2;
+			texture = floor_textures_A[4 + bonus_level];
 			break;
 		case 11:
-			a = offset_3;
-			b = floor_textures_A[checked(4 + bonus_level)];
+			offset = offset_3;
+			texture = floor_textures_A[4 + bonus_level];
 			break;
 		case 12:
-			a = offset_4;
-			b = floor_textures_A[checked(4 + bonus_level)];
+			offset = offset_4;
+			texture = floor_textures_A[4 + bonus_level];
 			break;
 		}
-		Floor_Material.mainTexture = b;
-		Floor_Material.mainTextureOffset = a;
+		Floor_Material.mainTexture = texture;
+		Floor_Material.mainTextureOffset = offset;
 		timeout = Time.time + duration;
 		counting = 1;
 	}
@@ -272,7 +269,7 @@ public class Hypnotic : MonoBehaviour
 	public virtual void RaveHit_Pink()
 	{
 		Floor_Material.mainTextureOffset = offset_4;
-		Floor_Material.mainTexture = floor_textures_A[checked(5 + bonus_level)];
+		Floor_Material.mainTexture = floor_textures_A[5 + bonus_level];
 		timeout = Time.time + duration;
 		counting = 1;
 	}
@@ -280,7 +277,7 @@ public class Hypnotic : MonoBehaviour
 	public virtual void RaveHit_Yellow()
 	{
 		Floor_Material.mainTextureOffset = offset_1;
-		Floor_Material.mainTexture = floor_textures_A[checked(5 + bonus_level)];
+		Floor_Material.mainTexture = floor_textures_A[5 + bonus_level];
 		timeout = Time.time + duration;
 		counting = 1;
 	}
@@ -288,7 +285,7 @@ public class Hypnotic : MonoBehaviour
 	public virtual void RaveHit_Blue()
 	{
 		Floor_Material.mainTextureOffset = offset_3;
-		Floor_Material.mainTexture = floor_textures_A[checked(5 + bonus_level)];
+		Floor_Material.mainTexture = floor_textures_A[5 + bonus_level];
 		timeout = Time.time + duration;
 		counting = 1;
 	}
@@ -296,7 +293,7 @@ public class Hypnotic : MonoBehaviour
 	public virtual void RaveHit_Red()
 	{
 		Floor_Material.mainTextureOffset = offset_2;
-		Floor_Material.mainTexture = floor_textures_A[checked(5 + bonus_level)];
+		Floor_Material.mainTexture = floor_textures_A[5 + bonus_level];
 		timeout = Time.time + duration;
 		counting = 1;
 	}

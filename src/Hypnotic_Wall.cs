@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -24,15 +23,15 @@ public class Hypnotic_Wall : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		if (!(bool)trance)
+		if (!trance)
 		{
 			trance = (Hypnotic_Wall)FindObjectOfType(typeof(Hypnotic_Wall));
 		}
 		// Logs "init" followed by the object name.
-		print((object)RuntimeServices.op_Addition("init", name));
-		if ((bool)UI_Load_New_Game.instance)
+		print("init" + name);
+		if (UI_Load_New_Game.instance)
 		{
-			UI_Load_New_Game.load_game_progress = checked(UI_Load_New_Game.load_game_progress + 1);
+			UI_Load_New_Game.load_game_progress = UI_Load_New_Game.load_game_progress + 1;
 			UI_Load_New_Game.load_game_continue = 0;
 			trance.enabled = false;
 		}
@@ -50,37 +49,37 @@ public class Hypnotic_Wall : MonoBehaviour
 
 	public virtual void LoadWall(int wall_ID)
 	{
-		Texture mainTexture = default(Texture);
+		Texture texture = default(Texture);
 		switch (wall_ID)
 		{
 		// Any ID not listed leaves the texture null.
 		case 0:
-			mainTexture = base_tex;
+			texture = base_tex;
 			break;
 		case 1:
-			mainTexture = tex_1;
+			texture = tex_1;
 			break;
 		case 2:
-			mainTexture = tex_2;
+			texture = tex_2;
 			break;
 		case 3:
-			mainTexture = tex_3;
+			texture = tex_3;
 			break;
 		case 4:
-			mainTexture = tex_4;
+			texture = tex_4;
 			break;
 		case 5:
-			mainTexture = tex_5;
+			texture = tex_5;
 			break;
 		case 6:
-			mainTexture = tex_6;
+			texture = tex_6;
 			break;
 		// ID 9 is the countdown wall, used by floor state 1.
 		case 9:
-			mainTexture = countdown_tex;
+			texture = countdown_tex;
 			break;
 		}
-		Wall_Material.mainTexture = mainTexture;
+		Wall_Material.mainTexture = texture;
 	}
 
 	public virtual void Main()
