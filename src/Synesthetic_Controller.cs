@@ -124,8 +124,8 @@ public class Synesthetic_Controller : MonoBehaviour
                     {
                 // A mid band value of 0.1 gives floor(3.2) = 3; anything at or above 0.1875
                 // selects the top index 6.
-                int data= (int)Mathf.Clamp(Mathf.Floor(spectrum_block[mid_pulse_frequency]*32), 0, 6);    
-                    Hypnotic.trance.LoadFloor(data);
+                int floor_ID= (int)Mathf.Clamp(Mathf.Floor(spectrum_block[mid_pulse_frequency]*32), 0, 6);    
+                    Hypnotic.trance.LoadFloor(floor_ID);
                     }
             }
             

@@ -114,8 +114,8 @@ public class spectrum_test : MonoBehaviour
 			if(object.Equals(Frq[0], frequency_ranges[i]))
 				DominantFrq = i;
 		if(_AudioSource.isPlaying && spectrum_block.Length > 0) {
-			ParticleAnimator particle_a = (ParticleAnimator)Emitter.GetComponent(typeof(ParticleAnimator));
-			Color[] c = particle_a.colorAnimation;
+			ParticleAnimator particle_animator = (ParticleAnimator)Emitter.GetComponent(typeof(ParticleAnimator));
+			Color[] colors = particle_animator.colorAnimation;
 			// The loudest-bin and threshold checks below use 0.5 as the cut-off between the calm
 			// and burst visuals.
 			float _size = Mathf.Clamp(spectrum_block[0], 0f, 0.5f);
@@ -185,10 +185,10 @@ public class spectrum_test : MonoBehaviour
 			}
 			// Only colour slots 2-4 are overwritten, so the particle animator needs at least five
 			// colour entries.
-			c[2] = pcolor_1;
-			c[3] = pcolor_2;
-			c[4] = pcolor_3;
-			particle_a.colorAnimation = c;
+			colors[2] = pcolor_1;
+			colors[3] = pcolor_2;
+			colors[4] = pcolor_3;
+			particle_animator.colorAnimation = colors;
 			if(spectrum_block[0] <= 0.5f) {
 				GO.active = true;
 				Vector3 sphereScale = SphereTransform.localScale;
