@@ -647,19 +647,17 @@ public class AudioController : MonoBehaviour
 				// After the intro or a death clip the music restarts from the first track, and
 				// during a countdown it returns to the countdown loop; otherwise it moves to the
 				// bonus-based track.
-				if (((this.current_track == this.intro))
-					|| (((this.current_track == this.death_1))
+				if ((this.current_track == this.intro)
+					|| (this.current_track == this.death_1)
 					|| (this.current_track == this.death_2))
-				)
 				{
 					this.StartCoroutine("TrackSequence_1");
 				}
 				else
 				{
 					if ((GameEngine.countdown_active == 1)
-						|| (((this.current_track == this.countdown_1))
+						|| (this.current_track == this.countdown_1)
 						|| (this.current_track == this.countdown_2))
-					)
 					{
 						this.StartCoroutine("CountdownSequence");
 					}
