@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Boo.Lang.Runtime;
 /// <summary>
 /// Serializable, so the public textures, skin and layout values are set in the Unity inspector.
 /// </summary>
@@ -11,7 +10,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     /// Shared handle to the active controller so other scripts can call it without a scene lookup.
     /// </summary>
     public static Desktop_Controller_Arcade output;
-    public new static GameEngine global = GameEngine.instance;
+    public static GameEngine global = GameEngine.instance;
     /// <summary>
     /// The static output fields are the contract with the ship: Update writes them each frame and
     /// Deactivate zeroes them.
@@ -26,7 +25,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     public static float output_rotation_angle;
     public static int fire;
     public static float output_fire_angle;
-    private int pasue_button_touch_ID = -1;
+    private int pause_button_touch_ID = -1;
     private int controller_type;
     private float UI_scale = 1f;
     private Rect pause_button_area;
@@ -88,7 +87,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     /// </summary>
     public virtual void Awake()
     {
-        if ( (output == null))
+        if (output == null)
         {
             // Only the first instance fills the shared handle, and only if nothing has set it yet.
             output = (Desktop_Controller_Arcade) FindObjectOfType(typeof(Desktop_Controller_Arcade));
@@ -136,16 +135,16 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         // The achievement backdrop starts hidden and is shown only while an achievement is
         // displayed.
         _achievement_bg.SetActiveRecursively(false);
-        GameObject obj = GameObject.Find("fps");
-        fps = (GUIText) obj.GetComponent(typeof(GUIText));
-        if ( (fps_state == 1)) 
+        GameObject FpsObject = GameObject.Find("fps");
+        fps = (GUIText) FpsObject.GetComponent(typeof(GUIText));
+        if (fps_state == 1)
         {
             fps.text = string.Empty;
         }
         timeleft = updateInterval;
-        GameObject go = GameObject.Find("msg");
-        msg = (GUIText) go.GetComponent(typeof(GUIText));
-        if ( (GameEngine.msg_state == 0))
+        GameObject MsgObject = GameObject.Find("msg");
+        msg = (GUIText) MsgObject.GetComponent(typeof(GUIText));
+        if (GameEngine.msg_state == 0)
         {
             msg.text = string.Empty;
         }
@@ -157,7 +156,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     {
         // Ends the shield and slow motion as soon as the bullet-time budget reaches zero, even if
         // the player never toggles it off.
-        if ( ((GameEngine.shield_activated == 1) && (GameEngine.bullet_time_remaining <= 0)))
+        if (GameEngine.shield_activated == 1 && GameEngine.bullet_time_remaining <= 0)
         {
             GameEngine.shield_activated = 0;
             GameEngine.instance.ExitBulletTime();
@@ -166,13 +165,13 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         output_accel = Input.GetAxisRaw("Vertical");
         // While firing, turning is much slower than the 0.15 free-turn rate for controller types 1
         // and 3. This allows fine aiming.
-        if ( (Input.GetButton("Fire1") != false)) 
+        if (Input.GetButton("Fire1"))
         {
-            if ( (controller_type == 1))
+            if (controller_type == 1)
             {
                 output_rotation = (Input.GetAxisRaw("Horizontal") * 0.0235f);
             }
-            if ( (controller_type == 3))
+            if (controller_type == 3)
             {
                 output_rotation = (Input.GetAxisRaw("Horizontal") * 0.0135f);
             }
@@ -184,44 +183,44 @@ public class Desktop_Controller_Arcade : MonoBehaviour
             fire = 0;
         }
         // Fire2 and Space are rate-limited to one toggle per 0.125 seconds through click_delay.
-        if ( (((Input.GetButtonDown("Fire2") != false) || (Input.GetKeyDown("space") != false)) && ((Time.time >= click_delay) != false)))
+        if ((Input.GetButtonDown("Fire2") || Input.GetKeyDown("space")) && Time.time >= click_delay)
         {
             ToggleBulletTime();
             click_delay = (0.125f + Time.time);
         }
-        if ( (Input.GetMouseButtonDown(0) != false))
+        if (Input.GetMouseButtonDown(0))
         {
             CheckPauseButton(Input.mousePosition);
         }
-        if ( (Input.GetKeyDown("p") != false))
+        if (Input.GetKeyDown("p"))
         {
             StartCoroutine(PauseGame());
         }
         // The displayed shield value moves one percent per frame toward the real value and is held
         // within 0 to 100. This makes damage and recharge count visibly instead of jumping.
-        if ( (((Ship_Controller.show_shield_damage == 1) || (Ship_Controller.show_shield_recharge == 1))))
+        if (Ship_Controller.show_shield_damage == 1 || Ship_Controller.show_shield_recharge == 1)
         {
-            if ( ((Ship_Controller.shield_start_percent > Ship_Controller.shield_percent) != false)) 
+            if (Ship_Controller.shield_start_percent > Ship_Controller.shield_percent)
             {
                 --Ship_Controller.shield_start_percent;
-                if ( (Ship_Controller.shield_start_percent <= 0))
+                if (Ship_Controller.shield_start_percent <= 0)
                 {
                     Ship_Controller.shield_start_percent = 0;
                 }
             }
-            if ( ((Ship_Controller.shield_start_percent < Ship_Controller.shield_percent) != false)) 
+            if (Ship_Controller.shield_start_percent < Ship_Controller.shield_percent)
             {
                 ++Ship_Controller.shield_start_percent;
-                if ( (Ship_Controller.shield_start_percent == Ship_Controller.shield_percent))
+                if (Ship_Controller.shield_start_percent == Ship_Controller.shield_percent)
                 {
                     Ship_Controller.shield_start_percent = Ship_Controller.shield_percent;
                 }
             }
-            if ( (Ship_Controller.shield_start_percent >= 100))
+            if (Ship_Controller.shield_start_percent >= 100)
             {
                 Ship_Controller.shield_start_percent = 100;
             }
-            if ( (Ship_Controller.shield_start_percent <= 0))
+            if (Ship_Controller.shield_start_percent <= 0)
             {
                 Ship_Controller.shield_start_percent = 0;
             }
@@ -231,7 +230,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         {
             shield.text = string.Empty;
         }
-        if ( ((GameEngine.show_objective == 1) && (GameEngine.objective_percent > 0)) != false)
+        if (GameEngine.show_objective == 1 && GameEngine.objective_percent > 0)
         {
             // The label follows the objective's position, shifted 0.1 to the right so the number
             // sits beside the marker.
@@ -245,12 +244,12 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         score.text = string.Empty + GameEngine.score;
         // Shows the raw shield value and the remaining bullet time with two decimals.
         bullet_time.text = Ship_Controller.shield_percent + " _ " + GameEngine.bullet_time_remaining.ToString("f2");
-        if ( ((GameEngine.data_shield_disabled == 1) && (GameEngine.countdown_remaining > 0)))
+        if (GameEngine.data_shield_disabled == 1 && GameEngine.countdown_remaining > 0)
             countdown.text = GameEngine.countdown_remaining.ToString("f2");
         else
             countdown.text = string.Empty;
         // A high score of zero shows 10000 instead.
-        if ( !((GameEngine.player_highscore == 0)))
+        if (GameEngine.player_highscore != 0)
         {
             highscore.text = string.Empty + GameEngine.player_highscore;
         }
@@ -258,7 +257,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         {
             highscore.text = "10000";
         }
-        if ( (GameEngine.msg_state == 1))
+        if (GameEngine.msg_state == 1)
         {
             msg.text = GameEngine.msg;
         }
@@ -266,9 +265,9 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         {
             msg.text = string.Empty;
         }
-        if ( (GameEngine.display_achievement == 1))
+        if (GameEngine.display_achievement == 1)
         {
-            if ( !(_achievement_bg.active))
+            if (!_achievement_bg.active)
             {
                 _achievement_bg.SetActiveRecursively(true);
             }
@@ -279,14 +278,14 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         }
         else
         {
-            if ( _achievement_bg.active)
+            if (_achievement_bg.active)
             {
                 _achievement_bg.SetActiveRecursively(false);
             }
             achievement.text = string.Empty;
             achievement_name.text = string.Empty;
         }
-        if ( (fps_state == 1))
+        if (fps_state == 1)
         {
             timeleft -= Time.deltaTime;
             // Time.timeScale / deltaTime adds up unscaled frames per second. With a time scale of
@@ -294,12 +293,12 @@ public class Desktop_Controller_Arcade : MonoBehaviour
             // updateInterval seconds.
             accum += (Time.timeScale / Time.deltaTime);
             ++frames;
-            if ( ((timeleft <= 0) != false))
+            if (timeleft <= 0)
             {
                 fps.text = string.Empty + (accum / frames).ToString("f2");
-                  timeleft = updateInterval;
-                  accum = 0;
-                  frames = 0;
+                timeleft = updateInterval;
+                accum = 0;
+                frames = 0;
             }
         }
     }
@@ -318,7 +317,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         // Mode 1 keeps the shield flag and only clears slow motion. All output values are zeroed
         // so the ship stops steering and firing while paused.
         Deactivate(1);
-        this.enabled = false;
+        enabled = false;
         // The controller removes itself after the menu is created. Input resumes only through
         // whatever the menu sets up.
         Destroy(gameObject);
@@ -327,11 +326,11 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     public virtual void ToggleBulletTime()
     {
         // Has no effect unless bullet time has been unlocked for the player.
-        if ( (GameEngine.player_bullettime_enabled == 1))
+        if (GameEngine.player_bullettime_enabled == 1)
         {
             // Turns on only when the shield is off and some budget remains. In every other case
             // the press turns it off.
-            if ( ((GameEngine.shield_activated == 0) && (GameEngine.bullet_time_remaining > 0)))
+            if (GameEngine.shield_activated == 0 && GameEngine.bullet_time_remaining > 0)
             {
                 GameEngine.instance.EnterBulletTime(GameEngine.bullet_time_remaining);
                 GameEngine.instance.ActivateShield();
@@ -351,7 +350,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     public virtual void Kill_Controller()
     {
         Deactivate(0);
-        this.enabled = false;
+        enabled = false;
         Destroy(gameObject);
     }
     
@@ -359,10 +358,10 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     {
         // Ignores clicks before the ship spawns or once a pause has started, so one click cannot
         // start two pause coroutines.
-        if ( ((pause_button_down == false) && (GameEngine.player_ship_spawned == 1) && (game_paused == 0)))
+        if (pause_button_down == false && GameEngine.player_ship_spawned == 1 && game_paused == 0)
         {
             pause_button_down = CheckTriggerArea(touch, pause_button_area);
-            if ( ((pause_button_down != false) && (game_paused == 0))) 
+            if (pause_button_down && game_paused == 0)
             {
                 StartCoroutine(PauseGame());
             }
@@ -380,14 +379,14 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     
     public virtual void Deactivate(int _mode)
     {
-        if ( ((GameEngine.shield_activated == 1) && (_mode == 0)))
+        if (GameEngine.shield_activated == 1 && _mode == 0)
         {
             GameEngine.instance.ExitBulletTime();
             GameEngine.instance.DeactivateShield();
             GameEngine.shield_activated = 0;
             GameEngine.ship_cloaked = 0;
         }
-        if ( ((GameEngine.shield_activated == 1) && (_mode == 1)))
+        if (GameEngine.shield_activated == 1 && _mode == 1)
         {
             GameEngine.slow_motion = 0;
         }
@@ -403,25 +402,25 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     public virtual void SetPlayerLives()
     {
         int lives = GameEngine.lives;
-        if ( (lives == 0))
+        if (lives == 0)
         {
             Lives.texture = lives_0;
         }
-        else if ( (lives == 1))
+        else if (lives == 1)
         {
             Lives.texture = lives_1;
         }
-        else if ( (lives == 2))
+        else if (lives == 2)
         {
             Lives.texture = lives_2;
         }
-        else if ( (lives == 3))
+        else if (lives == 3)
         {
             Lives.texture = lives_3;
         }
         // Four or more lives all share the lives_4 texture. A negative count leaves the texture
         // unchanged.
-        if ( (GameEngine.lives >= 4))
+        if (GameEngine.lives >= 4)
         {
             Lives.texture = lives_4;
         }
@@ -438,11 +437,11 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     /// </summary>
     public virtual float ClampAngle(float angle, float min, float max)
     {
-        if ( (angle < -360))
+        if (angle < -360)
         {
             angle += 360;
         }
-        if ( (angle > 360))
+        if (angle > 360)
         {
             angle -= 360;
         }

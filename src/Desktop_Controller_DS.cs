@@ -16,7 +16,7 @@ public class Desktop_Controller_DS : MonoBehaviour
 	public static float output_rotation_angle;
 	public static int fire;//shots
 	private float _angle;
-	private int pasue_button_touch_ID = -1;
+	private int pause_button_touch_ID = -1;
 	private float UI_scale = 1f;
 	private Rect pause_button_area;
 	private bool pause_button_down = false;
@@ -95,33 +95,33 @@ public class Desktop_Controller_DS : MonoBehaviour
 		// Mouse coordinates start at the bottom-left, so this is the lower-right corner. On
 		// 960x640 the area is x 840–960, y 560–640.
 		pause_button_area = new Rect(screen_w - (screen_w * 0.125f), screen_h - (screen_h * 0.125f), (screen_w * 0.125f), (screen_h * 0.125f));
-		GameObject lives_obj = (GameObject)GameObject.Find("Player_Lives");
+		GameObject lives_obj = GameObject.Find("Player_Lives");
 		Lives = (GUITexture)lives_obj.GetComponent(typeof(GUITexture));
 		SetPlayerLives();
-		GameObject score_obj = (GameObject)GameObject.Find("score");
+		GameObject score_obj = GameObject.Find("score");
 		score = (GUIText)score_obj.GetComponent(typeof(GUIText));
-		GameObject highscore_obj = (GameObject)GameObject.Find("highscore");
+		GameObject highscore_obj = GameObject.Find("highscore");
 		highscore = (GUIText)highscore_obj.GetComponent(typeof(GUIText));
-		GameObject bullet_time_obj = (GameObject)GameObject.Find("bullet_time");
+		GameObject bullet_time_obj = GameObject.Find("bullet_time");
 		bullet_time = (GUIText)bullet_time_obj.GetComponent(typeof(GUIText));
-		GameObject countdown_obj = (GameObject)GameObject.Find("countdown");
+		GameObject countdown_obj = GameObject.Find("countdown");
 		countdown = (GUIText)countdown_obj.GetComponent(typeof(GUIText));
-		GameObject objective_obj = (GameObject)GameObject.Find("objective");
+		GameObject objective_obj = GameObject.Find("objective");
 		objective = (GUIText)objective_obj.GetComponent(typeof(GUIText));
 		objectiveTransform = objective_obj.transform;
-		GameObject shield_obj = (GameObject)GameObject.Find("shield_percent");
+		GameObject shield_obj = GameObject.Find("shield_percent");
 		shield = (GUIText)shield_obj.GetComponent(typeof(GUIText));
-		GameObject achievement_obj = (GameObject)GameObject.Find("achievement");
+		GameObject achievement_obj = GameObject.Find("achievement");
 		achievement = (GUIText)achievement_obj.GetComponent(typeof(GUIText));
-		GameObject achievement_name_obj = (GameObject)GameObject.Find("achievement_name");
+		GameObject achievement_name_obj = GameObject.Find("achievement_name");
 		achievement_name = (GUIText)achievement_name_obj.GetComponent(typeof(GUIText));
-		_achievement_bg = (GameObject)GameObject.Find("achievement_bg");
+		_achievement_bg = GameObject.Find("achievement_bg");
 		_achievement_bg.SetActiveRecursively(false);
-		GameObject fps_obj = (GameObject)GameObject.Find("fps");
+		GameObject fps_obj = GameObject.Find("fps");
 		fps = (GUIText)fps_obj.GetComponent(typeof(GUIText));
 		if (fps_state == 1) fps.text = string.Empty;
 		timeleft = updateInterval;
-		GameObject msg_obj = (GameObject)GameObject.Find("msg");
+		GameObject msg_obj = GameObject.Find("msg");
 		msg = (GUIText)msg_obj.GetComponent(typeof(GUIText));
 		if (GameEngine.msg_state == 0) msg.text = string.Empty;
 		
@@ -143,8 +143,8 @@ public class Desktop_Controller_DS : MonoBehaviour
 		output_accel_y = accelY;
 		// Gives the angle of the mouse from the screen centre in degrees. Atan2(x, y) measures it
 		// from straight up, clockwise. With the mouse directly right of centre, the result is 90.
-		float a = Mathf.Atan2(Input.mousePosition.x - Screen.width * 0.5f, Input.mousePosition.y - Screen.height * 0.5f) * Mathf.Rad2Deg;
-		output_rotation_angle = a;//mouse rotation
+		float mouse_angle = Mathf.Atan2(Input.mousePosition.x - Screen.width * 0.5f, Input.mousePosition.y - Screen.height * 0.5f) * Mathf.Rad2Deg;
+		output_rotation_angle = mouse_angle;//mouse rotation
 		if (Input.GetButton("Fire1")) fire = 1;//mouse buttons
 		else fire = 0;
 		// The click delay guards both Fire2 and the Space key.

@@ -27,13 +27,13 @@ public class Progress_Bar : MonoBehaviour
 	public virtual void ShowProgress (float percent)
 	{
 		var col_offset_x = 13.375f;
-		var area_1 = (bar_max * percent);
+		var scale_x = bar_max * percent;
 		var newscale = barTransform.localScale;
-		newscale.x = area_1;
+		newscale.x = scale_x;
 		barTransform.localScale = newscale;
-		var area_2 = (col_offset_x * (1f-percent))*-1;
+		var pos_x = (col_offset_x * (1f-percent))*-1;
 		var newpos = barTransform.localPosition;
-		newpos.x = area_2;
+		newpos.x = pos_x;
 		barTransform.localPosition = newpos;
 		// Each update keeps the follower visible for another half second.
 		if (_parent_script != null)

@@ -1,6 +1,3 @@
-using System;
-
-
 /// <summary>
 /// Same per-finger tracking as TouchTracker: dirty when seen this frame, and cleared by Clean
 /// before each scan.

@@ -30,9 +30,8 @@ public class Video_FX : MonoBehaviour
 	}
 	public virtual Texture NewOverlay ()
 	{
-		// The integer overload excludes the upper bound, so id ranges from 1 to 6.
-		var id = Random.Range(1,7);
-		var overlay_id = id;
+		// The integer overload excludes the upper bound, so overlay_id ranges from 1 to 6.
+		var overlay_id = Random.Range(1,7);
 		Texture texture = null;
 
 		if (overlay_id == 1)
