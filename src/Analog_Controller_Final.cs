@@ -1,4 +1,6 @@
-using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
 
 
 /// <summary>
@@ -11,11 +13,11 @@ public class TouchTracker
 {
 	public int fingerId;
 	public int ID;
-	public UnityEngine.Touch touch;
+	public Touch touch;
 	public bool isDirty;
-	public UnityEngine.Touch firstTouch;
+	public Touch firstTouch;
 
-	public TouchTracker(UnityEngine.Touch firstTouch)
+	public TouchTracker(Touch firstTouch)
 	{
 		ID = firstTouch.fingerId;
 		fingerId = firstTouch.fingerId;
@@ -31,7 +33,7 @@ public class TouchTracker
 	/// Called once per frame for each finger still down. It marks the tracker dirty so the stale
 	/// sweep keeps it.
 	/// </summary>
-	public virtual void Update(UnityEngine.Touch touch)
+	public virtual void Update(Touch touch)
 	{
 		this.touch = touch;
 		isDirty = true;
@@ -49,7 +51,7 @@ public class TouchTracker
 /// refreshes the on-screen labels.
 /// </summary>
 [System.Serializable]
-public class Analog_Controller_Final : UnityEngine.MonoBehaviour
+public class Analog_Controller_Final : MonoBehaviour
 {
 	public static Analog_Controller_Final output;
 	public static float input_accel;
@@ -63,52 +65,52 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 	private int thrust_button_touch_ID = -1;
 	private int fire_button_touch_ID = -1;
 	private int shield_button_touch_ID = -1;
-	private int pasue_button_touch_ID = -1;
+	private int pause_button_touch_ID = -1;
 	private bool left_stick_down;
-	private UnityEngine.Rect left_stick_area;
-	private UnityEngine.Vector2 left_stick_center;
+	private Rect left_stick_area;
+	private Vector2 left_stick_center;
 	private int left_stick_touch_ID = -1;
-	private UnityEngine.Vector2 right_stick_center;
-	private UnityEngine.GameObject analogStick;
-	private UnityEngine.Transform stickTransform;
-	private UnityEngine.GameObject analogDropStick;
-	private UnityEngine.Transform analogDropStickTransform;
-	private UnityEngine.GameObject analogStickMarker;
-	private UnityEngine.Transform markerTransform;
-	private UnityEngine.GameObject analogStickGFX;
-	private UnityEngine.Vector3 touch_3D;
+	private Vector2 right_stick_center;
+	private GameObject analogStick;
+	private Transform stickTransform;
+	private GameObject analogDropStick;
+	private Transform analogDropStickTransform;
+	private GameObject analogStickMarker;
+	private Transform markerTransform;
+	private GameObject analogStickGFX;
+	private Vector3 touch_3D;
 	private int braking;
 	private int brake_counter;
-	private UnityEngine.Rect thrust_button_area;
-	private UnityEngine.Rect fire_button_area;
-	private UnityEngine.Rect shield_button_area;
-	private UnityEngine.Rect pause_button_area;
+	private Rect thrust_button_area;
+	private Rect fire_button_area;
+	private Rect shield_button_area;
+	private Rect pause_button_area;
 	private bool thrust_button_down;
 	private bool fire_button_down;
 	private bool shield_button_down;
 	private int shield_activated;
 	private bool pause_button_down;
-	private UnityEngine.GUITexture Fire_Button;
-	public UnityEngine.Texture2D fire_button_off;
-	public UnityEngine.Texture2D fire_button_on;
-	private UnityEngine.GUITexture Shield_Button;
-	public UnityEngine.Texture2D shield_button_off;
-	public UnityEngine.Texture2D shield_button_on;
-	private UnityEngine.Transform shipTransform;
+	private GUITexture Fire_Button;
+	public Texture2D fire_button_off;
+	public Texture2D fire_button_on;
+	private GUITexture Shield_Button;
+	public Texture2D shield_button_off;
+	public Texture2D shield_button_on;
+	private Transform shipTransform;
 	private Ship_Controller shipFunctions;
 	private int ship_linked;
-	private UnityEngine.GUITexture Lives;
-	public UnityEngine.Texture2D lives_0;
-	public UnityEngine.Texture2D lives_1;
-	public UnityEngine.Texture2D lives_2;
-	public UnityEngine.Texture2D lives_3;
-	public UnityEngine.Texture2D lives_4;
-	private UnityEngine.GUIText score;
-	private UnityEngine.GUIText highscore;
-	private UnityEngine.GUIText bullet_time;
-	private UnityEngine.GUIText countdown;
-	private UnityEngine.GUIText fps;
-	private UnityEngine.GUIText msg;
+	private GUITexture Lives;
+	public Texture2D lives_0;
+	public Texture2D lives_1;
+	public Texture2D lives_2;
+	public Texture2D lives_3;
+	public Texture2D lives_4;
+	private GUIText score;
+	private GUIText highscore;
+	private GUIText bullet_time;
+	private GUIText countdown;
+	private GUIText fps;
+	private GUIText msg;
 	public float updateInterval = 0.5F;
 	private int fps_state = 1;
 	private float accum;
@@ -117,18 +119,18 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 	private int game_paused;
 	private int doubletap_enabled;
 	private float doubletap_timeout;
-	public UnityEngine.GameObject UI_Pause_Menu;
-	public UnityEngine.GameObject UI_God_Menu;
-	private UnityEngine.GameObject newMenu;
+	public GameObject UI_Pause_Menu;
+	public GameObject UI_God_Menu;
+	private GameObject newMenu;
 	private float kEraseAccelerationThreshold = 1.5F;
-	private UnityEngine.Vector3 shake_accel = UnityEngine.Vector3.zero;
+	private Vector3 shake_accel = Vector3.zero;
 	private float sx;
 	private float sy;
 	private float sz;
 	private float shake_intensity;
 	private float shake_delay;
- public System.Collections.ArrayList trackers = new System.Collections.ArrayList();
-	public System.Collections.Hashtable trackerLookup = new System.Collections.Hashtable();
+ public ArrayList trackers = new ArrayList();
+	public Hashtable trackerLookup = new Hashtable();
 
 	public static GameEngine global = GameEngine.instance;
 	/// <summary>
@@ -136,11 +138,11 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void Awake()
 	{
-		if (!((UnityEngine.Object) output))
+		if (!output)
 		{
-			output = (Analog_Controller_Final) UnityEngine.Object.FindObjectOfType(typeof(Analog_Controller_Final));
+			output = (Analog_Controller_Final) FindObjectOfType(typeof(Analog_Controller_Final));
 		}
-		UnityEngine.Input.multiTouchEnabled = true;
+		Input.multiTouchEnabled = true;
 	}
 
 	public virtual void OnApplicationQuit()
@@ -154,62 +156,62 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		// Trigger rects are in screen pixels with the origin at bottom left, laid out for a
 		// 480x320 screen. The stick takes the left band and thrust the right band, fire and shield
 		// sit in the bottom corners, and pause is a strip along the top.
-		thrust_button_area = new UnityEngine.Rect((float) 320, (float) 70, (float) 160, (float) 220);
-		UnityEngine.GameObject fire_btn = UnityEngine.GameObject.Find("Fire_Button");
-		Fire_Button = (UnityEngine.GUITexture) fire_btn.GetComponent(typeof(UnityEngine.GUITexture));
-		fire_button_area = new UnityEngine.Rect((float) 355, (float) 0, (float) 125, (float) 70);
-		UnityEngine.GameObject shield_btn = UnityEngine.GameObject.Find("Shield_Button");
-		Shield_Button = (UnityEngine.GUITexture) shield_btn.GetComponent(typeof(UnityEngine.GUITexture));
-		shield_button_area = new UnityEngine.Rect((float) 0, (float) 0, (float) 70, (float) 70);
-		pause_button_area = new UnityEngine.Rect((float) 0, (float) 290, (float) 480, (float) 30);
-		left_stick_area = new UnityEngine.Rect((float) 0, (float) 70, (float) 320, (float) 220);
-		analogStick = UnityEngine.GameObject.Find("Analog_Stick");
+		thrust_button_area = new Rect(320, 70, 160, 220);
+		GameObject fire_btn = GameObject.Find("Fire_Button");
+		Fire_Button = (GUITexture) fire_btn.GetComponent(typeof(GUITexture));
+		fire_button_area = new Rect(355, 0, 125, 70);
+		GameObject shield_btn = GameObject.Find("Shield_Button");
+		Shield_Button = (GUITexture) shield_btn.GetComponent(typeof(GUITexture));
+		shield_button_area = new Rect(0, 0, 70, 70);
+		pause_button_area = new Rect(0, 290, 480, 30);
+		left_stick_area = new Rect(0, 70, 320, 220);
+		analogStick = GameObject.Find("Analog_Stick");
 		stickTransform = analogStick.transform;
-		analogDropStick = UnityEngine.GameObject.Find("Analog_Drop_Stick");
+		analogDropStick = GameObject.Find("Analog_Drop_Stick");
 		analogDropStick.renderer.enabled = false;
 		analogDropStickTransform = analogDropStick.transform;
-		analogStickMarker = UnityEngine.GameObject.Find("Analog_Stick_Marker");
+		analogStickMarker = GameObject.Find("Analog_Stick_Marker");
 		markerTransform = analogStickMarker.transform;
-		analogStickGFX = UnityEngine.GameObject.Find("Analog_Stick_GFX");
+		analogStickGFX = GameObject.Find("Analog_Stick_GFX");
 		analogStickGFX.renderer.enabled = false;
-		UnityEngine.GameObject lives = UnityEngine.GameObject.Find("Player_Lives");
-		Lives = (UnityEngine.GUITexture) lives.GetComponent(typeof(UnityEngine.GUITexture));
+		GameObject lives_label = GameObject.Find("Player_Lives");
+		Lives = (GUITexture) lives_label.GetComponent(typeof(GUITexture));
 		SetPlayerLives();
-		UnityEngine.GameObject score_label = UnityEngine.GameObject.Find("score");
-		score = (UnityEngine.GUIText) score_label.GetComponent(typeof(UnityEngine.GUIText));
-		UnityEngine.GameObject highscore_label = UnityEngine.GameObject.Find("highscore");
-		highscore = (UnityEngine.GUIText) highscore_label.GetComponent(typeof(UnityEngine.GUIText));
-		UnityEngine.GameObject bullet_time_label = UnityEngine.GameObject.Find("bullet_time");
-		bullet_time = (UnityEngine.GUIText) bullet_time_label.GetComponent(typeof(UnityEngine.GUIText));
-		UnityEngine.GameObject countdown_label = UnityEngine.GameObject.Find("countdown");
-		countdown = (UnityEngine.GUIText) countdown_label.GetComponent(typeof(UnityEngine.GUIText));
-		UnityEngine.GameObject fps_label = UnityEngine.GameObject.Find("fps");
-		fps = (UnityEngine.GUIText) fps_label.GetComponent(typeof(UnityEngine.GUIText));
+		GameObject score_label = GameObject.Find("score");
+		score = (GUIText) score_label.GetComponent(typeof(GUIText));
+		GameObject highscore_label = GameObject.Find("highscore");
+		highscore = (GUIText) highscore_label.GetComponent(typeof(GUIText));
+		GameObject bullet_time_label = GameObject.Find("bullet_time");
+		bullet_time = (GUIText) bullet_time_label.GetComponent(typeof(GUIText));
+		GameObject countdown_label = GameObject.Find("countdown");
+		countdown = (GUIText) countdown_label.GetComponent(typeof(GUIText));
+		GameObject fps_label = GameObject.Find("fps");
+		fps = (GUIText) fps_label.GetComponent(typeof(GUIText));
 		if (fps_state == 1)
 		{
 			fps.text = string.Empty;
 		}
 		timeleft = updateInterval;
-		UnityEngine.GameObject msg_label = UnityEngine.GameObject.Find("msg");
-		msg = (UnityEngine.GUIText) msg_label.GetComponent(typeof(UnityEngine.GUIText));
+		GameObject msg_label = GameObject.Find("msg");
+		msg = (GUIText) msg_label.GetComponent(typeof(GUIText));
 		if (GameEngine.msg_state == 0)
 		{
 			msg.text = string.Empty;
 		}
 		// Double taps are ignored for the first second, so taps carried over from the previous
 		// screen do not pause or restart at once.
-		doubletap_timeout = UnityEngine.Time.time + 1;
+		doubletap_timeout = Time.time + 1;
 	}
 
 	public virtual void Update()
 	{
-		if (doubletap_enabled == 0 && !(UnityEngine.Time.time < doubletap_timeout))
+		if (doubletap_enabled == 0 && Time.time >= doubletap_timeout)
 		{
 			doubletap_enabled = 1;
 		}
 		// Ends shield and slow motion as soon as the bullet-time budget runs out, even while the
 		// shield button is held.
-		if (GameEngine.shield_activated == 1 && !(GameEngine.bullet_time_remaining > 0))
+		if (GameEngine.shield_activated == 1 && GameEngine.bullet_time_remaining <= 0)
 		{
 			GameEngine.shield_activated = 0;
 			Shield_Button.texture = shield_button_off;
@@ -217,19 +219,19 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 			GameEngine.instance.ExitBulletTime();
 			GameEngine.instance.DeactivateShield();
 		}
-		if (!(GameEngine.bullet_time_remaining < 0) && GameEngine.player_ship_alive == 1)
+		if (GameEngine.bullet_time_remaining >= 0 && GameEngine.player_ship_alive == 1)
 		{
-			shake_accel = UnityEngine.Input.acceleration;
+			shake_accel = Input.acceleration;
 			sx = shake_accel.x;
 			sy = shake_accel.y;
 			sz = shake_accel.z;
 			// Total acceleration length in g. A device at rest reads about 1, so only a shake of
 			// 1.5 g or more toggles. The 0.5 s shake_delay stops one shake from toggling on and
 			// off again.
-			shake_intensity = UnityEngine.Mathf.Sqrt(((sx * sx) + (sy * sy)) + (sz * sz));
-			if (!(UnityEngine.Time.time < shake_delay) && !(shake_intensity < kEraseAccelerationThreshold))
+			shake_intensity = Mathf.Sqrt(sx * sx + sy * sy + sz * sz);
+			if (Time.time >= shake_delay && shake_intensity >= kEraseAccelerationThreshold)
 			{
-				shake_delay = UnityEngine.Time.time + 0.5F;
+				shake_delay = Time.time + 0.5F;
 				ToggleBulletTime();
 			}
 		}
@@ -237,10 +239,9 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		{
 			if (GameEngine.game_over == 1)
 			{
-				int i = 0;
-				for(; i < UnityEngine.Input.touchCount; i++)
+				for (int i = 0; i < Input.touchCount; i++)
 				{
-					if (UnityEngine.Input.GetTouch(i).tapCount == 2)
+					if (Input.GetTouch(i).tapCount == 2)
 					{
 						GameEngine.instance.NewGame();
 						SetPlayerLives();
@@ -249,11 +250,8 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 			}
 			else
 			{
-				int j = 0;
-				UnityEngine.Touch[] tapTouches = UnityEngine.Input.touches;
-				for (int tapCount = tapTouches.Length; j < tapCount; j++)
+				foreach (Touch tapTouch in Input.touches)
 				{
-					UnityEngine.Touch tapTouch = tapTouches[j];
 					if (!pause_button_down && tapTouch.tapCount == 2)
 					{
 						// Runs as a coroutine because the pause waits 0.125 s before opening the
@@ -266,24 +264,18 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 
 		// Clears every dirty flag first. Only fingers reported again in the scan below are marked
 		// dirty again.
-		System.Collections.IEnumerator cleanEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(trackers);
-		while (cleanEnumerator.MoveNext())
+		foreach (TouchTracker cleanTracker in trackers)
 		{
-			TouchTracker cleanTracker = (TouchTracker) Boo.Lang.Runtime.RuntimeServices.Coerce(cleanEnumerator.Current, typeof(TouchTracker));
 			cleanTracker.Clean();
-			UnityScript.Lang.UnityRuntimeServices.Update(cleanEnumerator, cleanTracker);
 		}
 
-		int k = 0;
-		UnityEngine.Touch[] touches = UnityEngine.Input.touches;
-		for (int touchCount = touches.Length; k < touchCount; k++)
+		foreach (Touch touch in Input.touches)
 		{
-			UnityEngine.Touch touch = touches[k];
-			TouchTracker tracker = (TouchTracker) Boo.Lang.Runtime.RuntimeServices.Coerce(trackerLookup[touch.fingerId], typeof(TouchTracker));
+			TouchTracker tracker = (TouchTracker) trackerLookup[touch.fingerId];
 			if (tracker != null)
 			{
 				tracker.Update(touch);
-				if (left_stick_down && !(left_stick_touch_ID != tracker.fingerId))
+				if (left_stick_down && left_stick_touch_ID == tracker.fingerId)
 				{
 					UpdateAnalogStick(touch);
 				}
@@ -291,7 +283,7 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 				{
 					ThrustDown(touch);
 				}
-				if (fire_button_down && !(fire_button_touch_ID != tracker.fingerId))
+				if (fire_button_down && fire_button_touch_ID == tracker.fingerId)
 				{
 					FireButtonDown(touch);
 				}
@@ -323,26 +315,18 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 
 		// Ended trackers are collected before removal so the trackers list is not changed while it
 		// is being enumerated.
-		System.Collections.ArrayList stale = new System.Collections.ArrayList();
-		System.Collections.IEnumerator staleEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(trackers);
-		while (staleEnumerator.MoveNext())
+		ArrayList stale = new ArrayList();
+		foreach (TouchTracker staleTracker in trackers)
 		{
-			TouchTracker staleTracker = (TouchTracker) Boo.Lang.Runtime.RuntimeServices.Coerce(staleEnumerator.Current, typeof(TouchTracker));
+			if (!staleTracker.isDirty)
 			{
-				if (!staleTracker.isDirty)
-				{
-					stale.Add(staleTracker);
-					UnityScript.Lang.UnityRuntimeServices.Update(staleEnumerator, staleTracker);
-				}
+				stale.Add(staleTracker);
 			}
 		}
 
-		System.Collections.IEnumerator endEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(stale);
-		while (endEnumerator.MoveNext())
+		foreach (TouchTracker endedTracker in stale)
 		{
-			TouchTracker endedTracker = (TouchTracker) Boo.Lang.Runtime.RuntimeServices.Coerce(endEnumerator.Current, typeof(TouchTracker));
 			EndTracking(endedTracker);
-			UnityScript.Lang.UnityRuntimeServices.Update(endEnumerator, endedTracker);
 			// Each control a lifted finger held is released. This is the only path that frees a
 			// control other than Deactivate.
 			if (left_stick_down && left_stick_touch_ID == endedTracker.fingerId)
@@ -353,19 +337,19 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 			{
 				ThrustUp();
 			}
-			if (fire_button_down && !(fire_button_touch_ID != endedTracker.fingerId))
+			if (fire_button_down && fire_button_touch_ID == endedTracker.fingerId)
 			{
 				FireButtonUp();
 			}
-			if (shield_button_down && !(shield_button_touch_ID != endedTracker.fingerId))
+			if (shield_button_down && shield_button_touch_ID == endedTracker.fingerId)
 			{
 				ShieldButtonUp();
 			}
 		}
 
-		score.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("score ", GameEngine.score);
+		score.text = RuntimeServices.op_Addition("score ", GameEngine.score);
 		bullet_time.text = GameEngine.bullet_time_remaining.ToString("f2");
-		if (GameEngine.data_shield_disabled == 1 && !(GameEngine.countdown_remaining <= 0))
+		if (GameEngine.data_shield_disabled == 1 && GameEngine.countdown_remaining > 0)
 		{
 			countdown.text = GameEngine.countdown_remaining.ToString("f2");
 		}
@@ -376,7 +360,7 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		// Zero is treated as "no high score yet" and shows 10000 as the target.
 		if (GameEngine.player_highscore != 0)
 		{
-			highscore.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, GameEngine.player_highscore);
+			highscore.text = RuntimeServices.op_Addition(string.Empty, GameEngine.player_highscore);
 		}
 		else
 		{
@@ -392,17 +376,17 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		}
 		if (fps_state == 1)
 		{
-			timeleft -= UnityEngine.Time.deltaTime;
+			timeleft -= Time.deltaTime;
 			// Sums the frame rate for each frame, scaled by timeScale. For example, 30 frames of
 			// 1/60 s at scale 1 give an accum of 1800, and 1800 / 30 shows 60.00 once 0.5 s has
 			// passed.
-			accum += UnityEngine.Time.timeScale / UnityEngine.Time.deltaTime;
+			accum += Time.timeScale / Time.deltaTime;
 			frames += 1;
 			// Fires when the interval is used up, then resets the interval and both sums for the
 			// next one.
-			if (!(timeleft > 0))
+			if (timeleft <= 0)
 			{
-				fps.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(string.Empty, (accum / frames).ToString("f2"));
+				fps.text = string.Empty + (accum / frames).ToString("f2");
 				timeleft = updateInterval;
 				accum = 0;
 				frames = 0;
@@ -412,7 +396,7 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		
 	}
 
-	public virtual void CheckAnalogStick(UnityEngine.Touch touch)
+	public virtual void CheckAnalogStick(Touch touch)
 	{
 		if (!left_stick_down && GameEngine.player_ship_spawned == 1)
 		{
@@ -420,15 +404,15 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 			if (left_stick_down)
 			{
 				left_stick_touch_ID = touch.fingerId;
-				left_stick_center = new UnityEngine.Vector2(touch.position.x, touch.position.y);
+				left_stick_center = new Vector2(touch.position.x, touch.position.y);
 				// 35 is the depth in front of the camera at which the stick graphics are placed.
-				touch_3D = UnityEngine.Camera.main.ScreenToWorldPoint(new UnityEngine.Vector3(touch.position.x, touch.position.y, (float) 35));
+				touch_3D = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, 35));
 				stickTransform.position = touch_3D;
 				markerTransform.position = touch_3D;
-				stickTransform.rotation = UnityEngine.Quaternion.identity;
+				stickTransform.rotation = Quaternion.identity;
 				// Where the finger first lands becomes the neutral point. Later rotation is
 				// measured from here, not from a fixed spot.
-				left_stick_center = new UnityEngine.Vector2(touch.position.x, touch.position.y);
+				left_stick_center = new Vector2(touch.position.x, touch.position.y);
 				analogDropStick.renderer.enabled = true;
 				analogStickGFX.renderer.enabled = true;
 			}
@@ -437,18 +421,18 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		
 	}
 
-	public virtual void UpdateAnalogStick(UnityEngine.Touch touch)
+	public virtual void UpdateAnalogStick(Touch touch)
 	{
 		float x_offset = touch.position.x - left_stick_center.x;
 		// This is true for any offset other than zero. At exactly zero the last rotation is kept.
-		if (x_offset < 0 || !(x_offset <= 0))
+		if (x_offset != 0)
 		{
 			// Gain 0.5 per pixel, so 2 px or more to either side gives full rotation (±1), and 1
 			// px gives 0.5.
 			output_rotation = x_offset * 0.5F;
-			output_rotation = UnityEngine.Mathf.Clamp(output_rotation, -1f, 1f);
+			output_rotation = Mathf.Clamp(output_rotation, -1f, 1f);
 		}
-		UnityEngine.Vector3 touch_3D = UnityEngine.Camera.main.ScreenToWorldPoint(new UnityEngine.Vector3(touch.position.x, touch.position.y, (float) 35));
+		Vector3 touch_3D = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, 35));
 		markerTransform.position = touch_3D;
 	}
 
@@ -463,7 +447,7 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		analogStickGFX.renderer.enabled = false;
 	}
 
-	public virtual void CheckThrust(UnityEngine.Touch touch)
+	public virtual void CheckThrust(Touch touch)
 	{
 		if (!thrust_button_down && GameEngine.player_ship_spawned == 1)
 		{
@@ -471,29 +455,29 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 			if (thrust_button_down)
 			{
 				thrust_button_touch_ID = touch.fingerId;
-				right_stick_center = new UnityEngine.Vector2(touch.position.x, touch.position.y);
+				right_stick_center = new Vector2(touch.position.x, touch.position.y);
 			}
 			
 		}
 		
 	}
 
-	public virtual void ThrustDown(UnityEngine.Touch touch)
+	public virtual void ThrustDown(Touch touch)
 	{
 		float y_offset = touch.position.y - right_stick_center.y;
 		// Dragging 25 px or more below the first contact point means reverse. It drops accel by a
 		// full 1 each frame, so reverse is reached at once.
-		if (!(y_offset > -25f))
+		if (y_offset <= -25f)
 		{
 			output_accel--;
-			output_accel = UnityEngine.Mathf.Clamp(output_accel, -1f, 1f);
+			output_accel = Mathf.Clamp(output_accel, -1f, 1f);
 		}
 		else
 		{
 			// Otherwise accel ramps by 0.25 per frame. From 0 it reaches full thrust of 1 after
 			// four frames.
 			output_accel += output_accel_rate;
-			output_accel = UnityEngine.Mathf.Clamp(output_accel, -1f, 1f);
+			output_accel = Mathf.Clamp(output_accel, -1f, 1f);
 		}
 		
 	}
@@ -506,7 +490,7 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		output_accel = 0;
 	}
 
-	public virtual void CheckFireButton(UnityEngine.Touch touch)
+	public virtual void CheckFireButton(Touch touch)
 	{
 		if (!fire_button_down && GameEngine.player_ship_spawned == 1)
 		{
@@ -523,7 +507,7 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 	/// <summary>
 	/// Called every frame while the fire finger stays down, so fire stays 1 until FireButtonUp.
 	/// </summary>
-	public virtual void FireButtonDown(UnityEngine.Touch touch)
+	public virtual void FireButtonDown(Touch touch)
 	{
 		fire = 1;
 		Fire_Button.texture = fire_button_on;
@@ -537,11 +521,11 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		fire = 0;
 	}
 
-	public virtual void CheckShieldButton(UnityEngine.Touch touch)
+	public virtual void CheckShieldButton(Touch touch)
 	{
 		// The shield only reacts while the ship is alive and the budget is not negative. This is
 		// the same gate the shake check uses.
-		if (!shield_button_down && GameEngine.player_ship_alive == 1 && !(GameEngine.bullet_time_remaining < 0))
+		if (!shield_button_down && GameEngine.player_ship_alive == 1 && GameEngine.bullet_time_remaining >= 0)
 		{
 			shield_button_down = CheckTriggerArea(touch.position, shield_button_area);
 			if (shield_button_down)
@@ -588,7 +572,7 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		shield_button_touch_ID = -1;
 	}
 
-	public virtual System.Collections.IEnumerator CheckPauseButton(UnityEngine.Touch touch)
+	public virtual IEnumerator CheckPauseButton(Touch touch)
 	{
 		if (!pause_button_down && GameEngine.player_ship_spawned == 1 && game_paused == 0)
 		{
@@ -598,17 +582,17 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 			if (pause_button_down && game_paused == 0)
 			{
 				game_paused = 1;
-				yield return new UnityEngine.WaitForSeconds((float) 0.125);
-				newMenu = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(UI_Pause_Menu, UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
+				yield return new WaitForSeconds(0.125f);
+				newMenu = (GameObject) Instantiate(UI_Pause_Menu, Vector3.zero, Quaternion.identity);
 				AudioController.instance.PauseMusic();
 				// The wait above runs before timeScale is set to 0, so the scaled WaitForSeconds
 				// can still finish.
-				UnityEngine.Time.timeScale = (float) 0;
+				Time.timeScale = 0;
 				// Mode 1 leaves the shield on and only clears slow_motion. After that, this
 				// controller destroys its own object, and the instantiated menu takes over.
 				Deactivate(1);
 				enabled = false;
-				UnityEngine.Object.Destroy(gameObject);
+				Destroy(gameObject);
 			}
 			else
 			{
@@ -626,10 +610,10 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 	{
 		Deactivate(0);
 		enabled = false;
-		UnityEngine.Object.Destroy(gameObject);
+		Destroy(gameObject);
 	}
 
-	public virtual TouchTracker BeginTracking(UnityEngine.Touch touch)
+	public virtual TouchTracker BeginTracking(Touch touch)
 	{
 		TouchTracker tracker = new TouchTracker(touch);
 		trackers.Add(tracker);
@@ -644,10 +628,10 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		trackers.Remove(tracker);
 		// The entry is set to null instead of being removed. The lookup in Update treats a null
 		// the same as an unseen finger.
-		trackerLookup[tracker.fingerId] = (TouchTracker) null;
+		trackerLookup[tracker.fingerId] = null;
 	}
 
-	public virtual bool CheckTriggerArea(UnityEngine.Vector2 touchPosition, UnityEngine.Rect trigger)
+	public virtual bool CheckTriggerArea(Vector2 touchPosition, Rect trigger)
 	{
 		return trigger.Contains(touchPosition);
 	}
@@ -700,29 +684,17 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 		{
 			Lives.texture = lives_0;
 		}
-		else
+		else if (droneship_lives == 1)
 		{
-			if (droneship_lives == 1)
-			{
-				Lives.texture = lives_1;
-			}
-			else
-			{
-				if (droneship_lives == 2)
-				{
-					Lives.texture = lives_2;
-				}
-				else
-				{
-					if (droneship_lives == 3)
-					{
-						Lives.texture = lives_3;
-					}
-					
-				}
-				
-			}
-			
+			Lives.texture = lives_1;
+		}
+		else if (droneship_lives == 2)
+		{
+			Lives.texture = lives_2;
+		}
+		else if (droneship_lives == 3)
+		{
+			Lives.texture = lives_3;
 		}
 		
 		if (GameEngine.lives >= 4)
@@ -734,7 +706,7 @@ public class Analog_Controller_Final : UnityEngine.MonoBehaviour
 
 	public virtual void Kill_HUD()
 	{
-		UnityEngine.Object.Destroy(gameObject);
+		Destroy(gameObject);
 	}
 
 	public virtual void Main()

@@ -30,7 +30,7 @@ public class Dual_Stick_Controller_Final : MonoBehaviour
 
     public static float output_fire_angle;      // angle the gun will be rotated around z
 
-    private int pasue_button_touch_ID = -1;
+    private int pause_button_touch_ID = -1;
     private float UI_scale = 1.0f;    
 
     // Dual Stick textures [These are controlled by THIS script with renderer.enabled]
@@ -195,8 +195,8 @@ public class Dual_Stick_Controller_Final : MonoBehaviour
     Right_Stick_Button = GameObject.Find("Right_Stick_Button");
     Left_Stick_Button = GameObject.Find("Left_Stick_Button");
 
-    GameObject Lives_refx = GameObject.Find("Player_Lives");
-    Lives = (GUITexture)Lives_refx.GetComponent(typeof(GUITexture));
+    GameObject livesRef = GameObject.Find("Player_Lives");
+    Lives = (GUITexture)livesRef.GetComponent(typeof(GUITexture));
 
     SetPlayerLives();
        
@@ -335,11 +335,11 @@ public class Dual_Stick_Controller_Final : MonoBehaviour
 	ArrayList tracker_kill = new ArrayList();
 	// Trackers that Clean left unset were not refreshed by any touch this frame, so their finger
 	// has lifted.
-	foreach(Touchtracker3 stracker2 in tracker3s)
+	foreach(Touchtracker3 tracker3 in tracker3s)
 	{
-		if(!stracker2.isDirty)
+		if(!tracker3.isDirty)
 		{
-			tracker_kill.Add(stracker2);
+			tracker_kill.Add(tracker3);
 		}
 	}
 	
@@ -617,8 +617,8 @@ public void ToggleBulletTime()
     
     public void SetPlayerLives()
     {
-        int x = GameEngine.lives; 
-        switch (x)
+        int lives = GameEngine.lives; 
+        switch (lives)
             {
             case 0: Lives.texture = lives_0; break;
             case 1: Lives.texture = lives_1; break;
