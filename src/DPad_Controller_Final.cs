@@ -1,8 +1,5 @@
 using System;
-using UnityScript.Lang;
 using System.Collections;
-using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -32,11 +29,11 @@ public class DPad_Controller_Final : MonoBehaviour
     /// A touch ID of -1 means no finger owns this control. Each button holds at most one finger at
     /// a time.
     /// </summary>
-    private int thrust_button_touch_ID = (int)-1;
+    private int thrust_button_touch_ID = -1;
 
-    private int fire_button_touch_ID = (int)-1;
+    private int fire_button_touch_ID = -1;
 
-    private int pasue_button_touch_ID = (int)-1;
+    private int pause_button_touch_ID = -1;
 
     private GameObject DPadMarker;
 
@@ -52,7 +49,7 @@ public class DPad_Controller_Final : MonoBehaviour
 
     private Vector2 left_stick_center;
 
-    private int left_stick_touch_ID = (int)-1;
+    private int left_stick_touch_ID = -1;
 
     private Vector2 right_stick_center;
 
@@ -120,9 +117,9 @@ public class DPad_Controller_Final : MonoBehaviour
 
     private GUIText msg;
 
-    public float updateInterval = (float)0.5;
+    public float updateInterval = 0.5f;
 
-    private int fps_state = (int)1;
+    private int fps_state = 1;
 
     private float accum;
 
@@ -142,7 +139,7 @@ public class DPad_Controller_Final : MonoBehaviour
 
     private GameObject newMenu;
 
-    private float kEraseAccelerationThreshold = (float)1.5;
+    private float kEraseAccelerationThreshold = 1.5f;
 
     private Vector3 shake_accel = Vector3.zero;
 
@@ -188,82 +185,64 @@ public class DPad_Controller_Final : MonoBehaviour
         // whatever is already set.
         if (!DPad_Controller_Final.output)
         {
-            DPad_Controller_Final.output = (DPad_Controller_Final)DPad_Controller_Final.FindObjectOfType(typeof(DPad_Controller_Final));
+            DPad_Controller_Final.output = (DPad_Controller_Final)FindObjectOfType(typeof(DPad_Controller_Final));
         }
         Input.multiTouchEnabled = true;
-        return;
     }
 
     public void OnApplicationQuit()
     {
         // Clears the static reference so it does not keep pointing at a destroyed object after the
         // application quits.
-        DPad_Controller_Final.output = (DPad_Controller_Final)null;
-        return;
+        DPad_Controller_Final.output = null;
     }
 
     public void Start()
     {
-        DPad_Controller_Final.output_accel_rate = (float)0.125;
+        DPad_Controller_Final.output_accel_rate = 0.125f;
         GameObject thrust_Button = GameObject.Find("Thrust_Button");
-        object obj = thrust_Button.GetComponent(typeof(GUITexture));
-        this.Thrust_Button = (GUITexture)obj;
+        this.Thrust_Button = (GUITexture)thrust_Button.GetComponent(typeof(GUITexture));
         // Areas are in screen pixels with the origin at the bottom left, as touch positions are.
         // Together the rects cover a 480x320 layout: the pause strip is the top 30 rows, and the
         // stick is the bottom-left 164x164 square.
-        Rect area = new Rect((float)320, (float)70, (float)160, (float)220);
-        this.thrust_button_area = area;
+        this.thrust_button_area = new Rect(320, 70, 160, 220);
         GameObject fire_Button = GameObject.Find("Fire_Button");
-        object obj6 = fire_Button.GetComponent(typeof(GUITexture));
-        this.Fire_Button = (GUITexture)obj6;
-        Rect rect = new Rect((float)355, (float)0, (float)125, (float)70);
-        this.fire_button_area = rect;
-        Rect rect2 = new Rect((float)0, (float)290, (float)480, (float)30);
-        this.pause_button_area = rect2;
-        Rect rect3 = new Rect((float)0, (float)0, (float)164, (float)164);
-        this.left_stick_area = rect3;
+        this.Fire_Button = (GUITexture)fire_Button.GetComponent(typeof(GUITexture));
+        this.fire_button_area = new Rect(355, 0, 125, 70);
+        this.pause_button_area = new Rect(0, 290, 480, 30);
+        this.left_stick_area = new Rect(0, 0, 164, 164);
         // This is the centre of left_stick_area. Stick angles and quadrants are measured from this
         // point.
-        Vector2 vector = new Vector2((float)82, (float)82);
-        this.left_stick_center = vector;
+        this.left_stick_center = new Vector2(82, 82);
         GameObject left_Stick_Button = GameObject.Find("Left_Stick_Button");
-        object obj10 = left_Stick_Button.GetComponent(typeof(GUITexture));
-        this.Left_Stick_Button = (GUITexture)obj10;
+        this.Left_Stick_Button = (GUITexture)left_Stick_Button.GetComponent(typeof(GUITexture));
         GameObject player_Lives = GameObject.Find("Player_Lives");
-        object obj14 = player_Lives.GetComponent(typeof(GUITexture));
-        this.Lives = (GUITexture)obj14;
+        this.Lives = (GUITexture)player_Lives.GetComponent(typeof(GUITexture));
         this.SetPlayerLives();
-        GameObject gameObject = GameObject.Find("score");
-        object obj18 = gameObject.GetComponent(typeof(GUIText));
-        this.score = (GUIText)obj18;
-        GameObject gameObject2 = GameObject.Find("highscore");
-        object obj22 = gameObject2.GetComponent(typeof(GUIText));
-        this.highscore = (GUIText)obj22;
-        GameObject gameObject3 = GameObject.Find("bullet_time");
-        object obj26 = gameObject3.GetComponent(typeof(GUIText));
-        this.bullet_time = (GUIText)obj26;
-        GameObject gameObject4 = GameObject.Find("countdown");
-        object obj30 = gameObject4.GetComponent(typeof(GUIText));
-        this.countdown = (GUIText)obj30;
-        GameObject gameObject5 = GameObject.Find("fps");
-        object obj34 = gameObject5.GetComponent(typeof(GUIText));
-        this.fps = (GUIText)obj34;
+        GameObject score_label = GameObject.Find("score");
+        this.score = (GUIText)score_label.GetComponent(typeof(GUIText));
+        GameObject highscore_label = GameObject.Find("highscore");
+        this.highscore = (GUIText)highscore_label.GetComponent(typeof(GUIText));
+        GameObject bullet_time_label = GameObject.Find("bullet_time");
+        this.bullet_time = (GUIText)bullet_time_label.GetComponent(typeof(GUIText));
+        GameObject countdown_label = GameObject.Find("countdown");
+        this.countdown = (GUIText)countdown_label.GetComponent(typeof(GUIText));
+        GameObject fps_label = GameObject.Find("fps");
+        this.fps = (GUIText)fps_label.GetComponent(typeof(GUIText));
         if (this.fps_state == 1)
         {
             this.fps.text = string.Empty;
         }
         this.timeleft = this.updateInterval;
-        GameObject gameObject6 = GameObject.Find("msg");
-        object obj38 = gameObject6.GetComponent(typeof(GUIText));
-        this.msg = (GUIText)obj38;
+        GameObject msg_label = GameObject.Find("msg");
+        this.msg = (GUIText)msg_label.GetComponent(typeof(GUIText));
         if (GameEngine.msg_state == 0)
         {
             this.msg.text = string.Empty;
         }
         // Double taps are ignored for the first second after Start, so a tap left over from the
         // previous screen cannot pause or restart.
-        this.doubletap_timeout = Time.time + (float)1;
-        return;
+        this.doubletap_timeout = Time.time + 1;
     }
 
     public void Update()
@@ -283,12 +262,9 @@ public class DPad_Controller_Final : MonoBehaviour
         if (GameEngine.bullet_time_remaining >= 0 && GameEngine.player_ship_alive == 1)
         {
             this.shake_accel = Input.acceleration;
-            float y = this.shake_accel.y;
-            float a = this.shake_accel.z;
-            float sx = this.shake_accel.x;
-            this.sx = sx;
-            this.sy = y;
-            this.sz = a;
+            this.sx = this.shake_accel.x;
+            this.sy = this.shake_accel.y;
+            this.sz = this.shake_accel.z;
             this.shake_intensity = Mathf.Sqrt(this.sx * this.sx + this.sy * this.sy + this.sz * this.sz);
             // A device at rest reads about 1 g, so only a shake of 1.5 g or more counts. The
             // half-second delay stops one shake from toggling the shield on and off across several
@@ -303,110 +279,89 @@ public class DPad_Controller_Final : MonoBehaviour
         // pause, and only inside the pause strip.
         if (this.doubletap_enabled == 1 && GameEngine.game_over == 1)
         {
-            int num = (int)0;
-            while (num < Input.touchCount)
+            for (int i = 0; i < Input.touchCount; i++)
             {
-                Touch touch = Input.GetTouch(num);
+                Touch touch = Input.GetTouch(i);
                 if (touch.tapCount == 2)
                 {
                     GameEngine.instance.NewGame();
                     this.SetPlayerLives();
                 }
-                num++;
             }
         }
         else if (this.doubletap_enabled == 1)
         {
-            int num2 = (int)0;
-            while (num2 < Input.touchCount)
+            for (int i = 0; i < Input.touchCount; i++)
             {
-                Touch touch2 = Input.GetTouch(num2);
-                if (!this.pause_button_down && touch2.tapCount == 2)
+                Touch touch = Input.GetTouch(i);
+                if (!this.pause_button_down && touch.tapCount == 2)
                 {
                     // CheckPauseButton is a coroutine, so the pause takes effect a little after
                     // the tap rather than within this frame.
-                    this.StartCoroutine_Auto(this.CheckPauseButton(touch2));
+                    this.StartCoroutine_Auto(this.CheckPauseButton(touch));
                 }
-                num2++;
             }
         }
         // Every tracker is cleaned before this frame's touches are applied. Any tracker that is
         // still not dirty after the touch loop is treated as a lifted finger.
-        IEnumerator tracker2Enumerator = UnityRuntimeServices.GetEnumerator(this.tracker2s);
-        while (tracker2Enumerator.MoveNext())
+        foreach (Touchtracker2 tracker2 in this.tracker2s)
         {
-            Touchtracker2 tracker2 = (Touchtracker2)RuntimeServices.Coerce(tracker2Enumerator.Current, typeof(Touchtracker2));
             tracker2.Clean();
-            UnityRuntimeServices.Update(tracker2Enumerator, tracker2);
         }
-        Touch[] touches = Input.touches;
-        int num3 = (int)0;
-        int num4 = touches.Length;
-        while (num3 < num4)
+        foreach (Touch touch in Input.touches)
         {
-            Touch touch3 = touches[num3];
             // EndTracking stores null instead of removing the key, so a null lookup means this
             // finger has no live tracker.
-            object obj = this.tracker2Lookup[touch3.fingerId];
-            Touchtracker2 rss = (Touchtracker2)RuntimeServices.Coerce(obj, typeof(Touchtracker2));
-            if (rss != null)
+            Touchtracker2 tracker = (Touchtracker2)this.tracker2Lookup[touch.fingerId];
+            if (tracker != null)
             {
-                rss.Update(touch3);
-                if (this.left_stick_down && this.left_stick_touch_ID == rss.fingerId)
+                tracker.Update(touch);
+                if (this.left_stick_down && this.left_stick_touch_ID == tracker.fingerId)
                 {
-                    this.UpdateAnalogStick(touch3);
+                    this.UpdateAnalogStick(touch);
                 }
-                if (this.thrust_button_down && this.thrust_button_touch_ID == rss.fingerId)
+                if (this.thrust_button_down && this.thrust_button_touch_ID == tracker.fingerId)
                 {
-                    this.ThrustDown(touch3);
+                    this.ThrustDown(touch);
                 }
-                if (this.fire_button_down && this.fire_button_touch_ID == rss.fingerId)
+                if (this.fire_button_down && this.fire_button_touch_ID == tracker.fingerId)
                 {
-                    this.FireButtonDown(touch3);
+                    this.FireButtonDown(touch);
                 }
             }
             else
             {
                 // Buttons and the stick are only claimed on the first frame a finger is seen. A
                 // finger that slides onto a button later does not press it.
-                rss = this.BeginTracking(touch3);
+                tracker = this.BeginTracking(touch);
                 if (!this.left_stick_down)
                 {
-                    this.CheckAnalogStick(touch3);
+                    this.CheckAnalogStick(touch);
                 }
                 if (!this.thrust_button_down)
                 {
-                    this.CheckThrust(touch3);
+                    this.CheckThrust(touch);
                 }
                 if (!this.fire_button_down)
                 {
-                    this.CheckFireButton(touch3);
+                    this.CheckFireButton(touch);
                 }
             }
-            num3++;
         }
         // Finished trackers are gathered into a separate list first. EndTracking removes from
         // tracker2s, which cannot change while it is being enumerated.
-        ArrayList arrayList = new ArrayList();
-        IEnumerator tracker2Enumerator2 = UnityRuntimeServices.GetEnumerator(this.tracker2s);
-        while (tracker2Enumerator2.MoveNext())
+        ArrayList stale = new ArrayList();
+        foreach (Touchtracker2 tracker2 in this.tracker2s)
         {
-            Touchtracker2 tracker3 = (Touchtracker2)RuntimeServices.Coerce(tracker2Enumerator2.Current, typeof(Touchtracker2));
-            if (!tracker3.isDirty)
+            if (!tracker2.isDirty)
             {
-                arrayList.Add(tracker3);
-                UnityRuntimeServices.Update(tracker2Enumerator2, tracker3);
+                stale.Add(tracker2);
             }
         }
-        IEnumerator touch_trackerEnumerator = UnityRuntimeServices.GetEnumerator(arrayList);
-        while (touch_trackerEnumerator.MoveNext())
+        foreach (Touchtracker2 touch_tracker in stale)
         {
-            Touchtracker2 touch_tracker = (Touchtracker2)RuntimeServices.Coerce(touch_trackerEnumerator.Current, typeof(Touchtracker2));
             this.EndTracking(touch_tracker);
-            UnityRuntimeServices.Update(touch_trackerEnumerator, touch_tracker);
-            int fingerId = touch_tracker.fingerId;
-            Debug.Log("ENDED " + fingerId);
-            UnityRuntimeServices.Update(touch_trackerEnumerator, touch_tracker);
+            Debug.Log("ENDED " + touch_tracker.fingerId);
             // Releasing a finger frees only the controls that this finger owns. Other fingers keep
             // their buttons.
             if (this.left_stick_down && this.left_stick_touch_ID == touch_tracker.fingerId)
@@ -456,130 +411,99 @@ public class DPad_Controller_Final : MonoBehaviour
         {
             this.timeleft -= Time.deltaTime;
             this.accum += Time.timeScale / Time.deltaTime;
-            this.frames += (float)1;
+            this.frames += 1;
             if (this.timeleft <= 0)
             {
-                float num5 = this.accum / this.frames;
-                this.fps.text = string.Empty + num5.ToString("f2");
+                this.fps.text = string.Empty + (this.accum / this.frames).ToString("f2");
                 this.timeleft = this.updateInterval;
-                this.accum = (float)0;
-                this.frames = (float)0;
+                this.accum = 0;
+                this.frames = 0;
             }
         }
-        return;
     }
 
     public void CheckAnalogStick(Touch touch)
     {
         if (!this.left_stick_down && GameEngine.player_ship_spawned == 1)
         {
-            Vector2 position = touch.position;
             // Only a touch that starts inside the stick area takes the stick. Its finger ID is
             // then used to follow that finger.
-            this.left_stick_down = this.CheckTriggerArea(position, this.left_stick_area);
-            if (this.left_stick_down != false)
+            this.left_stick_down = this.CheckTriggerArea(touch.position, this.left_stick_area);
+            if (this.left_stick_down)
             {
                 Debug.Log("ANALOG STICK PRESSED");
-                int fingerId = touch.fingerId;
-                this.left_stick_touch_ID = fingerId;
-                int fingerId2 = touch.fingerId;
-                this.left_stick_touch_ID = fingerId2;
+                this.left_stick_touch_ID = touch.fingerId;
             }
         }
-        return;
     }
 
     public void UpdateAnalogStick(Touch touch)
     {
-        Vector2 left_stick_center = this.left_stick_center;
-        float y = left_stick_center.y;
-        float x = left_stick_center.x;
-        Vector2 vector = new Vector2(x, y);
-        this.center_point = vector;
-        Vector2 position = touch.position;
-        Vector2 center_point = this.center_point;
-        this.coord = position - center_point;
-        float x3 = touch.position.x;
-        float x2 = this.left_stick_center.x;
-        this.x_dist = x3 - x2;
-        float y3 = touch.position.y;
-        float y2 = this.left_stick_center.y;
-        this.y_dist = y3 - y2;
+        this.center_point = new Vector2(this.left_stick_center.x, this.left_stick_center.y);
+        this.coord = touch.position - this.center_point;
+        this.x_dist = touch.position.x - this.left_stick_center.x;
+        this.y_dist = touch.position.y - this.left_stick_center.y;
         // Atan2 is given (x, y), so the angle is measured from straight up and grows clockwise.
         // For example, a touch at (164, 82) gives coord (82, 0), which is 90 degrees. After
         // negation, output_rotation_angle is -90.
         this.angle = Mathf.Atan2(this.coord.x, this.coord.y) * 57.29578f;
-        DPad_Controller_Final.output_rotation_angle = this.ClampAngle(this.angle * -1, (float)-360, (float)360);
+        DPad_Controller_Final.output_rotation_angle = this.ClampAngle(this.angle * -1, this.min_x, this.max_x);
         // Quadrant textures: 1 is up-left, 2 is up-right, 3 is down-right, 4 is down-left. A touch
         // lying exactly on an axis, with a distance of zero, falls through to 2.
         if (this.x_dist < 0 && this.y_dist < 0)
         {
             this.Left_Stick_Button.texture = this.left_stick_button_on_4;
-            this.left_stick_highlight = (int)4;
+            this.left_stick_highlight = 4;
         }
         else if (this.x_dist > 0 && this.y_dist < 0)
         {
             this.Left_Stick_Button.texture = this.left_stick_button_on_3;
-            this.left_stick_highlight = (int)3;
+            this.left_stick_highlight = 3;
         }
         else if (this.x_dist < 0 && this.y_dist > 0)
         {
             this.Left_Stick_Button.texture = this.left_stick_button_on_1;
-            this.left_stick_highlight = (int)1;
+            this.left_stick_highlight = 1;
         }
         else
         {
             this.Left_Stick_Button.texture = this.left_stick_button_on_2;
-            this.left_stick_highlight = (int)2;
+            this.left_stick_highlight = 2;
         }
-        return;
     }
 
     public void AnalogStickUp()
     {
         Debug.Log("ANALOG STICK RESET");
         this.left_stick_down = false;
-        this.left_stick_touch_ID = (int)-1;
+        this.left_stick_touch_ID = -1;
         this.Left_Stick_Button.texture = this.left_stick_button_off;
-        this.left_stick_highlight = (int)0;
-        return;
+        this.left_stick_highlight = 0;
     }
 
     public void CheckThrust(Touch touch)
     {
         if (!this.thrust_button_down && GameEngine.player_ship_spawned == 1)
         {
-            Vector2 position = touch.position;
-            this.thrust_button_down = this.CheckTriggerArea(position, this.thrust_button_area);
-            if (this.thrust_button_down != false)
+            this.thrust_button_down = this.CheckTriggerArea(touch.position, this.thrust_button_area);
+            if (this.thrust_button_down)
             {
-                int fingerId = touch.fingerId;
-                this.thrust_button_touch_ID = fingerId;
-                Vector2 position2 = touch.position;
-                float x = position2.x;
-                Vector2 position3 = touch.position;
-                float y = position3.y;
-                Vector2 vector = new Vector2(x, y);
+                this.thrust_button_touch_ID = touch.fingerId;
                 // The press point is stored so that later movement of the thrust finger is
                 // measured from where it first landed.
-                this.right_stick_center = vector;
+                this.right_stick_center = new Vector2(touch.position.x, touch.position.y);
             }
         }
-        return;
     }
 
     public void ThrustDown(Touch touch)
     {
         this.Thrust_Button.texture = this.thrust_button_on;
-        Vector2 position = touch.position;
-        float y2 = position.y;
-        Vector2 right_stick_center = this.right_stick_center;
-        float y = right_stick_center.y;
-        float y3 = y2 - y;
+        float y_offset = touch.position.y - this.right_stick_center.y;
         // Dragging 25 pixels or more below the press point drops the output by a whole 1 at once,
         // so it reaches -1 at the clamp. Otherwise it rises by output_accel_rate each frame. At
         // 0.125 it goes from 0 to full 1 in 8 frames.
-        if (y3 <= -25)
+        if (y_offset <= -25)
         {
             DPad_Controller_Final.output_accel--;
             DPad_Controller_Final.output_accel = Mathf.Clamp(DPad_Controller_Final.output_accel, -1f, 1f);
@@ -589,49 +513,42 @@ public class DPad_Controller_Final : MonoBehaviour
             DPad_Controller_Final.output_accel += DPad_Controller_Final.output_accel_rate;
             DPad_Controller_Final.output_accel = Mathf.Clamp(DPad_Controller_Final.output_accel, -1f, 1f);
         }
-        return;
     }
 
     public void ThrustUp()
     {
         this.thrust_button_down = false;
-        this.thrust_button_touch_ID = (int)-1;
+        this.thrust_button_touch_ID = -1;
         // Thrust does not decay when released. It snaps straight back to zero.
-        DPad_Controller_Final.output_accel = (int)0;
+        DPad_Controller_Final.output_accel = 0;
         this.Thrust_Button.texture = this.thrust_button_off;
-        return;
     }
 
     public void CheckFireButton(Touch touch)
     {
         if (!this.fire_button_down && GameEngine.player_ship_spawned == 1)
         {
-            Vector2 position = touch.position;
-            this.fire_button_down = this.CheckTriggerArea(position, this.fire_button_area);
-            if (this.fire_button_down != false)
+            this.fire_button_down = this.CheckTriggerArea(touch.position, this.fire_button_area);
+            if (this.fire_button_down)
             {
-                int fingerId = touch.fingerId;
-                this.fire_button_touch_ID = fingerId;
+                this.fire_button_touch_ID = touch.fingerId;
             }
         }
-        return;
     }
 
     public void FireButtonDown(Touch touch)
     {
         // fire stays 1 for every frame the finger holds the button and drops to 0 only on release.
-        DPad_Controller_Final.fire = (int)1;
+        DPad_Controller_Final.fire = 1;
         this.Fire_Button.texture = this.fire_button_on;
-        return;
     }
 
     public void FireButtonUp()
     {
         this.fire_button_down = false;
-        this.fire_button_touch_ID = (int)-1;
+        this.fire_button_touch_ID = -1;
         this.Fire_Button.texture = this.fire_button_off;
-        DPad_Controller_Final.fire = (int)0;
-        return;
+        DPad_Controller_Final.fire = 0;
     }
 
     public void ToggleBulletTime()
@@ -652,7 +569,6 @@ public class DPad_Controller_Final : MonoBehaviour
                 GameEngine.shield_activated = 0;
             }
         }
-        return;
     }
 
     public IEnumerator CheckPauseButton(Touch touch)
@@ -668,15 +584,15 @@ public class DPad_Controller_Final : MonoBehaviour
                 // This wait runs on scaled time, so it must happen before timeScale is set to
                 // zero.
                 yield return new WaitForSeconds(0.125f);
-                this.newMenu = (GameObject)UnityEngine.Object.Instantiate(this.UI_Pause_Menu, Vector3.zero, Quaternion.identity);
+                this.newMenu = (GameObject)Instantiate(this.UI_Pause_Menu, Vector3.zero, Quaternion.identity);
                 AudioController.instance.PauseMusic();
-                Time.timeScale = (float)0;
+                Time.timeScale = 0;
                 // Mode 1 keeps the shield and bullet time state so play can resume with them, and
                 // only clears slow_motion. After this, the controller destroys its own object and
                 // leaves input to the pause menu.
                 this.Deactivate(1);
                 this.enabled = false;
-                UnityEngine.Object.Destroy(this.gameObject);
+                Destroy(this.gameObject);
             }
             else
             {
@@ -690,8 +606,7 @@ public class DPad_Controller_Final : MonoBehaviour
         // Mode 0 fully ends the shield, bullet time and cloak before the controller is removed.
         this.Deactivate(0);
         this.enabled = false;
-        UnityEngine.Object.Destroy(this.gameObject);
-        return;
+        Destroy(this.gameObject);
     }
 
     public Touchtracker2 BeginTracking(Touch touch)
@@ -706,7 +621,6 @@ public class DPad_Controller_Final : MonoBehaviour
     {
         this.tracker2s.Remove(tracker2);
         this.tracker2Lookup[tracker2.fingerId] = null;
-        return;
     }
 
     public bool CheckTriggerArea(Vector2 touchPosition, Rect trigger)
@@ -721,7 +635,7 @@ public class DPad_Controller_Final : MonoBehaviour
     public void Deactivate(int _mode)
     {
         this.left_stick_down = false;
-        this.left_stick_touch_ID = (int)-1;
+        this.left_stick_touch_ID = -1;
         this.Left_Stick_Button.texture = this.left_stick_button_off;
         this.Fire_Button.texture = this.fire_button_off;
         this.Thrust_Button.texture = this.thrust_button_off;
@@ -737,15 +651,14 @@ public class DPad_Controller_Final : MonoBehaviour
             GameEngine.slow_motion = 0;
         }
         this.thrust_button_down = false;
-        this.thrust_button_touch_ID = (int)-1;
+        this.thrust_button_touch_ID = -1;
         this.fire_button_down = false;
-        this.fire_button_touch_ID = (int)-1;
-        DPad_Controller_Final.output_accel = (int)0;
-        DPad_Controller_Final.output_rotation = (int)0;
-        DPad_Controller_Final.output_rotation_angle = (int)0;
-        DPad_Controller_Final.output_strafe_hz = (int)0;
-        DPad_Controller_Final.fire = (int)0;
-        return;
+        this.fire_button_touch_ID = -1;
+        DPad_Controller_Final.output_accel = 0;
+        DPad_Controller_Final.output_rotation = 0;
+        DPad_Controller_Final.output_rotation_angle = 0;
+        DPad_Controller_Final.output_strafe_hz = 0;
+        DPad_Controller_Final.fire = 0;
     }
 
     /// <summary>
@@ -774,13 +687,11 @@ public class DPad_Controller_Final : MonoBehaviour
         {
             this.Lives.texture = this.lives_4;
         }
-        return;
     }
 
     public void Kill_HUD()
     {
-        UnityEngine.Object.Destroy(this.gameObject);
-        return;
+        Destroy(this.gameObject);
     }
 
     /// <summary>
@@ -789,13 +700,13 @@ public class DPad_Controller_Final : MonoBehaviour
     /// </summary>
     public float ClampAngle(float angle, float min, float max)
     {
-        if (angle < (int)-360)
+        if (angle < -360)
         {
-            angle += (int)360;
+            angle += 360;
         }
-        if (angle > (int)360)
+        if (angle > 360)
         {
-            angle -= (int)360;
+            angle -= 360;
         }
         return Mathf.Clamp(angle, min, max);
     }
