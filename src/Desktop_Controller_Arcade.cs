@@ -87,7 +87,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     /// </summary>
     public virtual void Awake()
     {
-        if (output == null)
+        if ( (output == null))
         {
             // Only the first instance fills the shared handle, and only if nothing has set it yet.
             output = (Desktop_Controller_Arcade) FindObjectOfType(typeof(Desktop_Controller_Arcade));
@@ -137,14 +137,14 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         _achievement_bg.SetActiveRecursively(false);
         GameObject FpsObject = GameObject.Find("fps");
         fps = (GUIText) FpsObject.GetComponent(typeof(GUIText));
-        if (fps_state == 1)
+        if ( (fps_state == 1)) 
         {
             fps.text = string.Empty;
         }
         timeleft = updateInterval;
         GameObject MsgObject = GameObject.Find("msg");
         msg = (GUIText) MsgObject.GetComponent(typeof(GUIText));
-        if (GameEngine.msg_state == 0)
+        if ( (GameEngine.msg_state == 0))
         {
             msg.text = string.Empty;
         }
@@ -156,7 +156,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     {
         // Ends the shield and slow motion as soon as the bullet-time budget reaches zero, even if
         // the player never toggles it off.
-        if (GameEngine.shield_activated == 1 && GameEngine.bullet_time_remaining <= 0)
+        if ( ((GameEngine.shield_activated == 1) && (GameEngine.bullet_time_remaining <= 0)))
         {
             GameEngine.shield_activated = 0;
             GameEngine.instance.ExitBulletTime();
@@ -167,11 +167,11 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         // and 3. This allows fine aiming.
         if (Input.GetButton("Fire1"))
         {
-            if (controller_type == 1)
+            if ( (controller_type == 1))
             {
                 output_rotation = (Input.GetAxisRaw("Horizontal") * 0.0235f);
             }
-            if (controller_type == 3)
+            if ( (controller_type == 3))
             {
                 output_rotation = (Input.GetAxisRaw("Horizontal") * 0.0135f);
             }
@@ -198,12 +198,12 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         }
         // The displayed shield value moves one percent per frame toward the real value and is held
         // within 0 to 100. This makes damage and recharge count visibly instead of jumping.
-        if (Ship_Controller.show_shield_damage == 1 || Ship_Controller.show_shield_recharge == 1)
+        if ( (((Ship_Controller.show_shield_damage == 1) || (Ship_Controller.show_shield_recharge == 1))))
         {
             if (Ship_Controller.shield_start_percent > Ship_Controller.shield_percent)
             {
                 --Ship_Controller.shield_start_percent;
-                if (Ship_Controller.shield_start_percent <= 0)
+                if ( (Ship_Controller.shield_start_percent <= 0))
                 {
                     Ship_Controller.shield_start_percent = 0;
                 }
@@ -211,16 +211,16 @@ public class Desktop_Controller_Arcade : MonoBehaviour
             if (Ship_Controller.shield_start_percent < Ship_Controller.shield_percent)
             {
                 ++Ship_Controller.shield_start_percent;
-                if (Ship_Controller.shield_start_percent == Ship_Controller.shield_percent)
+                if ( (Ship_Controller.shield_start_percent == Ship_Controller.shield_percent))
                 {
                     Ship_Controller.shield_start_percent = Ship_Controller.shield_percent;
                 }
             }
-            if (Ship_Controller.shield_start_percent >= 100)
+            if ( (Ship_Controller.shield_start_percent >= 100))
             {
                 Ship_Controller.shield_start_percent = 100;
             }
-            if (Ship_Controller.shield_start_percent <= 0)
+            if ( (Ship_Controller.shield_start_percent <= 0))
             {
                 Ship_Controller.shield_start_percent = 0;
             }
@@ -244,7 +244,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         score.text = string.Empty + GameEngine.score;
         // Shows the raw shield value and the remaining bullet time with two decimals.
         bullet_time.text = Ship_Controller.shield_percent + " _ " + GameEngine.bullet_time_remaining.ToString("f2");
-        if (GameEngine.data_shield_disabled == 1 && GameEngine.countdown_remaining > 0)
+        if ( ((GameEngine.data_shield_disabled == 1) && (GameEngine.countdown_remaining > 0)))
             countdown.text = GameEngine.countdown_remaining.ToString("f2");
         else
             countdown.text = string.Empty;
@@ -257,7 +257,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         {
             highscore.text = "10000";
         }
-        if (GameEngine.msg_state == 1)
+        if ( (GameEngine.msg_state == 1))
         {
             msg.text = GameEngine.msg;
         }
@@ -265,9 +265,9 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         {
             msg.text = string.Empty;
         }
-        if (GameEngine.display_achievement == 1)
+        if ( (GameEngine.display_achievement == 1))
         {
-            if (!_achievement_bg.active)
+            if ( !(_achievement_bg.active))
             {
                 _achievement_bg.SetActiveRecursively(true);
             }
@@ -278,14 +278,14 @@ public class Desktop_Controller_Arcade : MonoBehaviour
         }
         else
         {
-            if (_achievement_bg.active)
+            if ( _achievement_bg.active)
             {
                 _achievement_bg.SetActiveRecursively(false);
             }
             achievement.text = string.Empty;
             achievement_name.text = string.Empty;
         }
-        if (fps_state == 1)
+        if ( (fps_state == 1))
         {
             timeleft -= Time.deltaTime;
             // Time.timeScale / deltaTime adds up unscaled frames per second. With a time scale of
@@ -296,9 +296,9 @@ public class Desktop_Controller_Arcade : MonoBehaviour
             if (timeleft <= 0)
             {
                 fps.text = string.Empty + (accum / frames).ToString("f2");
-                timeleft = updateInterval;
-                accum = 0;
-                frames = 0;
+                  timeleft = updateInterval;
+                  accum = 0;
+                  frames = 0;
             }
         }
     }
@@ -326,11 +326,11 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     public virtual void ToggleBulletTime()
     {
         // Has no effect unless bullet time has been unlocked for the player.
-        if (GameEngine.player_bullettime_enabled == 1)
+        if ( (GameEngine.player_bullettime_enabled == 1))
         {
             // Turns on only when the shield is off and some budget remains. In every other case
             // the press turns it off.
-            if (GameEngine.shield_activated == 0 && GameEngine.bullet_time_remaining > 0)
+            if ( ((GameEngine.shield_activated == 0) && (GameEngine.bullet_time_remaining > 0)))
             {
                 GameEngine.instance.EnterBulletTime(GameEngine.bullet_time_remaining);
                 GameEngine.instance.ActivateShield();
@@ -358,7 +358,7 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     {
         // Ignores clicks before the ship spawns or once a pause has started, so one click cannot
         // start two pause coroutines.
-        if (pause_button_down == false && GameEngine.player_ship_spawned == 1 && game_paused == 0)
+        if ( ((pause_button_down == false) && (GameEngine.player_ship_spawned == 1) && (game_paused == 0)))
         {
             pause_button_down = CheckTriggerArea(touch, pause_button_area);
             if (pause_button_down && game_paused == 0)
@@ -379,14 +379,14 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     
     public virtual void Deactivate(int _mode)
     {
-        if (GameEngine.shield_activated == 1 && _mode == 0)
+        if ( ((GameEngine.shield_activated == 1) && (_mode == 0)))
         {
             GameEngine.instance.ExitBulletTime();
             GameEngine.instance.DeactivateShield();
             GameEngine.shield_activated = 0;
             GameEngine.ship_cloaked = 0;
         }
-        if (GameEngine.shield_activated == 1 && _mode == 1)
+        if ( ((GameEngine.shield_activated == 1) && (_mode == 1)))
         {
             GameEngine.slow_motion = 0;
         }
@@ -402,25 +402,25 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     public virtual void SetPlayerLives()
     {
         int lives = GameEngine.lives;
-        if (lives == 0)
+        if ( (lives == 0))
         {
             Lives.texture = lives_0;
         }
-        else if (lives == 1)
+        else if ( (lives == 1))
         {
             Lives.texture = lives_1;
         }
-        else if (lives == 2)
+        else if ( (lives == 2))
         {
             Lives.texture = lives_2;
         }
-        else if (lives == 3)
+        else if ( (lives == 3))
         {
             Lives.texture = lives_3;
         }
         // Four or more lives all share the lives_4 texture. A negative count leaves the texture
         // unchanged.
-        if (GameEngine.lives >= 4)
+        if ( (GameEngine.lives >= 4))
         {
             Lives.texture = lives_4;
         }
@@ -437,11 +437,11 @@ public class Desktop_Controller_Arcade : MonoBehaviour
     /// </summary>
     public virtual float ClampAngle(float angle, float min, float max)
     {
-        if (angle < -360)
+        if ( (angle < -360))
         {
             angle += 360;
         }
-        if (angle > 360)
+        if ( (angle > 360))
         {
             angle -= 360;
         }

@@ -168,8 +168,8 @@ public class UI_Menus : MonoBehaviour
         // Panel width is the screen width scaled again by the ratio. At 480 px that is 480 * 0.6 =
         // 288, so each step between panels is 288 + 50 = 338.
         panel_width = screen_w * gui_ratio;
-        panel_x[1] = (float) panel_x[0] + panel_width;
-        panel_x[2] = (float) panel_x[0] + (panel_width * 2);
+        panel_x[1] = ((float) panel_x[0]) + panel_width;
+        panel_x[2] = ((float) panel_x[0]) + (panel_width * 2);
         animating = 0;
         layout_left = 0;
 
@@ -211,10 +211,10 @@ public class UI_Menus : MonoBehaviour
                 // Only panel 0 moves with the finger, by the per-frame delta. Its neighbours are
                 // then chained at panel_width + 50 to its right, so the panels keep a fixed
                 // spacing.
-                panel_x[0] = (float) panel_x[0] + (Input.mousePosition.x - prev_mouse_x);
+                panel_x[0] = ((float) panel_x[0]) + ((Input.mousePosition.x - prev_mouse_x));
 
                 for (int i = 1; i < num_drag_panels; ++i)
-                    panel_x[i] = (float) panel_x[i - 1] + panel_width + 50;
+                    panel_x[i] = ((float) panel_x[i - 1]) + panel_width + 50;
 
                 // Direction comes from the current position against the press point, not from the
                 // last frame's movement. A drag that goes right and then back left of the start
@@ -264,13 +264,13 @@ public class UI_Menus : MonoBehaviour
                 // With t = 20 * deltaTime this is an ease toward the target each frame, for
                 // example t = 0.33 at 60 fps. It never lands exactly, hence the 0.25 px stop
                 // threshold below.
-                panel_x[0] = Mathf.SmoothStep((float) panel_x[0], (float) drag_targets[closest_target_ID], (20 * Time.deltaTime));
-                panel_x[1] = (float) panel_x[0] + panel_width + 50;
-                panel_x[2] = (float) panel_x[1] + panel_width + 50;
+                panel_x[0] = Mathf.SmoothStep(((float) panel_x[0]), ((float) drag_targets[closest_target_ID]), (20 * Time.deltaTime));
+                panel_x[1] = ((float) panel_x[0]) + panel_width + 50;
+                panel_x[2] = ((float) panel_x[1]) + panel_width + 50;
 
                 // current_panel_ID only changes once the snap has settled. Until then the page
                 // dots show "off" and Confirm is disabled.
-                if (Mathf.Abs((float) panel_x[0] - (float) drag_targets[closest_target_ID]) < 0.25f) {
+                if ((Mathf.Abs(((float) panel_x[0]) - ((float) drag_targets[closest_target_ID])) < 0.25f)) {
                     current_panel_ID = closest_target_ID;
                     animating = 0;
                 }
@@ -299,7 +299,7 @@ public class UI_Menus : MonoBehaviour
         // call changes HUD_state.
         if (HUD_state == "online_splash") {
             panels_active = 0;
-            PlayerPrefs.SetInt("mode_selected", 0);
+            PlayerPrefs.SetInt(("mode_selected"), 0);
             Player_Profile.online_enabled = 0;
             Player_Profile.instance.CheckPlayerProfile();
         }
@@ -320,66 +320,66 @@ public class UI_Menus : MonoBehaviour
             }
 
             GUI.Label(new Rect(0, -3, 1024, 1024), black_bg);
-            GUI.Label(new Rect((float) panel_x[0], 0, 1024, 1024), panel_bg);
-            GUI.Label(new Rect((float) panel_x[0] + 50, headline_height - 145, 256, 256), skill_icon_1);
-            GUI.Label(new Rect((float) panel_x[0], headline_height, (350 * gui_ratio), 78), "/easy", "Headline_1");
-            GUI.Label(new Rect((float) panel_x[0], headline_height + 78, (200 * gui_ratio), 30), "difficulty_01", "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[0]), 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect(((float) panel_x[0]) + 50, headline_height - 145, 256, 256), skill_icon_1);
+            GUI.Label(new Rect(((float) panel_x[0]), headline_height, (350 * gui_ratio), 78), "/easy", "Headline_1");
+            GUI.Label(new Rect(((float) panel_x[0]), headline_height + 78, (200 * gui_ratio), 30), "difficulty_01", "Subhead_1");
 
-            GUI.Label(new Rect((float) panel_x[1], 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect(((float) panel_x[1]), 0, 1024, 1024), panel_bg);
 
             if (Player_Profile.player_max_skill >= 2)
-                GUI.Label(new Rect((float) panel_x[1], headline_height + 78, (256 * gui_ratio), 30), "difficulty_02", "Subhead_1");
+                GUI.Label(new Rect(((float) panel_x[1]), headline_height + 78, (256 * gui_ratio), 30), "difficulty_02", "Subhead_1");
             else
-                GUI.Label(new Rect((float) panel_x[1], headline_height + 78, (550 * gui_ratio), 30), "destroy all 8 Arenas on easy to unlock", "Subhead_1");
+                GUI.Label(new Rect(((float) panel_x[1]), headline_height + 78, (550 * gui_ratio), 30), "destroy all 8 Arenas on easy to unlock", "Subhead_1");
 
-            GUI.Label(new Rect(((float) panel_x[1] + 50), headline_height - 145, 256, 256), skill_icon_2);
-            GUI.Label(new Rect((float) panel_x[1], headline_height, (512 * gui_ratio), 78), "/hard.core", "Headline_1");
+            GUI.Label(new Rect((((float) panel_x[1]) + 50), headline_height - 145, 256, 256), skill_icon_2);
+            GUI.Label(new Rect(((float) panel_x[1]), headline_height, (512 * gui_ratio), 78), "/hard.core", "Headline_1");
 
-            GUI.Label(new Rect((float) panel_x[2], 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect(((float) panel_x[2]), 0, 1024, 1024), panel_bg);
             if (Player_Profile.player_max_skill >= 3)
-                GUI.Label(new Rect((float) panel_x[2], headline_height + 78, (256 * gui_ratio), 30), "difficulty_03", "Subhead_1");
+                GUI.Label(new Rect(((float) panel_x[2]), headline_height + 78, (256 * gui_ratio), 30), "difficulty_03", "Subhead_1");
             else
-                GUI.Label(new Rect((float) panel_x[2], headline_height + 78, (550 * gui_ratio), 30), "destroy all 8 Arenas on hard.core to unlock", "Subhead_1");
+                GUI.Label(new Rect(((float) panel_x[2]), headline_height + 78, (550 * gui_ratio), 30), "destroy all 8 Arenas on hard.core to unlock", "Subhead_1");
 
-            GUI.Label(new Rect(((float) panel_x[2] + 50), headline_height - 145, 256, 256), skill_icon_3);
-            GUI.Label(new Rect((float) panel_x[2], headline_height, (320 * gui_ratio), 78), "/l33t", "Headline_1");
+            GUI.Label(new Rect((((float) panel_x[2]) + 50), headline_height - 145, 256, 256), skill_icon_3);
+            GUI.Label(new Rect(((float) panel_x[2]), headline_height, (320 * gui_ratio), 78), "/l33t", "Headline_1");
             // The indicator shows a 1-based panel number.
-            GUI.Label(new Rect(((screen_w * 0.55f) - 210), (headline_height - 32), 100, 16), ("[ DRAG ] // " + (current_panel_ID + 1)), "Techno_1");
+            GUI.Label(new Rect((((screen_w * 0.55f)) - 210), (headline_height - 32), 100, 16), ("[ DRAG ] // " + ((current_panel_ID + 1))), "Techno_1");
 
             // Each dot is a button only while it is not the settled current panel. Tapping it
             // calls SwitchPanel and animates directly to that panel, skipping the one-step rule
             // used for swipes.
-            if (current_panel_ID == 0 && animating == 0) {
-                GUI.Label(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 0 && animating == 0)) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(0);
                 }
 
             }
 
-            if (current_panel_ID == 1 && animating == 0) {
-                GUI.Label(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 1 && animating == 0)) {
+                GUI.Label(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(1);
                 }
 
             }
 
-            if (current_panel_ID == 2 && animating == 0) {
-                GUI.Label(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 2 && animating == 0)) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(2);
                 }
 
             }
 
-            if (GUI.Button(new Rect(((screen_w - 50) - 256), (screen_h - 100), 128, 64), "", "Button_Cancel")) {
+            if (GUI.Button(new Rect((((screen_w - 50) - 256)), (screen_h - 100), 128, 64), "", "Button_Cancel")) {
                 UI_AudioController.instance.PrimaryButtonSFX();
                 UI_AudioController.instance.MotionSFX();
                 CloseMenu();
@@ -388,14 +388,14 @@ public class UI_Menus : MonoBehaviour
             if (animating == 0) {
                 // Panel 0 (easy) is always selectable. Panel 1 needs player_max_skill >= 2 and
                 // panel 2 needs >= 3, matching the unlock text drawn on those panels.
-                if (((current_panel_ID == 0) || (current_panel_ID == 1 && Player_Profile.player_max_skill >= 2)) || (current_panel_ID == 2 && Player_Profile.player_max_skill >= 3)) {
-                    if (GUI.Button(new Rect(((screen_w - 50) - 128), (screen_h - 100), 128, 64), "", "Button_Confirm")) {
+                if ((((current_panel_ID == 0) || (current_panel_ID == 1 && Player_Profile.player_max_skill >= 2)) || (current_panel_ID == 2 && Player_Profile.player_max_skill >= 3))) {
+                    if (GUI.Button(new Rect((((screen_w - 50) - 128)), (screen_h - 100), 128, 64), "", "Button_Confirm")) {
                         UI_AudioController.instance.PrimaryButtonSFX();
                         // Skill is stored 1-based (1 to 3) from the 0-based panel index, both in
                         // the profile and in PlayerPrefs.
                         Player_Profile.player_skill = current_panel_ID + 1;
-                        PlayerPrefs.SetInt("player_skill", current_panel_ID + 1);
-                        Debug.Log("SKILLZ :" + PlayerPrefs.GetInt("player_skill"));
+                        PlayerPrefs.SetInt(("player_skill"), (current_panel_ID + 1));
+                        Debug.Log(("SKILLZ :" + PlayerPrefs.GetInt("player_skill")));
                         current_panel_ID = 0;
                         closest_target_ID = 0;
                         dragging = 0;
@@ -405,13 +405,13 @@ public class UI_Menus : MonoBehaviour
                         HUD_state = "controller_select_delay";
                     }
                 } else {
-                    if (GUI.Button(new Rect(((screen_w - 50) - 128), (screen_h - 100), 128, 64), "", "Button_Confirm_Disabled")) {
+                    if (GUI.Button(new Rect((((screen_w - 50) - 128)), (screen_h - 100), 128, 64), "", "Button_Confirm_Disabled")) {
                     }
 
                 }
 
             } else {
-                if (GUI.Button(new Rect(((screen_w - 50) - 128), (screen_h - 100), 128, 64), "", "Button_Confirm_Disabled")) {
+                if (GUI.Button(new Rect((((screen_w - 50) - 128)), (screen_h - 100), 128, 64), "", "Button_Confirm_Disabled")) {
                 }
 
             }
@@ -449,64 +449,64 @@ public class UI_Menus : MonoBehaviour
             }
 
             GUI.Label(new Rect(0, -3, 1024, 1024), black_bg);
-            GUI.Label(new Rect((float) panel_x[0], 0, 1024, 1024), panel_bg);
-            GUI.Label(new Rect((float) panel_x[0] + 50, headline_height - 145, 256, 256), controller_icon_1);
-            GUI.Label(new Rect((float) panel_x[0], headline_height, (550 * gui_ratio), 78), "/retro_arcade", "Headline_1");
-            GUI.Label(new Rect((float) panel_x[0], headline_height + 78, (600 * gui_ratio), 30), "great for advance strafing and high speed attacks", "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[0]), 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect(((float) panel_x[0]) + 50, headline_height - 145, 256, 256), controller_icon_1);
+            GUI.Label(new Rect(((float) panel_x[0]), headline_height, (550 * gui_ratio), 78), "/retro_arcade", "Headline_1");
+            GUI.Label(new Rect(((float) panel_x[0]), headline_height + 78, (600 * gui_ratio), 30), "great for advance strafing and high speed attacks", "Subhead_1");
 
-            GUI.Label(new Rect((float) panel_x[1], 0, 1024, 1024), panel_bg);
-            GUI.Label(new Rect(((float) panel_x[1] + 50), headline_height - 145, 256, 256), controller_icon_2);
-            GUI.Label(new Rect((float) panel_x[1], headline_height, (350 * gui_ratio), 78), "/dual_stick", "Headline_1");
-            GUI.Label(new Rect((float) panel_x[1], headline_height + 78, (600 * gui_ratio), 30), "highly manueverable - can shoot in any direction", "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[1]), 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect((((float) panel_x[1]) + 50), headline_height - 145, 256, 256), controller_icon_2);
+            GUI.Label(new Rect(((float) panel_x[1]), headline_height, (350 * gui_ratio), 78), "/dual_stick", "Headline_1");
+            GUI.Label(new Rect(((float) panel_x[1]), headline_height + 78, (600 * gui_ratio), 30), "highly manueverable - can shoot in any direction", "Subhead_1");
 
-            GUI.Label(new Rect((float) panel_x[2], 0, 1024, 1024), panel_bg);
-            GUI.Label(new Rect(((float) panel_x[2] + 50), headline_height - 145, 256, 256), controller_icon_3);
-            GUI.Label(new Rect((float) panel_x[2], headline_height, (550 * gui_ratio), 78), "/arcade.expert", "Headline_1");
-            GUI.Label(new Rect((float) panel_x[2], headline_height + 78, (600 * gui_ratio), 30), "high speed/rotation version of the retro arcade controller", "Subhead_1");
-            GUI.Label(new Rect(((screen_w * 0.55f) - 210), (headline_height - 32), 100, 16), ("[ DRAG ] // " + (current_panel_ID + 1)), "Techno_1");
+            GUI.Label(new Rect(((float) panel_x[2]), 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect((((float) panel_x[2]) + 50), headline_height - 145, 256, 256), controller_icon_3);
+            GUI.Label(new Rect(((float) panel_x[2]), headline_height, (550 * gui_ratio), 78), "/arcade.expert", "Headline_1");
+            GUI.Label(new Rect(((float) panel_x[2]), headline_height + 78, (600 * gui_ratio), 30), "high speed/rotation version of the retro arcade controller", "Subhead_1");
+            GUI.Label(new Rect((((screen_w * 0.55f)) - 210), (headline_height - 32), 100, 16), ("[ DRAG ] // " + ((current_panel_ID + 1))), "Techno_1");
 
-            if (current_panel_ID == 0 && animating == 0) {
-                GUI.Label(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 0 && animating == 0)) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(0);
                 }
 
             }
 
-            if (current_panel_ID == 1 && animating == 0) {
-                GUI.Label(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 1 && animating == 0)) {
+                GUI.Label(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(1);
                 }
 
             }
 
-            if (current_panel_ID == 2 && animating == 0) {
-                GUI.Label(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 2 && animating == 0)) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(2);
                 }
 
             }
 
-            if (GUI.Button(new Rect(((screen_w - 50) - 256), (screen_h - 100), 128, 64), "", "Button_Cancel")) {
+            if (GUI.Button(new Rect((((screen_w - 50) - 256)), (screen_h - 100), 128, 64), "", "Button_Cancel")) {
                 UI_AudioController.instance.PrimaryButtonSFX();
                 UI_AudioController.instance.MotionSFX();
                 CloseMenu();
             }
 
             if (animating == 0) {
-                if (GUI.Button(new Rect(((screen_w - 50) - 128), (screen_h - 100), 128, 64), "", "Button_Confirm")) {
+                if (GUI.Button(new Rect((((screen_w - 50) - 128)), (screen_h - 100), 128, 64), "", "Button_Confirm")) {
                     UI_AudioController.instance.PrimaryButtonSFX();
                     // controller_mode is stored 1-based: 1 is retro_arcade, 2 is dual_stick, 3 is
                     // arcade.expert. The controller_map state reads these values.
-                    PlayerPrefs.SetInt("controller_mode", current_panel_ID + 1);
+                    PlayerPrefs.SetInt(("controller_mode"), (current_panel_ID + 1));
                     // num_drag_panels of 0 means the Update release logic clamps to 0..-1. This is
                     // harmless here because panels_active is 0 in the next state.
                     num_drag_panels = 0;
@@ -520,7 +520,7 @@ public class UI_Menus : MonoBehaviour
                 }
 
             } else {
-                if (GUI.Button(new Rect(((screen_w - 50) - 128), (screen_h - 100), 128, 64), "", "Button_Confirm_Disabled")) {
+                if (GUI.Button(new Rect((((screen_w - 50) - 128)), (screen_h - 100), 128, 64), "", "Button_Confirm_Disabled")) {
                 }
 
             }
@@ -534,7 +534,7 @@ public class UI_Menus : MonoBehaviour
             GUI.Label(new Rect(0, -3, 1024, 1024), black_bg);
             // Modes 1 and 3 share one map image, and mode 2 has its own. Any other stored value
             // draws no map.
-            if (PlayerPrefs.GetInt("controller_mode") == 1 || PlayerPrefs.GetInt("controller_mode") == 3) {
+            if ((PlayerPrefs.GetInt("controller_mode") == 1 || PlayerPrefs.GetInt("controller_mode") == 3)) {
                 GUI.Label(new Rect(layout_left, 0, 1024, 1024), panel_bg);
                 GUI.Label(new Rect(layout_left, (headline_height - 200), 1024, 512), controller_map_1_1);
             }
@@ -544,7 +544,7 @@ public class UI_Menus : MonoBehaviour
                 GUI.Label(new Rect(layout_left, (headline_height - 200), 1024, 512), controller_map_2_1);
             }
 
-            if (GUI.Button(new Rect(((screen_w - 50) - 128), (screen_h - 100), 128, 64), "", "Button_Confirm")) {
+            if (GUI.Button(new Rect((((screen_w - 50) - 128)), (screen_h - 100), 128, 64), "", "Button_Confirm")) {
                 UI_AudioController.instance.PrimaryButtonSFX();
                 animating = 0;
                 current_panel_ID = 0;
@@ -591,16 +591,16 @@ public class UI_Menus : MonoBehaviour
                 GUI.Label(new Rect(50, 55 + 37.5f, 80, 20), "ACCURACY", "Body_Text_Blue");
                 GUI.Label(new Rect(130, 55, 80, 20), online_leader_name, "Body_Text_Gray");
                 GUI.Label(new Rect(130, 55 + 12.5f, 80, 20), online_leader_score, "Body_Text_Gray");
-                GUI.Label(new Rect(130, (55 + 25), 80, 20), (("" + online_leader_efficiency.ToString("f2")) + ":1"), "Body_Text_Gray");
+                GUI.Label(new Rect(130, (55 + 25), 80, 20), ((("" + online_leader_efficiency.ToString("f2"))) + ":1"), "Body_Text_Gray");
                 GUI.Label(new Rect(130, 55 + 37.5f, 80, 20), (("" + online_leader_accuracy.ToString("f2")) + "%"), "Body_Text_Gray");
                 GUI.Label(new Rect(250, 55, 80, 20), "YOUR RANK", "Body_Text_Blue");
                 GUI.Label(new Rect(250, 55 + 12.5f, 80, 20), "NO. PLAYERS", "Body_Text_Blue");
                 GUI.Label(new Rect(330, 55, 80, 20), online_ranking, "Body_Text_Gray");
                 GUI.Label(new Rect(330, 55 + 12.5f, 80, 20), num_players, "Body_Text_Gray");
-                if (Player_Profile.online_enabled == 1 && leaderboard_loaded == 1) {
+                if ((Player_Profile.online_enabled == 1 && leaderboard_loaded == 1)) {
                     current_page = hgonline_screen - 1;
-                    Debug.Log("num_pages " + num_pages);
-                    Debug.Log("current_page " + current_page);
+                    Debug.Log(("num_pages " + num_pages));
+                    Debug.Log(("current_page " + current_page));
                     if (current_page == 1) {
                         GUI.Label(new Rect(250, 16, 250, 30), "VIEWING TOP 7", "Technoid_14_Blue_Left");
                         start_score = 1;
@@ -650,11 +650,11 @@ public class UI_Menus : MonoBehaviour
 
             // Arrows appear only once the board has loaded with at least one row. They wrap around
             // all num_pages + 1 screens, including the splash at 1.
-            if ((Player_Profile.online_enabled == 1 && leaderboard_loaded == 1) && num_rows > 0) {
+            if (((Player_Profile.online_enabled == 1 && leaderboard_loaded == 1) && num_rows > 0)) {
                 if (GUI.Button(new Rect(0, 50, 64, 256), "", "Side_Button_Left")) {
                     UI_AudioController.instance.SecondaryButtonSFX();
                     hgonline_screen--;
-                    Debug.Log("LEADERBOARD SCREEN " + hgonline_screen);
+                    Debug.Log(("LEADERBOARD SCREEN " + hgonline_screen));
                     if (hgonline_screen < 1) {
                         hgonline_screen = (num_pages + 1);
                     }
@@ -664,7 +664,7 @@ public class UI_Menus : MonoBehaviour
                 if (GUI.Button(new Rect((Screen.width - 64), 50, 64, 256), "", "Side_Button_Right")) {
                     UI_AudioController.instance.SecondaryButtonSFX();
                     hgonline_screen++;
-                    Debug.Log("LEADERBOARD SCREEN " + hgonline_screen);
+                    Debug.Log(("LEADERBOARD SCREEN " + hgonline_screen));
                     if (hgonline_screen > (num_pages + 1)) {
                         hgonline_screen = 1;
                     }
@@ -689,68 +689,68 @@ public class UI_Menus : MonoBehaviour
             }
 
             GUI.Label(new Rect(0, -3, 1024, 1024), black_bg);
-            GUI.Label(new Rect((float) panel_x[0], 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect(((float) panel_x[0]), 0, 1024, 1024), panel_bg);
             int rank;
             if (Player_Profile.instance) {
                 rank = Player_Profile.rank_level;
 
                 if (rank == 1)
-                    GUI.Label(new Rect((float) panel_x[0] + 30, stats_height - 15, 160, 160), rank_icon_1);
+                    GUI.Label(new Rect(((float) panel_x[0]) + 30, stats_height - 15, 160, 160), rank_icon_1);
                 else if (rank == 2)
-                    GUI.Label(new Rect((float) panel_x[0] + 30, stats_height - 15, 160, 160), rank_icon_2);
+                    GUI.Label(new Rect(((float) panel_x[0]) + 30, stats_height - 15, 160, 160), rank_icon_2);
                 else if (rank == 3)
-                    GUI.Label(new Rect((float) panel_x[0] + 30, stats_height - 15, 160, 160), rank_icon_3);
+                    GUI.Label(new Rect(((float) panel_x[0]) + 30, stats_height - 15, 160, 160), rank_icon_3);
                 else if (rank == 4)
-                    GUI.Label(new Rect((float) panel_x[0] + 30, stats_height - 15, 160, 160), rank_icon_4);
+                    GUI.Label(new Rect(((float) panel_x[0]) + 30, stats_height - 15, 160, 160), rank_icon_4);
                 else if (rank == 5)
-                    GUI.Label(new Rect((float) panel_x[0] + 30, stats_height - 15, 160, 160), rank_icon_5);
+                    GUI.Label(new Rect(((float) panel_x[0]) + 30, stats_height - 15, 160, 160), rank_icon_5);
                 else if (rank == 6)
-                    GUI.Label(new Rect((float) panel_x[0] + 30, stats_height - 15, 160, 160), rank_icon_6);
+                    GUI.Label(new Rect(((float) panel_x[0]) + 30, stats_height - 15, 160, 160), rank_icon_6);
 
             }
 
-            GUI.Label(new Rect((float) panel_x[0], headline_height, (700 * gui_ratio), 78), ("/" + Player_Profile.player_name), "Headline_1");
-            GUI.Label(new Rect((float) panel_x[0], headline_height + 78, (250 * gui_ratio), 30), "player_profile", "Subhead_1");
-            GUI.Label(new Rect((float) panel_x[0], ((headline_height + 78) + 28), (400 * gui_ratio), 30), (("achievements/ " + Player_Profile.player_achievements_unlocked) + " of 30"), "Subhead_1");
-            GUI.Label(new Rect((float) panel_x[0], (((headline_height + 78) + 28) + 28), (300 * gui_ratio), 30), ("career_multiplier/ " + Player_Profile.rank_level), "Subhead_1");
-            GUI.Label(new Rect((float) panel_x[1], 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect(((float) panel_x[0]), headline_height, (700 * gui_ratio), 78), ("/" + Player_Profile.player_name), "Headline_1");
+            GUI.Label(new Rect(((float) panel_x[0]), headline_height + 78, (250 * gui_ratio), 30), "player_profile", "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[0]), ((headline_height + 78) + 28), (400 * gui_ratio), 30), (("achievements/ " + Player_Profile.player_achievements_unlocked) + " of 30"), "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[0]), (((headline_height + 78) + 28) + 28), (300 * gui_ratio), 30), ("career_multiplier/ " + Player_Profile.rank_level), "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[1]), 0, 1024, 1024), panel_bg);
             int rank_view;
             if (Player_Profile.instance) {
                 rank_view = Player_Profile.rank_level;
 
                 if (rank_view == 1)
-                    GUI.Label(new Rect((float) panel_x[1] + 30, stats_height - 15, 160, 160), rank_icon_1);
+                    GUI.Label(new Rect(((float) panel_x[1]) + 30, stats_height - 15, 160, 160), rank_icon_1);
                 else if (rank_view == 2)
-                    GUI.Label(new Rect((float) panel_x[1] + 30, stats_height - 15, 160, 160), rank_icon_2);
+                    GUI.Label(new Rect(((float) panel_x[1]) + 30, stats_height - 15, 160, 160), rank_icon_2);
                 else if (rank_view == 3)
-                    GUI.Label(new Rect((float) panel_x[1] + 30, stats_height - 15, 160, 160), rank_icon_3);
+                    GUI.Label(new Rect(((float) panel_x[1]) + 30, stats_height - 15, 160, 160), rank_icon_3);
                 else if (rank_view == 4)
-                    GUI.Label(new Rect((float) panel_x[1] + 30, stats_height - 15, 160, 160), rank_icon_4);
+                    GUI.Label(new Rect(((float) panel_x[1]) + 30, stats_height - 15, 160, 160), rank_icon_4);
                 else if (rank_view == 5)
-                    GUI.Label(new Rect((float) panel_x[1] + 30, stats_height - 15, 160, 160), rank_icon_5);
+                    GUI.Label(new Rect(((float) panel_x[1]) + 30, stats_height - 15, 160, 160), rank_icon_5);
                 else if (rank_view == 6)
-                    GUI.Label(new Rect((float) panel_x[1] + 30, stats_height - 15, 160, 160), rank_icon_6);
+                    GUI.Label(new Rect(((float) panel_x[1]) + 30, stats_height - 15, 160, 160), rank_icon_6);
 
             }
 
-            GUI.Label(new Rect((float) panel_x[1], headline_height, (400 * gui_ratio), 78), ("" + Player_Profile.player_highscore), "Headline_1");
-            GUI.Label(new Rect((float) panel_x[1], headline_height + 78, (250 * gui_ratio), 30), "highscore+stats", "Subhead_1");
-            GUI.Label(new Rect((float) panel_x[1], ((headline_height + 78) + 28), (400 * gui_ratio), 30), "placeholder/ ", "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[1]), headline_height, (400 * gui_ratio), 78), ("" + Player_Profile.player_highscore), "Headline_1");
+            GUI.Label(new Rect(((float) panel_x[1]), headline_height + 78, (250 * gui_ratio), 30), "highscore+stats", "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[1]), ((headline_height + 78) + 28), (400 * gui_ratio), 30), "placeholder/ ", "Subhead_1");
 
-            GUI.Label(new Rect((float) panel_x[1] + 140, stats_height, 80, 20), "skill_level /", "Stats_1");
-            GUI.Label(new Rect((float) panel_x[1] + 140, stats_height + 28, 80, 20), "kills /", "Stats_1");
-            GUI.Label(new Rect((float) panel_x[1] + 140, stats_height + 56, 80, 20), "deaths /", "Stats_1");
-            GUI.Label(new Rect((float) panel_x[1] + 140, stats_height + 84, 80, 20), "efficiency /", "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 140, stats_height, 80, 20), "skill_level /", "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 140, stats_height + 28, 80, 20), "kills /", "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 140, stats_height + 56, 80, 20), "deaths /", "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 140, stats_height + 84, 80, 20), "efficiency /", "Stats_1");
 
-            GUI.Label(new Rect((float) panel_x[1] + 300, stats_height, 80, 20), ("" + Player_Profile.rank_level), "Stats_1");
-            GUI.Label(new Rect((float) panel_x[1] + 300, stats_height + 28, 80, 20), ("" + Player_Profile.player_kills), "Stats_1");
-            GUI.Label(new Rect((float) panel_x[1] + 300, stats_height + 56, 80, 20), ("" + Player_Profile.player_deaths), "Stats_1");
-            GUI.Label(new Rect((float) panel_x[1] + 300, stats_height + 84, 80, 20), ("" + ((Player_Profile.player_efficiency.ToString("f2")) + ":1")), "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 300, stats_height, 80, 20), ("" + Player_Profile.rank_level), "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 300, stats_height + 28, 80, 20), ("" + Player_Profile.player_kills), "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 300, stats_height + 56, 80, 20), ("" + Player_Profile.player_deaths), "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 300, stats_height + 84, 80, 20), ("" + ((Player_Profile.player_efficiency.ToString("f2")) + ":1")), "Stats_1");
 
-            GUI.Label(new Rect((float) panel_x[1] + 400, stats_height, 80, 20), "shots /", "Stats_1");
-            GUI.Label(new Rect((float) panel_x[1] + 400, stats_height + 28, 80, 20), "hits /", "Stats_1");
-            GUI.Label(new Rect((float) panel_x[1] + 400, stats_height + 56, 80, 20), "accuracy /", "Stats_1");
-            GUI.Label(new Rect((float) panel_x[1] + 400, stats_height + 84, 80, 20), "time /", "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 400, stats_height, 80, 20), "shots /", "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 400, stats_height + 28, 80, 20), "hits /", "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 400, stats_height + 56, 80, 20), ("accuracy /"), "Stats_1");
+            GUI.Label(new Rect(((float) panel_x[1]) + 400, stats_height + 84, 80, 20), ("time /"), "Stats_1");
 
             GUI.Label(new Rect((float) panel_x[1] + 550, stats_height, 80, 20), ("" + Player_Profile.player_shots), "Stats_1");
             GUI.Label(new Rect((float) panel_x[1] + 550, stats_height + 28, 80, 20), ("" + Player_Profile.player_hits), "Stats_1");
@@ -766,42 +766,42 @@ public class UI_Menus : MonoBehaviour
 
             GUI.Label(new Rect((float) panel_x[1] + 550, stats_height + 84, 80, 20), ("" + (hours + " hrs " + minutes) + " min"), "Stats_1");
 
-            GUI.Label(new Rect((float) panel_x[2], 0, 1024, 1024), panel_bg);
-            GUI.Label(new Rect((float) panel_x[2], headline_height, (700 * gui_ratio), 78), "/high_scores", "Headline_1");
-            GUI.Label(new Rect((float) panel_x[2], headline_height + 78, (300 * gui_ratio), 30), "/system_offline", "Subhead_1");
-            GUI.Label(new Rect(((screen_w * 0.55f) - 160), (headline_height - 32), 100, 16), ("[ DRAG ] // " + (current_panel_ID + 1)), "Techno_1");
+            GUI.Label(new Rect(((float) panel_x[2]), 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect(((float) panel_x[2]), headline_height, (700 * gui_ratio), 78), "/high_scores", "Headline_1");
+            GUI.Label(new Rect(((float) panel_x[2]), headline_height + 78, (300 * gui_ratio), 30), "/system_offline", "Subhead_1");
+            GUI.Label(new Rect((((screen_w * 0.55f)) - 160), (headline_height - 32), 100, 16), ("[ DRAG ] // " + ((current_panel_ID + 1))), "Techno_1");
 
-            if (current_panel_ID == 0 && animating == 0) {
-                GUI.Label(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 0 && animating == 0)) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(0);
                 }
 
             }
 
-            if (current_panel_ID == 1 && animating == 0) {
-                GUI.Label(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 1 && animating == 0)) {
+                GUI.Label(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(1);
                 }
 
             }
 
-            if (current_panel_ID == 2 && animating == 0) {
-                GUI.Label(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 2 && animating == 0)) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(2);
                 }
 
             }
 
-            if (GUI.Button(new Rect(((screen_w - 50) - 128), (screen_h - 100), 128, 64), "", "Button_Cancel")) {
+            if (GUI.Button(new Rect((((screen_w - 50) - 128)), (screen_h - 100), 128, 64), "", "Button_Cancel")) {
                 UI_AudioController.instance.PrimaryButtonSFX();
                 UI_AudioController.instance.MotionSFX();
                 CloseMenu();
@@ -823,55 +823,55 @@ public class UI_Menus : MonoBehaviour
             }
 
             GUI.Label(new Rect(0, -3, 1024, 1024), black_bg);
-            GUI.Label(new Rect((float) panel_x[0], 0, 1024, 1024), panel_bg);
-            GUI.Label(new Rect((float) panel_x[0] + 50, headline_height - 150, 512, 128), logo_hgrenade);
-            GUI.Label(new Rect((float) panel_x[0], headline_height, (500 * gui_ratio), 78), "/game_dev", "Headline_1");
-            GUI.Label(new Rect((float) panel_x[0], headline_height + 78, (500 * gui_ratio), 30), "GAME DESIGN, ARTWORK + PROGRAMMING", "Subhead_1");
-            GUI.Label(new Rect((float) panel_x[0], ((headline_height + 78) + 28), (256 * gui_ratio), 30), "alex_rowan", "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[0]), 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect(((float) panel_x[0]) + 50, headline_height - 150, 512, 128), logo_hgrenade);
+            GUI.Label(new Rect(((float) panel_x[0]), headline_height, (500 * gui_ratio), 78), "/game_dev", "Headline_1");
+            GUI.Label(new Rect(((float) panel_x[0]), headline_height + 78, (500 * gui_ratio), 30), "GAME DESIGN, ARTWORK + PROGRAMMING", "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[0]), ((headline_height + 78) + 28), (256 * gui_ratio), 30), "alex_rowan", "Subhead_1");
 
-            GUI.Label(new Rect((float) panel_x[1], 0, 1024, 1024), panel_bg);
-            GUI.Label(new Rect((float) panel_x[1] + 50, headline_height - 150, 512, 128), logo_dortavan);
-            GUI.Label(new Rect((float) panel_x[1], headline_height, (400 * gui_ratio), 78), "/music", "Headline_1");
-            GUI.Label(new Rect((float) panel_x[1], headline_height + 78, (512 * gui_ratio), 30), "MUSIC, SOUND EFFECTS + VOICE OVERS", "Subhead_1");
-            GUI.Label(new Rect((float) panel_x[1], ((headline_height + 78) + 28), (300 * gui_ratio), 30), "DJ SAMPLEBEAT / JANE ROE", "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[1]), 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect(((float) panel_x[1]) + 50, headline_height - 150, 512, 128), logo_dortavan);
+            GUI.Label(new Rect(((float) panel_x[1]), headline_height, (400 * gui_ratio), 78), "/music", "Headline_1");
+            GUI.Label(new Rect(((float) panel_x[1]), headline_height + 78, (512 * gui_ratio), 30), "MUSIC, SOUND EFFECTS + VOICE OVERS", "Subhead_1");
+            GUI.Label(new Rect(((float) panel_x[1]), ((headline_height + 78) + 28), (300 * gui_ratio), 30), "DJ SAMPLEBEAT / JANE ROE", "Subhead_1");
 
-            GUI.Label(new Rect((float) panel_x[2], 0, 1024, 1024), panel_bg);
-            GUI.Label(new Rect((float) panel_x[2] + 50, headline_height - 150, 256, 256), logo_unity);
-            GUI.Label(new Rect((float) panel_x[2], headline_height, (650 * gui_ratio), 78), "/game_engine", "Headline_1");
-            GUI.Label(new Rect((float) panel_x[2], headline_height + 78, (256 * gui_ratio), 30), "UNITY 3D", "Subhead_1");
-            GUI.Label(new Rect(((screen_w * 0.55f) - 160), (headline_height - 32), 100, 16), ("[ DRAG ] // " + (current_panel_ID + 1)), "Techno_1");
+            GUI.Label(new Rect(((float) panel_x[2]), 0, 1024, 1024), panel_bg);
+            GUI.Label(new Rect(((float) panel_x[2]) + 50, headline_height - 150, 256, 256), logo_unity);
+            GUI.Label(new Rect(((float) panel_x[2]), headline_height, (650 * gui_ratio), 78), "/game_engine", "Headline_1");
+            GUI.Label(new Rect(((float) panel_x[2]), headline_height + 78, (256 * gui_ratio), 30), "UNITY 3D", "Subhead_1");
+            GUI.Label(new Rect((((screen_w * 0.55f)) - 160), (headline_height - 32), 100, 16), ("[ DRAG ] // " + ((current_panel_ID + 1))), "Techno_1");
 
-            if (current_panel_ID == 0 && animating == 0) {
-                GUI.Label(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 0 && animating == 0)) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect(((screen_w * 0.55f) - 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect((((screen_w * 0.55f)) - 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(0);
                 }
 
             }
 
-            if (current_panel_ID == 1 && animating == 0) {
-                GUI.Label(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 1 && animating == 0)) {
+                GUI.Label(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect((screen_w * 0.55f), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect(((screen_w * 0.55f)), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(1);
                 }
 
             }
 
-            if (current_panel_ID == 2 && animating == 0) {
-                GUI.Label(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), panel_dot_on);
+            if ((current_panel_ID == 2 && animating == 0)) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), panel_dot_on);
             } else {
-                GUI.Label(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), panel_dot_off);
-                if (GUI.Button(new Rect(((screen_w * 0.55f) + 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
+                GUI.Label(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), panel_dot_off);
+                if (GUI.Button(new Rect((((screen_w * 0.55f)) + 32), (headline_height - 40), 32, 32), "", "Invisible_Button")) {
                     SwitchPanel(2);
                 }
 
             }
 
-            if (GUI.Button(new Rect(((screen_w - 50) - 128), (screen_h - 100), 128, 64), "", "Button_Cancel")) {
+            if (GUI.Button(new Rect((((screen_w - 50) - 128)), (screen_h - 100), 128, 64), "", "Button_Cancel")) {
                 UI_AudioController.instance.PrimaryButtonSFX();
                 UI_AudioController.instance.MotionSFX();
                 CloseMenu();
@@ -914,16 +914,16 @@ public class UI_Menus : MonoBehaviour
             // states.
             player_name = GUI.TextField(new Rect(layout_left, (headline_height + 78), (400 * gui_ratio), 32), player_name, 15);
             // The disabled cancel button has no action; it is drawn only for appearance.
-            if (GUI.Button(new Rect(((screen_w - 50) - 256), (screen_h - 100), 128, 64), "", "Button_Cancel_Disabled")) {
+            if (GUI.Button(new Rect((((screen_w - 50) - 256)), (screen_h - 100), 128, 64), "", "Button_Cancel_Disabled")) {
             }
 
-            if (GUI.Button(new Rect(((screen_w - 50) - 128), (screen_h - 100), 128, 64), "", "Button_Confirm")) {
+            if (GUI.Button(new Rect((((screen_w - 50) - 128)), (screen_h - 100), 128, 64), "", "Button_Confirm")) {
                 UI_AudioController.instance.PrimaryButtonSFX();
                 UI_AudioController.instance.MotionSFX();
                 // The name is only submitted when it is non-empty and differs from the placeholder
                 // set in Awake. The result arrives as a later HUD_state change driven by
                 // Player_Profile.
-                if (!String.IsNullOrEmpty(player_name) && player_name != "user name")
+                if ((!String.IsNullOrEmpty(player_name) && player_name != "user name"))
                     Player_Profile.instance.CheckPlayerName(player_name);
             }
 
@@ -934,7 +934,7 @@ public class UI_Menus : MonoBehaviour
         if (HUD_state == "account_creation_error_1") {
             panels_active = 0;
             GUI.Label(new Rect(0, -5, 512, 512), network_window_bg);
-            GUI.Label(new Rect(((Screen.width / 2) - 200), 90, 400, 50), "ACCOUNT CREATION / ERROR", "Technoid_14_Gray_Centered");
+            GUI.Label(new Rect((((Screen.width / 2)) - 200), 90, 400, 50), "ACCOUNT CREATION / ERROR", "Technoid_14_Gray_Centered");
             GUI.Label(new Rect(85, 115, 305, 100), "Player name needs to be 15 characters or less - please try again.", "Arial_White_12");
             // Only this error screen waits for doubletap_delay before accepting the double tap
             // back to name entry.
@@ -960,7 +960,7 @@ public class UI_Menus : MonoBehaviour
         if (HUD_state == "account_creation_error_2") {
             panels_active = 0;
             GUI.Label(new Rect(0, -5, 512, 512), network_window_bg);
-            GUI.Label(new Rect(((Screen.width / 2) - 200), 90, 400, 50), "ACCOUNT CREATION / ERROR", "Technoid_14_Gray_Centered");
+            GUI.Label(new Rect((((Screen.width / 2)) - 200), 90, 400, 50), "ACCOUNT CREATION / ERROR", "Technoid_14_Gray_Centered");
             GUI.Label(new Rect(85, 115, 305, 100), (("Player name " + player_name) + " already in use - please try again"), "Arial_White_12");
             if (Input.touchCount == 1) {
                 if (Input.GetTouch(0).tapCount == 2) {
@@ -977,7 +977,7 @@ public class UI_Menus : MonoBehaviour
         if (HUD_state == "account_creation_error_3") {
             panels_active = 0;
             GUI.Label(new Rect(0, -5, 512, 512), network_window_bg);
-            GUI.Label(new Rect(((Screen.width / 2) - 200), 90, 400, 50), "ACCOUNT CREATION / ERROR", "Technoid_14_Gray_Centered");
+            GUI.Label(new Rect((((Screen.width / 2)) - 200), 90, 400, 50), "ACCOUNT CREATION / ERROR", "Technoid_14_Gray_Centered");
             GUI.Label(new Rect(85, 115, 305, 100), "Nice try tool! Haha. Player name not allowed - please try again", "Arial_White_12");
             if (Input.touchCount == 1) {
                 if (Input.GetTouch(0).tapCount == 2) {
@@ -994,8 +994,8 @@ public class UI_Menus : MonoBehaviour
         if (HUD_state == "account_creation_success") {
             panels_active = 0;
             GUI.Label(new Rect(0, -5, 512, 512), network_window_bg);
-            GUI.Label(new Rect(((Screen.width / 2) - 200), 90, 400, 50), "ACCOUNT CREATED", "Technoid_14_Gray_Centered");
-            GUI.Label(new Rect(85, 115, 305, 100), (("h.grenade online profile " + Player_Profile.player_name) + " created."), "Arial_White_12");
+            GUI.Label(new Rect((((Screen.width / 2)) - 200), 90, 400, 50), "ACCOUNT CREATED", "Technoid_14_Gray_Centered");
+            GUI.Label(new Rect(85, 115, 305, 100), ((("h.grenade online profile " + Player_Profile.player_name) + " created.")), "Arial_White_12");
             GUI.Label(new Rect(((Screen.width / 2) - 150), Screen.height - 40, 300, 80), "DOUBLE TAP [ CONT ]", "Technoid_14_Blue");
             if (Input.touchCount == 1) {
                 if (Input.GetTouch(0).tapCount == 2) {
@@ -1011,7 +1011,7 @@ public class UI_Menus : MonoBehaviour
         if (HUD_state == "account_recovery") {
             panels_active = 0;
             GUI.Label(new Rect(0, -5, 512, 512), network_window_bg);
-            GUI.Label(new Rect(((Screen.width / 2) - 200), 90, 400, 50), "ACCOUNT RECOVERY", "Technoid_14_Gray_Centered");
+            GUI.Label(new Rect((((Screen.width / 2)) - 200), 90, 400, 50), "ACCOUNT RECOVERY", "Technoid_14_Gray_Centered");
             GUI.Label(new Rect(85, 115, 305, 100), ("Your local profile will be updated from your online account under the name " + Player_Profile.player_name), "Arial_White_12");
             if (Input.touchCount == 1) {
                 if (Input.GetTouch(0).tapCount == 2) {
@@ -1030,7 +1030,7 @@ public class UI_Menus : MonoBehaviour
             panels_active = 0;
             GUI.Label(new Rect(0, -5, 512, 512), network_window_bg);
             GUI.Label(new Rect(((Screen.width / 2) - 200), 90, 400, 50), "ACCOUNT SYNCED", "Technoid_14_Gray_Centered");
-            GUI.Label(new Rect(85, 115, 305, 100), (("Local profile " + Player_Profile.player_name) + " has been synced your online account."), "Arial_White_12");
+            GUI.Label(new Rect(85, 115, 305, 100), ((("Local profile " + Player_Profile.player_name) + " has been synced your online account.")), "Arial_White_12");
             GUI.Label(new Rect(((Screen.width / 2) - 150), (Screen.height - 40), 300, 80), "DOUBLE TAP [ CONT ]", "Technoid_14_Blue");
             if (Input.touchCount == 1) {
                 if (Input.GetTouch(0).tapCount == 2) {
@@ -1044,7 +1044,7 @@ public class UI_Menus : MonoBehaviour
         if (HUD_state == "network_error") {
             panels_active = 0;
             GUI.Label(new Rect(0, -5, 512, 512), network_window_bg);
-            GUI.Label(new Rect(((Screen.width / 2) - 200), 90, 400, 50), "H.GRENADE ONLINE", "Technoid_14_Gray_Centered");
+            GUI.Label(new Rect((((Screen.width / 2)) - 200), 90, 400, 50), "H.GRENADE ONLINE", "Technoid_14_Gray_Centered");
             GUI.Label(new Rect(85, 115, 305, 100), "Network Error/Connection timeout. Please make sure that you are connected to Edge, 3G or Wi-Fi and try again or just play offline.", "Arial_White_12");
             if (GUI.Button(new Rect(96, 180, 144, 40), "RETRY", "Technoid_Button_Style")) {
                 UI_AudioController.instance.SecondaryButtonSFX();
@@ -1056,7 +1056,7 @@ public class UI_Menus : MonoBehaviour
                 UI_AudioController.instance.SecondaryButtonSFX();
                 // Offline sets mode_selected to 1, whereas online_splash writes 0, and then
                 // re-runs the profile check with online disabled.
-                PlayerPrefs.SetInt("mode_selected", 1);
+                PlayerPrefs.SetInt(("mode_selected"), 1);
                 Player_Profile.online_enabled = 0;
                 Player_Profile.instance.CheckPlayerProfile();
             }
@@ -1143,7 +1143,7 @@ public class UI_Menus : MonoBehaviour
         // On error the called flag is cleared, so the menu state issues the request again on the
         // next pass.
         if (!String.IsNullOrEmpty(ld_get.error)) {
-            Debug.Log("There was an error getting the leader: " + ld_get.error);
+            Debug.Log(("There was an error getting the leader: " + ld_get.error));
             leaderboard_details_called = 0;
         } else {
             LeaderDetailsToArray(ld_get.text);
@@ -1161,7 +1161,7 @@ public class UI_Menus : MonoBehaviour
         // A failed fetch leaves leaderboard_loaded unchanged and clears leaderboard_called, so the
         // request is repeated.
         if (!String.IsNullOrEmpty(hs_get.error)) {
-            Debug.Log("There was an error getting the high score: " + hs_get.error);
+            Debug.Log(("There was an error getting the high score: " + hs_get.error));
             leaderboard_called = 0;
         } else {
             HighscoresToArray(hs_get.text);
