@@ -177,7 +177,7 @@ public class DPad_Controller_Final : MonoBehaviour
 
     public Hashtable tracker2Lookup = new Hashtable();
 
-    public static GameEngine @global = GameEngine.instance;
+    public static GameEngine global = GameEngine.instance;
 
     public void Awake()
     {

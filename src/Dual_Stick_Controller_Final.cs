@@ -7,7 +7,7 @@ public class Dual_Stick_Controller_Final : MonoBehaviour
 //  Dual Stick Controller
     public static Dual_Stick_Controller_Final output;
 
-    public static GameEngine @global = GameEngine.instance;
+    public static GameEngine global = GameEngine.instance;
 
     // HID outputs (control signals - accelerometer and rotation)
     public static float input_accel;            // binary on/off to thrust

@@ -28,7 +28,7 @@ public class Shield_Generator : UnityEngine.MonoBehaviour
 
     private float points = 100;
 
-    public static GameEngine @global = GameEngine.instance;
+    public static GameEngine global = GameEngine.instance;
 
     void Start()
     {

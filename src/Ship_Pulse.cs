@@ -14,7 +14,7 @@
         /// Read once when the class is first initialised, so it stays null if GameEngine.instance
         /// is not set yet.
         /// </summary>
-        public static GameEngine @global = GameEngine.instance;
+        public static GameEngine global = GameEngine.instance;
                 
         public void Start () {
             renderer.material.mainTextureOffset = pulse_off;

@@ -4,7 +4,7 @@
     [System.Serializable]
     public class Ship_Spawn : MonoBehaviour
     {
-        public static GameEngine @global = GameEngine.instance;
+        public static GameEngine global = GameEngine.instance;
         public int timeout = 3;
         private int start_time;
         private int spawned;

@@ -46,7 +46,7 @@ private                int              terminal_fade_counter       =           
 /// Read once when the class initialises, so it holds whatever GameEngine.instance was at that
 /// moment.
 /// </summary>
-public static          GameEngine       @global                                     =               GameEngine.instance;
+public static          GameEngine       global                                     =               GameEngine.instance;
 public static          string           HUD_state                                   =               "";
 public static          string           network_state                               =               "";
 

@@ -3,7 +3,7 @@ using UnityEngine;
 [System.Serializable]
 public class Video_FX : MonoBehaviour
 {
-	public static GameEngine @global = GameEngine.instance;
+	public static GameEngine global = GameEngine.instance;
 	public Texture overlay_0;
 	public Texture overlay_1;
 	public Texture overlay_2;
